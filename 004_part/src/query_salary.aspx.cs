@@ -1,0 +1,80 @@
+using System;
+using System.Data;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using vwOffALib;
+using System.Data.OleDb;
+
+public class query_salary : System.Web.UI.Page
+{
+    protected DropDownList listFilename;
+    protected Button btnQuery;
+    protected GridView GridView1;
+    protected HtmlForm form1;
+
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        #region 判断登录状态
+
+        if (Session["UserName"] == null)
+        {
+            Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
+        }
+
+        #endregion
+
+        if (!IsPostBack)
+        {
+            //绑定工资字段查询条件
+            string[] str1;
+            str1 = System.IO.Directory.GetFiles(Server.MapPath("..\\upfiles\\slrQuery"));
+            foreach (string st in str1)
+            {
+                string[] temparr, temparr2;
+
+                temparr = st.Split('\\');
+                string temp = temparr[temparr.Length - 1];
+                temparr2 = temp.Split('.');
+                listFilename.Items.Add(temparr2[0]);
+            }
+        }
+
+    }
+    protected void btnQuery_Click(object sender, EventArgs e)
+    {
+        #region 验证工资条上的信息 查询出工资工资数据信息
+
+        string userName = Session["username"].ToString();
+        Sqlselete S = new Sqlselete();
+        string NO = S.selectSalary(userName);
+        string filename = listFilename.Text.Trim() + ".xls";
+        #region
+        string strCon = "Provider=Microsoft.Jet.OLEDB.4.0;" +
+          "Data Source=" + Server.MapPath("..\\upfiles\\slrQuery\\" + filename) + ";" +
+          "Extended Properties=Excel 8.0;";
+        OleDbConnection objConn = new OleDbConnection(strCon);
+        string strSQL = "select * from [sheet1$] where 身份证号=?";
+        OleDbDataAdapter objCmd = new OleDbDataAdapter(strSQL, strCon);
+        objCmd.SelectCommand.Parameters.AddWithValue("?", NO ?? "");
+        DataSet ds = new DataSet();
+
+        #endregion
+
+        try
+        {
+            objCmd.Fill(ds);
+            GridView1.DataSource = ds.Tables[0];
+            GridView1.DataBind();
+        }
+        catch 
+        {
+            Response.Write("<script>alert('对不起没有您的数据！')</script>");
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,19 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using System.Web.SessionState;
+public partial class _Default : System.Web.UI.Page
+{
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        // Visitors without a logged-in session go to login. Redirect ends the response here.
+        if (Session["UserName"] == null)
+        {
+            Response.Redirect("Login.aspx");
+        }
+    } 
+} 

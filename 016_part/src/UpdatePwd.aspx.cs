@@ -1,0 +1,24 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+
+public partial class sysManage_UpdatePwd : System.Web.UI.Page
+{
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        if (Session["UserName"] == null)
+        {
+            Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
+        }
+    }
+    protected void Button2_Click(object sender, EventArgs e)
+    {
+        txtOldPwd.Text = "";
+        txtNewPwd.Text = "";
+        txtAffirm.Text = "";
+    }
+}

@@ -1,0 +1,67 @@
+using System;
+using System.IO;
+using System.Data.SqlClient;
+using System.Data;
+using System.Web;
+using System.Web.UI.WebControls;
+
+public partial class MailRead1 : System.Web.UI.Page
+{
+    public string attShow;
+    public string title;
+    public string sendname;
+    private string sendnameReply = "";
+    public string pubdate;
+    public string type;
+    public string att;
+    public string Contents;
+    private string meetName = "";
+
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        if (Session["UserName"] == null)
+        {
+            Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
+        }
+        string AssistantName = Session["UserName"].ToString();
+        string sid = Request.QueryString["sid"].ToString();
+        Sqlselete name1 = new Sqlselete();   //使用SQL语句实例化类
+        DataSet danwei = name1.selectMailDetailWithSid(sid);//调用类里的函数赋值给DataSet
+
+        for (int ik = 0; ik < danwei.Tables[0].Rows.Count; ik++)
+        {
+            title = danwei.Tables[0].Rows[ik]["title"].ToString();
+            sendname = danwei.Tables[0].Rows[ik]["sendname"].ToString();
+            sendnameReply = danwei.Tables[0].Rows[ik]["name"].ToString();
+            meetName = danwei.Tables[0].Rows[ik]["Meetname"].ToString();
+            pubdate = danwei.Tables[0].Rows[ik]["pubdate"].ToString();
+            type = danwei.Tables[0].Rows[ik]["type"].ToString();
+            att = danwei.Tables[0].Rows[ik]["Appurtenance"].ToString();
+            Contents = danwei.Tables[0].Rows[ik]["Content"].ToString();
+
+        }
+        if (Directory.Exists(Server.MapPath("~\\upfiles\\mailFiles\\" + meetName + "\\" + att)))
+        {
+            string[] filenames = Directory.GetFiles(Server.MapPath("~\\upfiles\\mailFiles\\" + meetName + "\\" + att));
+            for (int i = 0; i < filenames.Length; i++)
+            {
+                attShow += "<a href=\"../upfiles/" + "mailFiles/" + AssistantName + "/" + att + "\\" + filenames[i].Substring(filenames[i].LastIndexOf("\\") + 1, filenames[i].Length - filenames[i].LastIndexOf("\\") - 1) + "\" target=\"_blank\">" + filenames[i].Substring(filenames[i].LastIndexOf("\\") + 1, filenames[i].Length - filenames[i].LastIndexOf("\\") - 1) + "</a></br>";
+            }
+        }
+
+    }
+    protected void btnReply_Click(object sender, EventArgs e)
+    {
+        sendname = HttpUtility.UrlEncode(sendname);
+        sendnameReply = HttpUtility.UrlEncode(sendnameReply);
+        string sid = Request.QueryString["sid"].ToString();
+        Response.Redirect("SendPost.aspx?un=" + sendname + ";&n=" + sendnameReply + "&sid=" + sid + "&mt=31");
+
+    }
+    protected void btnToOther_Click(object sender, EventArgs e)
+    {
+        string sid = Request.QueryString["sid"].ToString();
+        Response.Redirect("SendPost.aspx?sid=" + sid + "&mt=31");
+
+    }
+}
