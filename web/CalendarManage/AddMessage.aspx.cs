@@ -50,6 +50,12 @@ public partial class CalendarManage_See : System.Web.UI.Page
         System.Data.SqlClient.SqlConnection con = new System.Data.SqlClient.SqlConnection(System.Configuration.ConfigurationManager.AppSettings["Connection"]);
         try
         {
+            if (Request["id"] == null)
+            {
+                new SqlInsert().InsertCalendar(new Sqlselete().SelectTeacherID(Session["UserName"].ToString()), txName.Value.Trim(), txDes.Value.Trim(), TextBox2.Text);
+                Response.Write("<script>alert('添加成功！！')</script>");
+                return;
+            }
             con.Open();
             System.Data.SqlClient.SqlCommand com = new System.Data.SqlClient.SqlCommand(strSQl, con);
             com.Parameters.AddWithValue("@Motif", txName.Value.Trim());

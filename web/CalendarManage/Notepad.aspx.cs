@@ -16,6 +16,7 @@ public partial class CalendarManage_Notepad : System.Web.UI.Page
         if (Session["UserName"] == null)
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
+            return;
         }
         if (!IsPostBack)
         {
@@ -81,12 +82,12 @@ public partial class CalendarManage_Notepad : System.Web.UI.Page
         string files = "";
         while (dr.Read())
         {
-            username = dr["username"].ToString();
+            username = dr["username"].ToString().ToLower();
             files = dr["file"].ToString();
         }
-        if (Directory.Exists(Server.MapPath("~\\upfiles\\DiaryFiles\\" + username + "\\" + files)))
+        if (Directory.Exists(Server.MapPath("~/upfiles/diaryFiles/" + username + "\\" + files)))
         {
-            string[] attFile = Directory.GetFiles(Server.MapPath("~\\upfiles\\DiaryFiles\\" + username + "\\" + files));
+            string[] attFile = Directory.GetFiles(Server.MapPath("~/upfiles/diaryFiles/" + username + "\\" + files));
             for (int i = 0; i < attFile.Length; i++)
             {
                 if (File.Exists(attFile[i]))

@@ -63,9 +63,9 @@ public partial class CalendarManage_DiaryView : System.Web.UI.Page
             for (int i = 0; i < AttFile.Length; i++)
             {
                 if(AttFile[i]!="")
-                att=att + AttFile[i].Substring(AttFile[i].LastIndexOf("\\")+1,AttFile[i].Length-AttFile[i].LastIndexOf("\\")-1)
+                att=att + AttFile[i].Substring(AttFile[i].LastIndexOf(Path.DirectorySeparatorChar)+1,AttFile[i].Length-AttFile[i].LastIndexOf(Path.DirectorySeparatorChar)-1)
                     +" <a href=\\upfiles\\diaryFiles\\"+
-                    username+"\\"+attBag+"\\"+AttFile[i].Substring(AttFile[i].LastIndexOf("\\")+1,AttFile[i].Length-AttFile[i].LastIndexOf("\\")-1)+" >下载</a> <br/>";
+                    username+"\\"+attBag+"\\"+AttFile[i].Substring(AttFile[i].LastIndexOf(Path.DirectorySeparatorChar)+1,AttFile[i].Length-AttFile[i].LastIndexOf(Path.DirectorySeparatorChar)-1)+" >下载</a> <br/>";
             }
         }
     }

@@ -19,20 +19,20 @@ public partial class CalendarManage_NewNotepad : System.Web.UI.Page
         if (!IsPostBack)
         {
             string username = Session["UserName"].ToString().ToLower();
-            if (!Directory.Exists(Server.MapPath("~\\upfiles\\diaryFiles\\" + username)))
+            if (!Directory.Exists(Server.MapPath("~/upfiles/diaryFiles/" + username)))
             {
-                Directory.CreateDirectory(Server.MapPath("~\\upfiles\\diaryFiles\\" + username));
-                Directory.CreateDirectory(Server.MapPath("~\\upfiles\\diaryFiles\\" + username + "\\tempFiles"));
+                Directory.CreateDirectory(Server.MapPath("~/upfiles/diaryFiles/" + username));
+                Directory.CreateDirectory(Server.MapPath("~/upfiles/diaryFiles/" + username + "\\tempFiles"));
             }
             else
             {
-                if (!Directory.Exists(Server.MapPath("~\\upfiles\\diaryFiles\\" + username + "\\tempFiles")))
+                if (!Directory.Exists(Server.MapPath("~/upfiles/diaryFiles/" + username + "\\tempFiles")))
                 {
-                    Directory.CreateDirectory(Server.MapPath("~\\upfiles\\diaryFiles\\" + username + "\\tempFiles"));
+                    Directory.CreateDirectory(Server.MapPath("~/upfiles/diaryFiles/" + username + "\\tempFiles"));
                 }
                 else
                 {
-                    string[] AttFile = Directory.GetFiles(Server.MapPath("~\\upfiles\\diaryFiles\\" + username + "\\tempFiles"));
+                    string[] AttFile = Directory.GetFiles(Server.MapPath("~/upfiles/diaryFiles/" + username + "\\tempFiles"));
                     for (int i = 0; i < AttFile.Length; i++)
                     {
                         if (File.Exists(AttFile[i]))
@@ -49,16 +49,22 @@ public partial class CalendarManage_NewNotepad : System.Web.UI.Page
         if (Session["UserName"] == null)
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
+            return;
+        }
+        if (txTitle.Value.Trim() == "" || txContent.Text.Trim() == "")
+        {
+            Response.Write("<script>alert('请输入详细信息！')</script>");
+            return;
         }
         DateTime today = DateTime.Now;
-        string Dir = Server.MapPath("~\\upfiles\\diaryFiles\\" + Session["username"].ToString().ToLower()
+        string Dir = Server.MapPath("~/upfiles/diaryFiles/" + Session["username"].ToString().ToLower()
             + "\\" + today.ToString("yyyyMMddHHmmss"));
         Directory.CreateDirectory(Dir);
-        string[] AttFile1 = Directory.GetFiles(Server.MapPath("~\\upfiles\\diaryFiles\\" + Session["username"].ToString().ToLower() + "\\tempFiles"));
+        string[] AttFile1 = Directory.GetFiles(Server.MapPath("~/upfiles/diaryFiles/" + Session["username"].ToString().ToLower() + "\\tempFiles"));
         for (int i = 0; i < AttFile1.Length; i++)
         {
             string[] attName;
-            attName = AttFile1[i].Split('\\');
+            attName = AttFile1[i].Split(Path.DirectorySeparatorChar);
             File.Copy(AttFile1[i], Dir + "\\" + attName[attName.Length - 1], true);
         }
         for (int i = 0; i < AttFile1.Length; i++)
@@ -68,12 +74,7 @@ public partial class CalendarManage_NewNotepad : System.Web.UI.Page
                 File.Delete(AttFile1[i]);
             }
         }
-        if (txTitle.Value.Trim() == "" || txContent.Text.Trim() == "")
-        {
-            Response.Write("<script>alert('请输入详细信息！')</script>");
-            return;
-        }
-        string message = txContent.Text.Replace("'", "''");
+        string message = txContent.Text;
         string title = txTitle.Value.Trim();
         DateTime addTime = DateTime.Now;
         DateTime whichDay = Convert.ToDateTime(txtTime.Value.Trim());
@@ -96,25 +97,25 @@ public partial class CalendarManage_NewNotepad : System.Web.UI.Page
             ClientScript.RegisterStartupScript(this.GetType(), "fs", "<script>alert('请选择文件后上传')</script>");
             return;
         }
-        FileUpload1.SaveAs(Server.MapPath("~\\upfiles\\diaryFiles\\" + Session["username"].ToString().ToLower() + "\\tempFiles\\" + FileUpload1.FileName));
+        FileUpload1.SaveAs(Server.MapPath("~/upfiles/diaryFiles/" + Session["username"].ToString().ToLower() + "\\tempFiles\\" + FileUpload1.FileName));
         lstAttBind();
     }
     protected void lstAttBind()
     {
-        string[] AttFile = Directory.GetFiles(Server.MapPath("~\\upfiles\\diaryFiles\\" + Session["username"].ToString().ToLower() + "\\tempFiles"));
+        string[] AttFile = Directory.GetFiles(Server.MapPath("~/upfiles/diaryFiles/" + Session["username"].ToString().ToLower() + "\\tempFiles"));
         lstAtt.Items.Clear();
         for (int i = 0; i < AttFile.Length; i++)
         {
             string[] fileName;
-            fileName = AttFile[i].Split('\\');
+            fileName = AttFile[i].Split(Path.DirectorySeparatorChar);
             lstAtt.Items.Add(fileName[fileName.Length - 1]);
         }
     }
     protected void btnDel_Click(object sender, EventArgs e)
     {
-        if (File.Exists(Server.MapPath("~\\upfiles\\diaryFiles\\" + Session["username"].ToString().ToLower() + "\\tempFiles\\" + lstAtt.SelectedItem.Text.Trim())))
+        if (File.Exists(Server.MapPath("~/upfiles/diaryFiles/" + Session["username"].ToString().ToLower() + "\\tempFiles\\" + lstAtt.SelectedItem.Text.Trim())))
         {
-            File.Delete(Server.MapPath("~\\upfiles\\diaryFiles\\" + Session["username"].ToString().ToLower() + "\\tempFiles\\" + lstAtt.SelectedItem.Text.Trim()));
+            File.Delete(Server.MapPath("~/upfiles/diaryFiles/" + Session["username"].ToString().ToLower() + "\\tempFiles\\" + lstAtt.SelectedItem.Text.Trim()));
         }
         lstAttBind();
     }

@@ -60,7 +60,7 @@ public partial class CalendarManage_DiaryView : System.Web.UI.Page
                 txtNoteReply.Text = txtReply.Text = Convert.ToString(myReader["Reply"]);
                 txtNoteCheck.Text = txtCheck.Text = Convert.ToString(myReader["NoteCheck"]);
                 attBag = Convert.ToString(myReader["file"]);
-                username = Convert.ToString(myReader["username"]);
+                username = Convert.ToString(myReader["username"]).ToLower();
             }
             myConnection.Close();
             //完成
@@ -73,7 +73,7 @@ public partial class CalendarManage_DiaryView : System.Web.UI.Page
                     {
                         if (myFile[i] != "")
                         {
-                            attContent = attContent + myFile[i].Substring(myFile[i].LastIndexOf("\\") + 1, myFile[i].Length - (myFile[i].LastIndexOf("\\") + 1)) + " <a href=\\upfiles\\diaryFiles\\" + username + "\\" + attBag + "\\" + myFile[i].Substring(myFile[i].LastIndexOf("\\") + 1, myFile[i].Length - (myFile[i].LastIndexOf("\\") + 1)) + " >下载</a> <br/>";
+                            attContent = attContent + myFile[i].Substring(myFile[i].LastIndexOf(Path.DirectorySeparatorChar) + 1, myFile[i].Length - (myFile[i].LastIndexOf(Path.DirectorySeparatorChar) + 1)) + " <a href=\\upfiles\\diaryFiles\\" + username + "\\" + attBag + "\\" + myFile[i].Substring(myFile[i].LastIndexOf(Path.DirectorySeparatorChar) + 1, myFile[i].Length - (myFile[i].LastIndexOf(Path.DirectorySeparatorChar) + 1)) + " >下载</a> <br/>";
                         }
                     }
                 }

@@ -79,9 +79,9 @@ public partial class CalendarManage_newreport : System.Web.UI.Page
         reportYear = lstYear.SelectedItem.Text;
         reportType = lstType.SelectedItem.Text;
         reportCircle = lstCircle.SelectedItem.Text;
-        reportRecall = txtRecall.Text.Replace("'", "''");
-        reportPlan = txtPlan.Text.Replace("'", "''");
-        reportNote = txtNote.Text.Replace("'", "''");
+        reportRecall = txtRecall.Text;
+        reportPlan = txtPlan.Text;
+        reportNote = txtNote.Text;
         SqlInsert insert = new SqlInsert();
         bool result = insert.insertReport(username, name, reportYear, reportType, reportCircle, reportRecall, reportPlan, reportNote);
         if (result == true)

@@ -40,7 +40,7 @@ public partial class CalendarManage_HavingCalendar : System.Web.UI.Page
     }
     protected void Button1_Click1(object sender, EventArgs e)
     {
-
+        Response.Redirect("AddMessage.aspx");
     }
     protected void GridView1_RowDeleting2(object sender, GridViewDeleteEventArgs e)
     {
