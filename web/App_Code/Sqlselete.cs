@@ -2096,7 +2096,7 @@ public class Sqlselete
         try
         {
             conn.Open();
-            string selectstr = @"select agrState from ofiBro where ofiBroid=" + ofiBroid;
+            string selectstr = @"select agrState from ofiBro where broid=" + ofiBroid;
             SqlCommand cmd = new SqlCommand(selectstr, conn);
             agrState = cmd.ExecuteScalar().ToString();
         }

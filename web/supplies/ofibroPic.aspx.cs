@@ -10,22 +10,19 @@ using System.Web.UI.WebControls.WebParts;
 using System.Drawing;
 using System.IO;
 
-public partial class car_pic : System.Web.UI.Page
+public partial class supplies_ofibroPic : System.Web.UI.Page
 {
     protected void Page_Load(object sender, EventArgs e)
     {
-
         string whichofibro = Request.QueryString["whichOfibro"].ToString();
-
-
-        System.Drawing.Image image = System.Drawing.Image.FromFile(Server.MapPath("~\\images\\showOfiBro.jpg"));
+        System.Drawing.Image image = System.Drawing.Image.FromFile(Server.MapPath("~/images/showOfibro.jpg"));
         Graphics graphic = Graphics.FromImage(image);
         Font font = new Font("宋体", 16);
+
         DateTime dt = System.DateTime.Now;//应该是得到现在的时间重点
-        DateTime dt2 = dt.AddDays(10);
+
+        DateTime dt2 =dt.AddDays(10);
         Sqlselete sql = new Sqlselete();//数据访问层
-
-
 
         DataSet ds = new DataSet();
         try
@@ -37,14 +34,13 @@ public partial class car_pic : System.Web.UI.Page
         if (ds.Tables.Count != 0)
         {
             Pen pen = new Pen(Color.Red, 3);
-            for (int i = 0; i < 10; i++)
+            for (int i = 0; i < 10; i ++)
             {
                 //画日期!
                 graphic.DrawString(dt.ToString("MM月d日"), font, Brushes.Red, 6, (float)(40 + i * 42.5));
                 //画线!
                 for (int a = 0; a < ds.Tables[0].Rows.Count; a++)
                 {
-                    //要写线的起点和终点 起点是X1Y1 ;终点是X2,Y2
                     DateTime start = Convert.ToDateTime(ds.Tables[0].Rows[a]["appStartTime"]);
                     if (start.ToShortDateString() == dt.ToShortDateString())
                     {
@@ -67,6 +63,8 @@ public partial class car_pic : System.Web.UI.Page
                 dt = dt.AddDays(1);
             }
         }
+
+
 
         MemoryStream stream = new MemoryStream();
         image.Save(stream, System.Drawing.Imaging.ImageFormat.Jpeg);

@@ -33,7 +33,7 @@ public partial class supplies_ofiuseTakeSet : System.Web.UI.Page
             lblAppName.Text = ds.Tables[0].Rows[0]["applyName"].ToString();
             lblAppOifType.Text=ds.Tables[0].Rows[0]["cateName"].ToString();
             lblAppReason.Text=ds.Tables[0].Rows[0]["applyReason"].ToString();
-            lblAppNeed.Text=ds.Tables[0].Rows[0]["applyReason"].ToString();
+            lblAppNeed.Text=ds.Tables[0].Rows[0]["applyNeed"].ToString();
             lblAppTime.Text=ds.Tables[0].Rows[0]["applyTime"].ToString();
             lblAppNow.Text=ds.Tables[0].Rows[0]["applyNow"].ToString();
             lblAgrTime.Text=ds.Tables[0].Rows[0]["agrTime"].ToString();
@@ -191,7 +191,7 @@ public partial class supplies_ofiuseTakeSet : System.Web.UI.Page
         SqlUpdate sqlupdate = new SqlUpdate();
         string useid = Request.QueryString["useid"].ToString();
         string takename = Session["username"].ToString();
-        bool flg = sqlupdate.updateOfiUseTake(useid,"null", "2",takename);
+        bool flg = sqlupdate.updateOfiUseTake(useid,null, "2",takename);
         if (flg)
         {
             this.ClientScript.RegisterStartupScript(this.GetType(), "fs", "<script>alert('更新成功！');location.href='ofiusetake.aspx'</script>");
@@ -206,7 +206,7 @@ public partial class supplies_ofiuseTakeSet : System.Web.UI.Page
         SqlUpdate sqlupdate = new SqlUpdate();
         string useid = Request.QueryString["useid"].ToString();
         string takename = Session["username"].ToString();
-        bool flg = sqlupdate.updateOfiUseTake(useid, "null", "3",takename);
+        bool flg = sqlupdate.updateOfiUseTake(useid, null, "3",takename);
         if (flg)
         {
             this.ClientScript.RegisterStartupScript(this.GetType(), "fs", "<script>alert('更新成功！');location.href='ofiusetake.aspx'</script>");

@@ -34,7 +34,7 @@ public partial class supplies_ofibroagr : System.Web.UI.Page
         int ofibroid = Convert.ToInt32(e.CommandArgument);
         Sqlselete sqlSelect = new Sqlselete();
         string state = sqlSelect.selectOfiBroState(ofibroid);
-        if (state == "")
+        if (state == "" || state == "未审批")
         {
             string useragr = Session["username"].ToString();
             SqlUpdate sqlUpdate = new SqlUpdate();
@@ -59,7 +59,7 @@ public partial class supplies_ofibroagr : System.Web.UI.Page
         int ofibroid = Convert.ToInt32(e.CommandArgument);
         Sqlselete sqlSelect = new Sqlselete();
         string state = sqlSelect.selectOfiBroState(ofibroid);
-        if (state == "")
+        if (state == "" || state == "未审批")
         {
             string useragr = Session["username"].ToString();
             SqlUpdate sqlUpdate = new SqlUpdate();

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeFile="carpic.aspx.cs" Inherits="car_pic" %>
