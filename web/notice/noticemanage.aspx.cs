@@ -15,6 +15,7 @@ public partial class notice_noticemanage : System.Web.UI.Page
         if (Session["UserName"] == null)
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
+            return;
         }
         string moduleValue = "noticedel";
         string username = Session["username"].ToString();
@@ -56,10 +57,10 @@ public partial class notice_noticemanage : System.Web.UI.Page
             username = rd["username"].ToString();
             att = rd["att"].ToString();
         }
-        if (System.IO.Directory.Exists(Server.MapPath(@"~\upfiles\ntsFiles\" + username + @"\" + att)))
+        if (System.IO.Directory.Exists(Server.MapPath(@"~/upfiles/ntsFiles/" + username + @"\" + att)))
         {
            
-            String[] fileNames = System.IO.Directory.GetFiles(Server.MapPath(@"~\upfiles\ntsFiles\"  + username + @"\" + att));
+            String[] fileNames = System.IO.Directory.GetFiles(Server.MapPath(@"~/upfiles/ntsFiles/"  + username + @"\" + att));
             for (int i = 0; i < fileNames.Length; i++)
             {
                 if (System.IO.File.Exists(fileNames[i]))

@@ -40,10 +40,10 @@ public partial class notice_viewnotice : System.Web.UI.Page
             Label1.Visible = true;
         }
         rd.Close();
-        Server.MapPath(@"..\upfiles\ntsfiles\" + username + @"\" + attBag); 
-        if (System.IO.Directory.Exists(Server.MapPath(@"..\upfiles\ntsfiles\" + username + @"\" + attBag)))
+        Server.MapPath(@"..\upfiles\ntsFiles\" + username + @"\" + attBag); 
+        if (System.IO.Directory.Exists(Server.MapPath(@"..\upfiles\ntsFiles\" + username + @"\" + attBag)))
         {
-            string[] fileNames = System.IO.Directory.GetFiles(Server.MapPath(@"..\upfiles\ntsfiles\" + username + @"\" + attBag));
+            string[] fileNames = System.IO.Directory.GetFiles(Server.MapPath(@"..\upfiles\ntsFiles\" + username + @"\" + attBag));
             if (fileNames.Length == 0)
             {
                 Label1.Visible = false;
@@ -52,6 +52,7 @@ public partial class notice_viewnotice : System.Web.UI.Page
             {
                 for (int i = 0; i < fileNames.Length; i++)
                 {
+                    fileNames[i] = fileNames[i].Replace('/', '\\');
                     if (fileNames[i] == "")
                     {
                         Label1.Visible = false;
@@ -59,7 +60,7 @@ public partial class notice_viewnotice : System.Web.UI.Page
                     else
                     {
                         attContent += fileNames[i].Substring(fileNames[i].LastIndexOf(@"\") + 1, fileNames[i].Length - fileNames[i].LastIndexOf(@"\") - 1) + 
-                            " <a href=\\upfiles\\ntsfiles\\" +
+                            " <a href=\\upfiles\\ntsFiles\\" +
                             username +@"\" + attBag +@"\"+ fileNames[i].Substring(fileNames[i].LastIndexOf(@"\") + 1, fileNames[i].Length - fileNames[i].LastIndexOf(@"\") - 1) + 
                             " >下载</a> <br/>";
                     }

@@ -30,13 +30,11 @@ public partial class New_NewsEdit : System.Web.UI.Page
             }
             if (allowRemark == "0")
             {
-                drpRemark.SelectedItem.Value = "0";
-                drpRemark.SelectedItem.Text = "不可评论";
+                drpRemark.SelectedValue = "0";
             }
             else
             {
-                drpRemark.SelectedItem.Value = "1";
-                drpRemark.SelectedItem.Text = "可以评论";
+                drpRemark.SelectedValue = "1";
             }
         }
     }

@@ -37,21 +37,20 @@ public partial class New_RemarkInfo : System.Web.UI.Page
         }
     }
     /// <summary>
-    /// according the employee id to get the name
+    /// according the user name to get the name
     /// </summary>
     public string getUser(string id)
     {
         string name=null;
-        // according the RemarkBy equals -1 to show the people is anonymous or the user
-        if (Convert.ToInt32(id) == -1)
+        // userID holds 匿名 for an anonymous remark, otherwise the user name
+        if (id == "匿名")
             name = "匿名";
         else
         {
-            //when the RemarkBy is value is not -1
             try
             {
                 DBoperate doSql = new DBoperate();
-                name = doSql.ExecuteScalar("select Name from Employee where Employeeid=" + Convert.ToInt32(id)).ToString();
+                name = doSql.ExecuteScalar("select Name from Employee where username=@p0", id).ToString();
             }
             catch
             {

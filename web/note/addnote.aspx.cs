@@ -13,6 +13,7 @@ public partial class note_addnote : System.Web.UI.Page
         if (Session["UserName"] == null)
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
+            return;
         }
         string moduleValue = "noticeadd";
         string username = Session["username"].ToString();
@@ -33,20 +34,20 @@ public partial class note_addnote : System.Web.UI.Page
         if (!IsPostBack)
         {
             string username1 = Session["UserName"].ToString().ToLower();
-            if (!System.IO.Directory.Exists(Server.MapPath(@"~\upfiles\ntsFiles\" + username1)))
+            if (!System.IO.Directory.Exists(Server.MapPath(@"~/upfiles/ntsFiles/" + username1)))
             {
-                System.IO.Directory.CreateDirectory(Server.MapPath(@"~\upfiles\ntsFiles\" + username1));
-                System.IO.Directory.CreateDirectory(Server.MapPath(@"~\upfiles\ntsFiles\" + username1 + @"\tempFiles"));
+                System.IO.Directory.CreateDirectory(Server.MapPath(@"~/upfiles/ntsFiles/" + username1));
+                System.IO.Directory.CreateDirectory(Server.MapPath(@"~/upfiles/ntsFiles/" + username1 + @"\tempFiles"));
             }
             else
             {
-                if (!System.IO.Directory.Exists(Server.MapPath(@"~\upfiles\ntsFiles\" + username1 + @"\tempFiles")))
+                if (!System.IO.Directory.Exists(Server.MapPath(@"~/upfiles/ntsFiles/" + username1 + @"\tempFiles")))
                 {
-                    System.IO.Directory.CreateDirectory(Server.MapPath(@"~\upfiles\ntsFiles\" + username1 + @"\tempFiles"));
+                    System.IO.Directory.CreateDirectory(Server.MapPath(@"~/upfiles/ntsFiles/" + username1 + @"\tempFiles"));
                 }
                 else
                 {
-                    string[] fileNames = System.IO.Directory.GetFiles(Server.MapPath(@"~\upfiles\ntsFiles\" + username1 + @"\tempFiles"));
+                    string[] fileNames = System.IO.Directory.GetFiles(Server.MapPath(@"~/upfiles/ntsFiles/" + username1 + @"\tempFiles"));
                     for (int i = 0; i < fileNames.Length; i++)
                     {
                         if (System.IO.File.Exists(fileNames[i]))
@@ -65,14 +66,14 @@ public partial class note_addnote : System.Web.UI.Page
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
         }
         DateTime dtn = System.DateTime.Now;
-        string path = Server.MapPath(@"~\upfiles\ntsFiles\" + Session["username"].ToString().ToLower() + @"\" + dtn.ToString("yyyyMMddHHmmss"));
+        string path = Server.MapPath(@"~/upfiles/ntsFiles/" + Session["username"].ToString().ToLower() + @"\" + dtn.ToString("yyyyMMddHHmmss"));
         string path1 = Session["username"].ToString().ToLower() + @"\" + dtn.ToString("yyyyMMddHHmmss");
         System.IO.Directory.CreateDirectory(path);
 
-        string[] fileNames1 = System.IO.Directory.GetFiles(Server.MapPath(@"~\upfiles\ntsFiles\" + Session["username"].ToString().ToLower() + @"\tempFiles"));
+        string[] fileNames1 = System.IO.Directory.GetFiles(Server.MapPath(@"~/upfiles/ntsFiles/" + Session["username"].ToString().ToLower() + @"\tempFiles"));
         for (int i = 0; i < fileNames1.Length; i++)
         {
-            String[] tmpPath = fileNames1[i].Split(new char[]{'\\'});
+            String[] tmpPath = fileNames1[i].Split(new char[]{'\\', '/'});
             System.IO.File.Copy(fileNames1[i], path + @"\" + tmpPath[(tmpPath.Length - 1)], true);
         }
         for (int i = 0; i < fileNames1.Length; i++)
@@ -104,17 +105,17 @@ public partial class note_addnote : System.Web.UI.Page
         }
         else
         {
-            FileUpload1.SaveAs(Server.MapPath(@"~\upfiles\ntsFiles\" + Session["username"].ToString().ToLower() + @"\tempFiles\" + FileUpload1.FileName));
+            FileUpload1.SaveAs(Server.MapPath(@"~/upfiles/ntsFiles/" + Session["username"].ToString().ToLower() + @"\tempFiles\" + FileUpload1.FileName));
             lstAttBind();
         }
     }
     protected void lstAttBind()
     {
-        String[] fileNames = System.IO.Directory.GetFiles(Server.MapPath(@"~\upfiles\ntsFiles\" + Session["username"].ToString().ToLower() + @"\tempFiles"));
+        String[] fileNames = System.IO.Directory.GetFiles(Server.MapPath(@"~/upfiles/ntsFiles/" + Session["username"].ToString().ToLower() + @"\tempFiles"));
         lstAtt.Items.Clear();
         for (int i = 0; i < fileNames.Length; i++)
         {
-            String[] fileName = fileNames[i].Split(new char[] { '\\' });
+            String[] fileName = fileNames[i].Split(new char[] { '\\', '/' });
             lstAtt.Items.Add(fileName[fileName.Length - 1]);
         }
     }
@@ -123,14 +124,14 @@ public partial class note_addnote : System.Web.UI.Page
 
         if (System.IO.File.Exists(
 
-             Server.MapPath(@"~\upfiles\ntsFiles\" + Session["username"].ToString().ToLower() + @"\tempFiles\" +
+             Server.MapPath(@"~/upfiles/ntsFiles/" + Session["username"].ToString().ToLower() + @"\tempFiles\" +
 
                  lstAtt.SelectedItem.Text.Trim())))
         {
 
             System.IO.File.Delete(
 
-             Server.MapPath(@"~\upfiles\ntsFiles\" + Session["username"].ToString().ToLower() + @"\tempFiles\" +
+             Server.MapPath(@"~/upfiles/ntsFiles/" + Session["username"].ToString().ToLower() + @"\tempFiles\" +
 
                  lstAtt.SelectedItem.Text.Trim()));
         }

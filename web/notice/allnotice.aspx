@@ -1,0 +1,18 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeFile="allnotice.aspx.cs" Inherits="notice_allnotice" %>
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server"><title>公告通知</title></head>
+<body>
+<form id="form1" runat="server">
+<asp:GridView ID="GridView1" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="15"
+    OnPageIndexChanging="GridView1_PageIndexChanging">
+<Columns>
+<asp:TemplateField HeaderText="标题"><ItemTemplate>
+<asp:LinkButton ID="LinkButton1" runat="server" CommandName='<%# Eval("id") %>' OnCommand="LinkButton1_Command" Text='<%# Eval("title") %>' />
+</ItemTemplate></asp:TemplateField>
+<asp:BoundField DataField="username" HeaderText="发布人" />
+<asp:BoundField DataField="addtime" HeaderText="发布时间" />
+</Columns>
+</asp:GridView>
+</form>
+</body>
+</html>
