@@ -121,6 +121,7 @@ public partial class Flow_moflowdetails : System.Web.UI.Page
                 isUrgent = "一般";
             }
             string filename = reader["attachment"].ToString().Trim();
+            userName = reader["username"].ToString();
             if (Directory.Exists(Server.MapPath("..\\upfiles\\flowFiles\\" + userName + "\\" + filename)))
             {
                 string[] files = Directory.GetFiles(Server.MapPath("..\\upfiles\\flowFiles\\" + userName + "\\" + filename));

@@ -264,7 +264,7 @@ public partial class Flow_flowauthor : System.Web.UI.Page
                 string newusername = lstEmployee.SelectedValue;
                 string newname = lstEmployee.SelectedItem.Text;
                 string newbranchname = lstBranch.SelectedItem.Text;
-                string hqrelation = Session["username"].ToString() + System.DateTime.Now.ToString("yyyyMMddHHmmss");
+                string hqrelation = lstHq.Items.Count == 0 ? "" : Session["username"].ToString() + System.DateTime.Now.ToString("yyyyMMddHHmmss");
                 string hqType;
                 if (RadioQzHq.Checked)
                 {

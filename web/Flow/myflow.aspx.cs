@@ -56,7 +56,7 @@ public partial class Flow_myflow : System.Web.UI.Page
         string dirpath = "";
         while (reader.Read())
         {
-            dirpath = Server.MapPath("~\\upfiles\\flowFiles\\" + username + "\\" + reader["Attachment"].ToString());
+            dirpath = Server.MapPath("~/upfiles\\flowFiles\\" + username + "\\" + reader["Attachment"].ToString());
         }
         if (System.IO.Directory.Exists(dirpath))
         {

@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.Web;
 using System.Web.Security;
 using System.Web.UI;
@@ -6,19 +7,21 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 
-public partial class sysManage_UpdatePwd : System.Web.UI.Page
+public partial class Flow_authored : System.Web.UI.Page
 {
     protected void Page_Load(object sender, EventArgs e)
     {
         if (Session["UserName"] == null)
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
+            return;
         }
-    }
-    protected void Button2_Click(object sender, EventArgs e)
-    {
-        txtOldPwd.Text = "";
-        txtNewPwd.Text = "";
-        txtAffirm.Text = "";
+        Sqlselete selete = new Sqlselete();
+        DataSet ds = selete.selectAllMyAuthoredFlow(Session["username"].ToString());
+        if (ds.Tables.Count != 0)
+        {
+            GridView1.DataSource = ds.Tables[0];
+            GridView1.DataBind();
+        }
     }
 }
