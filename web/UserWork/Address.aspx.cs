@@ -40,7 +40,7 @@ public partial class UserWork_Address : System.Web.UI.Page
             }
             myconn.Close();
         }
-        Bind();
+        if (!this.IsPostBack) Bind();
     }
     public void Bind()
     {
@@ -172,7 +172,7 @@ public partial class UserWork_Address : System.Web.UI.Page
     protected void GridView1_SelectedIndexChanging(object sender, GridViewSelectEventArgs e)
     {
         string Key = this.GridView1.DataKeys[e.NewSelectedIndex].Value.ToString();
-        Response.Redirect("../Info/Restinfo.aspx?Employeeid="+Key);
+        Response.Redirect("../Info/AllInfo.aspx?Employeeid="+Key);
     }
     protected void GridView1_RowDeleting1(object sender, GridViewDeleteEventArgs e)
     {
@@ -189,6 +189,6 @@ public partial class UserWork_Address : System.Web.UI.Page
     protected void GridView1_RowEditing(object sender, GridViewEditEventArgs e)
     {
         int  Key = Convert.ToInt32(this.GridView1.DataKeys[e.NewEditIndex].Value.ToString());
-        Response.Redirect("AddRest.aspx?Employeeid=" + Key);
+        Response.Redirect("../Info/AddRest.aspx?Employeeid=" + Key);
     }
 }

@@ -53,9 +53,9 @@ public partial class UserWork_MailListC : System.Web.UI.Page
         dr.Read();
         string att = dr["Appurtenance"].ToString();
         string username = Session["UserName"].ToString().ToLower();
-        if (Directory.Exists(Server.MapPath(@"~\upfiles\mailFiles\" + username + "\\" + att + "")))
+        if (Directory.Exists(Server.MapPath("~/upfiles/mailFiles/" + username + "\\" + att + "")))
         {
-            string[] filearr = Directory.GetFiles(Server.MapPath(@"~\upfiles\mailFiles\" + username + "\\" + att + ""));
+            string[] filearr = Directory.GetFiles(Server.MapPath("~/upfiles/mailFiles/" + username + "\\" + att + ""));
             for (int i = 0; i < filearr.Length; i++)
             {
                 if (File.Exists(filearr[i]))

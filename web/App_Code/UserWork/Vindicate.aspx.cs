@@ -35,8 +35,8 @@ public class UserWork_Vindicate : System.Web.UI.Page, System.Web.SessionState.IR
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
             return;
         }
-        Bind();
         if (!IsPostBack) {
+            Bind();
             SqlConnection conn = new SqlConnection(ConfigurationManager.AppSettings["Connection"]);
             conn.Open();
             string userName = Session["UserName"].ToString();

@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
-using DotNet.Utilities;
 
 public partial class UserWork_MyPlan : System.Web.UI.Page
 {

@@ -25,18 +25,18 @@ public partial class UserWork_SendPost : System.Web.UI.Page
         if(!IsPostBack)
         {
             string Employees = Session["UserName"].ToString().ToLower();
-            if(!Directory.Exists(Server.MapPath("~\\upfiles\\mailFiles\\"+Employees+"")))//无当前用户的邮件附件文件夹 创建包括临时文件夹
+            if(!Directory.Exists(Server.MapPath("~/upfiles/mailFiles/"+Employees+"")))//无当前用户的邮件附件文件夹 创建包括临时文件夹
              { 
-                Directory.CreateDirectory(Server.MapPath("~\\upfiles\\mailFiles\\"+Employees+""));                
-                Directory.CreateDirectory(Server.MapPath("~\\upfiles\\mailFiles\\"+Employees+"\\tempFiles"));                
+                Directory.CreateDirectory(Server.MapPath("~/upfiles/mailFiles/"+Employees+""));                
+                Directory.CreateDirectory(Server.MapPath("~/upfiles/mailFiles/"+Employees+"\\tempFiles"));                
             } 
-            else if(!Directory.Exists(Server.MapPath("~\\upfiles\\mailFiles\\"+Employees+"\\tempFiles")))//存在用户文件夹 无临时文件夹
+            else if(!Directory.Exists(Server.MapPath("~/upfiles/mailFiles/"+Employees+"\\tempFiles")))//存在用户文件夹 无临时文件夹
             {
-             Directory.CreateDirectory(Server.MapPath("~\\upfiles\\mailFiles\\"+Employees+"\\tempFiles"));                
+             Directory.CreateDirectory(Server.MapPath("~/upfiles/mailFiles/"+Employees+"\\tempFiles"));                
             }
             else//将临时文件夹中原来的文件删除
             {
-              string[] del = Directory.GetFiles(Server.MapPath("~\\upfiles\\mailFiles\\"+Employees+"\\tempFiles"));
+              string[] del = Directory.GetFiles(Server.MapPath("~/upfiles/mailFiles/"+Employees+"\\tempFiles"));
              for(int i = 0;i<del.Length;i++)
               {
                if(File.Exists(del[i]))
@@ -61,7 +61,7 @@ public partial class UserWork_SendPost : System.Web.UI.Page
            {
               UserNames.Value = data.Tables[0].Rows[i]["Meetname"].ToString();
               txTitle.Value = data.Tables[0].Rows[i]["title"].ToString();
-              DropDownList1.SelectedItem.Text = data.Tables[0].Rows[i]["type"].ToString();
+              DropDownList1.Text = data.Tables[0].Rows[i]["type"].ToString();
               appurtenance = data.Tables[0].Rows[i]["Appurtenance"].ToString();
               txContent.Text = data.Tables[0].Rows[i]["Content"].ToString();
            }
@@ -76,13 +76,13 @@ public partial class UserWork_SendPost : System.Web.UI.Page
            
            txtOtherMan.Value =  names;
            //append file
-           if(Directory.Exists(Server.MapPath("~\\upfiles\\mailFiles\\"+Session["username"].ToString().ToLower()+"\\"+appurtenance+"")))
+           if(Directory.Exists(Server.MapPath("~/upfiles/mailFiles/"+Session["username"].ToString().ToLower()+"\\"+appurtenance+"")))
            {
-              string[] append = Directory.GetFiles(Server.MapPath("~\\upfiles\\mailFiles\\"+Session["username"].ToString().ToLower()+"\\"+appurtenance+""));
+              string[] append = Directory.GetFiles(Server.MapPath("~/upfiles/mailFiles/"+Session["username"].ToString().ToLower()+"\\"+appurtenance+""));
               for(int i = 0;i<append.Length;i++)
               {
-                string[] sArray = append[i].Split('\\');
-                 File.Copy(append[i],Server.MapPath("~\\upfiles\\mailFiles\\"+Session["username"].ToString().ToLower()+"\\tempFiles\\" + sArray[sArray.Length - 1]),true);
+                string[] sArray = append[i].Split('\\', '/');
+                 File.Copy(append[i],Server.MapPath("~/upfiles/mailFiles/"+Session["username"].ToString().ToLower()+"\\tempFiles\\" + sArray[sArray.Length - 1]),true);
               }
            }
             lstAttBind();   
@@ -128,11 +128,11 @@ public partial class UserWork_SendPost : System.Web.UI.Page
                      txContent.Text = Convert.ToString(MyReader1["content"]) + "<BR><BR><FONT Color=#999999>From:" + Convert.ToString(MyReader1["sname"]) + "<BR>To:" + Convert.ToString(MyReader1["mname"]) + "<BR>SendDate:" + Convert.ToString(MyReader1["Pubdate"]) + "<BR>Content:<BR>" +
                       Convert.ToString(MyReader1["content"]) + "</FONT>";
                      string appurtenance1 = Convert.ToString(MyReader1["appurtenance"]);
-                     string[] file = Directory.GetFiles(Server.MapPath("~\\upfiles\\mailFiles\\"+Session["username"].ToString().ToLower()+"\\" + appurtenance1+""));
+                     string[] file = Directory.GetFiles(Server.MapPath("~/upfiles/mailFiles/"+Session["username"].ToString().ToLower()+"\\" + appurtenance1+""));
                      for (int i = 0; i < file.Length; i++)
                      {
-                        string[] sArray = file[i].Split('\\');
-                        File.Copy(file[i],Server.MapPath("~\\upfiles\\mailFiles\\"+Session["username"].ToString().ToLower()+"\\tempFiles\\" + sArray[sArray.Length - 1]),true);
+                        string[] sArray = file[i].Split('\\', '/');
+                        File.Copy(file[i],Server.MapPath("~/upfiles/mailFiles/"+Session["username"].ToString().ToLower()+"\\tempFiles\\" + sArray[sArray.Length - 1]),true);
 
                      }
                      lstAttBind();        
@@ -168,17 +168,17 @@ public partial class UserWork_SendPost : System.Web.UI.Page
            }
          else
          {  
-            FileUpload1.SaveAs(Server.MapPath("~\\upfiles\\mailFiles\\"+Session["username"].ToString().ToLower()+"\\tempFiles\\" + FileUpload1.FileName));  
+            FileUpload1.SaveAs(Server.MapPath("~/upfiles/mailFiles/"+Session["username"].ToString().ToLower()+"\\tempFiles\\" + FileUpload1.FileName));  
             lstAttBind();                    
          }
     }
     protected void lstAttBind()
     {
-        string[] files = Directory.GetFiles(Server.MapPath("~\\upfiles\\mailFiles\\"+Session["username"].ToString().ToLower()+"\\tempFiles"));   
+        string[] files = Directory.GetFiles(Server.MapPath("~/upfiles/mailFiles/"+Session["username"].ToString().ToLower()+"\\tempFiles"));   
         lstAtt.Items.Clear();
         for(int i = 0;i<files.Length;i++)
         {
-            string[] sArray = files[i].Split('\\');
+            string[] sArray = files[i].Split('\\', '/');
             lstAtt.Items.Add(sArray[sArray.Length-1]);
         }  
     }
@@ -200,13 +200,13 @@ public partial class UserWork_SendPost : System.Web.UI.Page
             //附件处理开始
                         DateTime datetime = System.DateTime.Now;
             //时间通过dateTime格式化生成 
-            string sendFiles = Server.MapPath("~\\upfiles\\mailFiles\\"+Session["username"].ToString().ToLower()+"\\"+datetime.ToString("yyyyMMddHHmmss"));
+            string sendFiles = Server.MapPath("~/upfiles/mailFiles/"+Session["username"].ToString().ToLower()+"\\"+datetime.ToString("yyyyMMddHHmmss"));
             
               Directory.CreateDirectory(sendFiles);                  
-            string[] source = Directory.GetFiles(Server.MapPath("~\\upfiles\\mailFiles\\"+Session["username"].ToString().ToLower()+"\\tempFiles"));                    
+            string[] source = Directory.GetFiles(Server.MapPath("~/upfiles/mailFiles/"+Session["username"].ToString().ToLower()+"\\tempFiles"));                    
               for(int i = 0;i<source.Length;i++)  
               {
-                  string[] sArray=source[i].Split('\\');                
+                  string[] sArray=source[i].Split('\\', '/');                
                   File.Copy(source[i],sendFiles+"\\"+sArray[sArray.Length-1],true);        
               }              
              for(int i = 0;i<source.Length;i++)
@@ -248,18 +248,18 @@ public partial class UserWork_SendPost : System.Web.UI.Page
                 //中转目录下建立文件
                 if(Uarray[i].Trim().ToLower()!=Session["UserName"].ToString().Trim().ToLower())
                 {              
-                if(!Directory.Exists(Server.MapPath("~\\upfiles\\mailFiles\\"+Uarray[i].ToLower()+"")))
+                if(!Directory.Exists(Server.MapPath("~/upfiles/mailFiles/"+Uarray[i].ToLower()+"")))
                 {
-                    Directory.CreateDirectory(Server.MapPath("~\\upfiles\\mailFiles\\"+Uarray[i].ToLower()+""));
-                    Directory.CreateDirectory(Server.MapPath("~\\upfiles\\mailFiles\\"+Uarray[i].ToLower()+"\\"+datetime.ToString("yyyyMMddHHmmss")));
+                    Directory.CreateDirectory(Server.MapPath("~/upfiles/mailFiles/"+Uarray[i].ToLower()+""));
+                    Directory.CreateDirectory(Server.MapPath("~/upfiles/mailFiles/"+Uarray[i].ToLower()+"\\"+datetime.ToString("yyyyMMddHHmmss")));
                 }
                 else
                 {
-                     Directory.CreateDirectory(Server.MapPath("~\\upfiles\\mailFiles\\"+Uarray[i].ToLower()+"\\"+datetime.ToString("yyyyMMddHHmmss")));
+                     Directory.CreateDirectory(Server.MapPath("~/upfiles/mailFiles/"+Uarray[i].ToLower()+"\\"+datetime.ToString("yyyyMMddHHmmss")));
                 }
                 for(int k=0;k<lstAtt.Items.Count;k++)
                 {
-                    File.Copy(sendFiles+"\\"+lstAtt.Items[k].Text,Server.MapPath("~\\upfiles\\mailFiles\\"+Uarray[i].ToLower()+"\\"+datetime.ToString("yyyyMMddHHmmss"))+"\\"+lstAtt.Items[k].Text);
+                    File.Copy(sendFiles+"\\"+lstAtt.Items[k].Text,Server.MapPath("~/upfiles/mailFiles/"+Uarray[i].ToLower()+"\\"+datetime.ToString("yyyyMMddHHmmss"))+"\\"+lstAtt.Items[k].Text);
                }
                 }
             }
@@ -290,13 +290,13 @@ public partial class UserWork_SendPost : System.Web.UI.Page
                //保存 的附件处理          
             DateTime datetime = System.DateTime.Now;
             //时间通过dateTime格式化生成 
-            string sendFiles = Server.MapPath("~\\upfiles\\mailFiles\\"+Session["username"].ToString().ToLower()+"\\"+datetime.ToString("yyyyMMddHHmmss"));
+            string sendFiles = Server.MapPath("~/upfiles/mailFiles/"+Session["username"].ToString().ToLower()+"\\"+datetime.ToString("yyyyMMddHHmmss"));
             
               Directory.CreateDirectory(sendFiles);                  
-            string[] source = Directory.GetFiles(Server.MapPath("~\\upfiles\\mailFiles\\"+Session["username"].ToString().ToLower()+"\\tempFiles"));                    
+            string[] source = Directory.GetFiles(Server.MapPath("~/upfiles/mailFiles/"+Session["username"].ToString().ToLower()+"\\tempFiles"));                    
               for(int i = 0;i<source.Length;i++)  
               {
-                  string[] sArray=source[i].Split('\\');                
+                  string[] sArray=source[i].Split('\\', '/');                
                   File.Copy(source[i],sendFiles+"\\"+sArray[sArray.Length-1],true);        
               }              
              for(int i = 0;i<source.Length;i++)
@@ -332,9 +332,9 @@ public partial class UserWork_SendPost : System.Web.UI.Page
     }
     protected void btnAttDel_Click(object sender, EventArgs e)
     {
-        if( File.Exists(Server.MapPath("~\\upfiles\\mailFiles\\"+Session["username"].ToString().ToLower()+"\\tempFiles\\" + lstAtt.SelectedItem.Text.Trim())))
+        if( File.Exists(Server.MapPath("~/upfiles/mailFiles/"+Session["username"].ToString().ToLower()+"\\tempFiles\\" + lstAtt.SelectedItem.Text.Trim())))
         {
-                    File.Delete(Server.MapPath("~\\upfiles\\mailFiles\\"+Session["username"].ToString().ToLower()+"\\tempFiles\\" + lstAtt.SelectedItem.Text.Trim()));
+                    File.Delete(Server.MapPath("~/upfiles/mailFiles/"+Session["username"].ToString().ToLower()+"\\tempFiles\\" + lstAtt.SelectedItem.Text.Trim()));
         }
           lstAttBind();
     }

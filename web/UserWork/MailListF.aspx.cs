@@ -80,9 +80,9 @@ public partial class UserWork_MailListF : System.Web.UI.Page
         {
            string  appurtenance = dsfile.Tables[0].Rows[0]["appurtenance"].ToString().Trim();   
 
-           if(Directory.Exists(Server.MapPath("~\\upfiles\\mailFiles\\"+UserNames+"\\"+appurtenance+"")))
+           if(Directory.Exists(Server.MapPath("~/upfiles/mailFiles/"+UserNames+"\\"+appurtenance+"")))
               {
-                 string[] del = Directory.GetFiles(Server.MapPath("~\\upfiles\\mailFiles\\"+UserNames+"\\"+appurtenance+""));
+                 string[] del = Directory.GetFiles(Server.MapPath("~/upfiles/mailFiles/"+UserNames+"\\"+appurtenance+""));
                  for(int i = 0;i<del.Length;i++)
                   {
                    if(File.Exists(del[i]))

@@ -18,6 +18,7 @@ public partial class UserWork_Check : System.Web.UI.Page
         if (Session["UserName"] == null)
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
+            return;
         }
         MySpan.Visible = false;
         MySpan1.Visible = false;
@@ -51,7 +52,7 @@ public partial class UserWork_Check : System.Web.UI.Page
         if (dr.Read())
         {
 
-            string t = dr["Checkdate"].ToString(); 
+            string t = Convert.ToDateTime(dr["Checkdate"]).ToLongDateString();
            
             if (t == currentdate)
             {
@@ -225,7 +226,7 @@ public partial class UserWork_Check : System.Web.UI.Page
                 SqlDataReader dr2 = scom2.ExecuteReader();
                 if (dr2.Read())//查到的话 说明下班已考勤  否则显示
                 {
-                    string t2 = dr2["Checkdate"].ToString();
+                    string t2 = Convert.ToDateTime(dr2["Checkdate"]).ToLongDateString();
                     if (t2 == currentdate2)
                     {
                         Response.Write("<script>alert('你已完成下班考勤！')</script>");

@@ -82,8 +82,8 @@ public class UserWork_Bottom : System.Web.UI.Page, System.Web.SessionState.IRequ
         DataSet ds = select.selectMailDetailWithSid(sid);
         if (ds.Tables.Count != 0) {
             string appurtenance = ds.Tables[0].Rows[0]["appurtenance"].ToString().Trim();
-            if (Directory.Exists(Server.MapPath("~\\upfiles\\mailFiles\\" + userName + "\\" + appurtenance))) {
-                string[] files = Directory.GetFiles(Server.MapPath("~\\upfiles\\mailFiles\\" + userName + "\\" + appurtenance));
+            if (Directory.Exists(Server.MapPath("~/upfiles/mailFiles/" + userName + "\\" + appurtenance))) {
+                string[] files = Directory.GetFiles(Server.MapPath("~/upfiles/mailFiles/" + userName + "\\" + appurtenance));
                 for (int i = 0; i < files.Length; i++) {
                     if (File.Exists(files[i])) {
                         File.Delete(files[i]);

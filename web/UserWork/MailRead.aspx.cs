@@ -5,7 +5,7 @@ using System.Data;
 using System.Web;
 using System.Web.UI.WebControls;
 
-public partial class MailRead1 : System.Web.UI.Page
+public partial class UserWork_MailRead : System.Web.UI.Page
 {
     public string attShow;
     public string title;
@@ -22,8 +22,9 @@ public partial class MailRead1 : System.Web.UI.Page
         if (Session["UserName"] == null)
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
+            return;
         }
-        string AssistantName = Session["UserName"].ToString();
+        string AssistantName = Session["UserName"].ToString().ToLower();
         string sid = Request.QueryString["sid"].ToString();
         Sqlselete name1 = new Sqlselete();   //使用SQL语句实例化类
         DataSet danwei = name1.selectMailDetailWithSid(sid);//调用类里的函数赋值给DataSet
@@ -33,19 +34,19 @@ public partial class MailRead1 : System.Web.UI.Page
             title = danwei.Tables[0].Rows[ik]["title"].ToString();
             sendname = danwei.Tables[0].Rows[ik]["sendname"].ToString();
             sendnameReply = danwei.Tables[0].Rows[ik]["name"].ToString();
-            meetName = danwei.Tables[0].Rows[ik]["Meetname"].ToString();
+            meetName = danwei.Tables[0].Rows[ik]["Meetname"].ToString().ToLower();
             pubdate = danwei.Tables[0].Rows[ik]["pubdate"].ToString();
             type = danwei.Tables[0].Rows[ik]["type"].ToString();
             att = danwei.Tables[0].Rows[ik]["Appurtenance"].ToString();
             Contents = danwei.Tables[0].Rows[ik]["Content"].ToString();
 
         }
-        if (Directory.Exists(Server.MapPath("~\\upfiles\\mailFiles\\" + meetName + "\\" + att)))
+        if (Directory.Exists(Server.MapPath("~/upfiles/mailFiles/" + meetName + "\\" + att)))
         {
-            string[] filenames = Directory.GetFiles(Server.MapPath("~\\upfiles\\mailFiles\\" + meetName + "\\" + att));
+            string[] filenames = Directory.GetFiles(Server.MapPath("~/upfiles/mailFiles/" + meetName + "\\" + att));
             for (int i = 0; i < filenames.Length; i++)
             {
-                attShow += "<a href=\"../upfiles/" + "mailFiles/" + AssistantName + "/" + att + "\\" + filenames[i].Substring(filenames[i].LastIndexOf("\\") + 1, filenames[i].Length - filenames[i].LastIndexOf("\\") - 1) + "\" target=\"_blank\">" + filenames[i].Substring(filenames[i].LastIndexOf("\\") + 1, filenames[i].Length - filenames[i].LastIndexOf("\\") - 1) + "</a></br>";
+                attShow += "<a href=\"../upfiles/" + "mailFiles/" + AssistantName + "/" + att + "\\" + Path.GetFileName(filenames[i]) + "\" target=\"_blank\">" + Path.GetFileName(filenames[i]) + "</a></br>";
             }
         }
 

@@ -8,7 +8,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 
 
-public partial class MailRead1 : System.Web.UI.Page
+public partial class UserWork_MailReadF : System.Web.UI.Page
 {
     protected void Page_Load(object sender, EventArgs e)
     {
@@ -17,7 +17,7 @@ public partial class MailRead1 : System.Web.UI.Page
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
             return;
         }
-        string username = Session["username"].ToString();
+        string username = Session["username"].ToString().ToLower();
         string sid = Request.QueryString["sid"].ToString();
         Sqlselete Dsql = new Sqlselete();
         DataSet mymeeting = Dsql.selectSendMailWithSid(sid);
@@ -40,12 +40,12 @@ public partial class MailRead1 : System.Web.UI.Page
             nameList += receiveName.Tables[0].Rows[i]["Name"].ToString() + ";";
         }
 
-        if (System.IO.Directory.Exists(Server.MapPath(@"~\upfiles\mailFiles\" + username + @"\" + att)))
+        if (System.IO.Directory.Exists(Server.MapPath("~/upfiles/mailFiles/" + username + @"\" + att)))
         {
-            string[] files = System.IO.Directory.GetFiles(this.Server.MapPath(@"~\upfiles\mailFiles\" + username + @"\" + att));
+            string[] files = System.IO.Directory.GetFiles(this.Server.MapPath("~/upfiles/mailFiles/" + username + @"\" + att));
             for (int i = 0; i < files.Length; i++)
             {
-                attShow += @"<a href=""../upfiles/mailFiles/" + username + @"/" + att + @"\" + files[i].Substring(files[i].LastIndexOf("\\") + 1, files[i].Length - files[i].LastIndexOf("\\") - 1) + @""" target=""_blank"">" + files[i].Substring(files[i].LastIndexOf("\\") + 1, files[i].Length - files[i].LastIndexOf("\\") - 1) + "</a></br>";
+                attShow += @"<a href=""../upfiles/mailFiles/" + username + @"/" + att + @"\" + System.IO.Path.GetFileName(files[i]) + @""" target=""_blank"">" + System.IO.Path.GetFileName(files[i]) + "</a></br>";
             }
         }
     }

@@ -10,7 +10,7 @@ using System.Data.SqlClient;
 using System.IO;
 
 
-public class MailRead1 : System.Web.UI.Page
+public class UserWork_MailReadC : System.Web.UI.Page
 {
     public string Meetname; //会议室
     public string username;//来自
@@ -37,7 +37,7 @@ public class MailRead1 : System.Web.UI.Page
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
             return;
         }
-        string name = Session["username"].ToString();
+        string name = Session["username"].ToString().ToLower();
         string sid = Request.QueryString["sid"].ToString();
         Sqlselete isqlse = new Sqlselete();
         #region
@@ -64,18 +64,18 @@ public class MailRead1 : System.Web.UI.Page
 
         }
         //添加附件代码
-        if (Directory.Exists(Server.MapPath(@"~\upfiles\mailFiles\" + name + "\\" + att + "")))
+        if (Directory.Exists(Server.MapPath("~/upfiles/mailFiles/" + name + "\\" + att + "")))
         {
-            string[] filearr = Directory.GetFiles(Server.MapPath(@"~\upfiles\mailFiles\" + name + "\\" + att + ""));
+            string[] filearr = Directory.GetFiles(Server.MapPath("~/upfiles/mailFiles/" + name + "\\" + att + ""));
             for (int j = 0; j < filearr.Length; j++)
             {
-                attShow = attShow + "<a href=\"../upfiles/mailFiles/" + name + "/" + att + "\\" + filearr[j].Substring(filearr[j].LastIndexOf(@"\") + 1, filearr[j].Length - filearr[j].LastIndexOf(@"\") - 1) + "\" target=\"_blank\">" + filearr[j].Substring(filearr[j].LastIndexOf(@"\") + 1, filearr[j].Length - filearr[j].LastIndexOf(@"\") - 1) + "</a></br>";
+                attShow = attShow + "<a href=\"../upfiles/mailFiles/" + name + "/" + att + "\\" + Path.GetFileName(filearr[j]) + "\" target=\"_blank\">" + Path.GetFileName(filearr[j]) + "</a></br>";
             }
 
         }
     }
     protected void btnSend_Click(object sender, EventArgs e)
     {
-        Response.Redirect("sendPost.aspx?sid=" + Request.QueryString["sid"].ToString() + "&mt=21");
+        Response.Redirect("SendPost.aspx?sid=" + Request.QueryString["sid"].ToString() + "&mt=21");
     }
 }
