@@ -7,7 +7,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using DAL;
-using Model;
 using MyBind;
 using DotNetTextBox;
 
@@ -39,7 +38,7 @@ public partial class Communicate_TopicView : System.Web.UI.Page
             {
                 string master = Bind.selectBBSMaster(Session["secId"].ToString());
 
-                if (master.ToLower() == userName.ToLower() || userName.ToLower() == "admin")
+                if ((master ?? "").ToLower() == userName.ToLower() || userName.ToLower() == "admin")
                 {
                     btnDelTopic.Visible = true;
 
@@ -114,7 +113,7 @@ public partial class Communicate_TopicView : System.Web.UI.Page
             mcli.userId = int.Parse(tool.SelectEmpByUserName(userName));
             mcli.title = txTitle.Value.Trim();
             mcli.replyTime = DateTime.Now;
-            mcli.content = WebEditor1.Text.Replace("'", "''");
+            mcli.content = WebEditor1.Text;
 
             int n = cli.Add(mcli);
 

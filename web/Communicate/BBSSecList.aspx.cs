@@ -8,7 +8,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using DAL;
 using MyBind;
-using Model;
 
 public partial class Communicate_BBSSecMangr : System.Web.UI.Page
 {
@@ -58,7 +57,8 @@ public partial class Communicate_BBSSecMangr : System.Web.UI.Page
             {
                 string str = "javascript:return confirm('确定删除吗？')";
                 ((LinkButton)e.Row.Cells[4].Controls[0]).Attributes.Add("onClick", str);
-                string id = GridView1.DataKeys[e.Row.RowIndex].Value.ToString();
+                // Mono fills DataKeys only after RowCreated while binding: read the key from the data item then.
+                string id = (e.Row.DataItem != null ? DataBinder.Eval(e.Row.DataItem, "id") : GridView1.DataKeys[e.Row.RowIndex].Value).ToString();
                 string mst = getSecMst(id);
                 ((Label)e.Row.Cells[3].FindControl("lblSecMst")).Text = mst;
                 string url = "BBSSecAddMst.aspx?secId=" + id;

@@ -8,7 +8,6 @@ using System.Web.UI.WebControls.WebParts;
 
 using DAL;
 using MyBind;
-using Model;
 
 public partial class Communicate_BBSAddCata : System.Web.UI.Page
 {

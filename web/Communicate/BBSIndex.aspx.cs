@@ -99,7 +99,8 @@ public partial class Communicate_bbs : System.Web.UI.Page
         {
             if ((e.Row.RowType == DataControlRowType.DataRow))
             {
-                string sectionId = ((GridView)sender).DataKeys[e.Row.RowIndex].Value.ToString();
+                // Mono fills DataKeys only after RowCreated while binding: read the key from the data item then.
+                string sectionId = (e.Row.DataItem != null ? DataBinder.Eval(e.Row.DataItem, "id") : ((GridView)sender).DataKeys[e.Row.RowIndex].Value).ToString();
                 ((LinkButton)e.Row.FindControl("lblSec")).PostBackUrl = "BBSListView.aspx?secId=" + sectionId;
             }
         }

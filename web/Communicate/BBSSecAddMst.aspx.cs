@@ -7,7 +7,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using DAL;
-using Model;
 using MyBind;
 
 public partial class Communicate_BBSSecAddMst : System.Web.UI.Page

@@ -74,7 +74,7 @@ public class Communicate_BBSAddTopic : System.Web.UI.Page
 			Model.bbsTopic mod = new Model.bbsTopic();
 
 			mod.title = txTitle.Value.Trim();
-			mod.content = WebEditor1.Text.Replace("'","''");
+			mod.content = WebEditor1.Text;
 
 			string userName = Session["UserName"].ToString();
 			//获取用户ID
@@ -125,7 +125,7 @@ public class Communicate_BBSAddTopic : System.Web.UI.Page
 			//将编辑器中的信息添加到相应字段中
 			mod.id = tpcId;
 			mod.title = txTitle.Value;
-			mod.content = WebEditor1.Text.Replace("'","''");
+			mod.content = WebEditor1.Text;
 			int updateResult = dal.UpdateNoReply(mod);
 			
 			DAL.bbsTAttachment dalAtt = new DAL.bbsTAttachment();
