@@ -53,7 +53,7 @@ public class Info_attendence : System.Web.UI.Page
             string xqxq;
             DateTime d = DateTime.Now;
             int year = d.Year;
-           xqxq  = year.ToString() + "年" + DateTime.Now.Month.ToString() + "月";
+           xqxq  = year.ToString() + "年" + DateTime.Now.Month.ToString("00") + "月";
            string branch = "%";
             Bind(xqxq, branch);
             lstAttendenceBind();
@@ -91,7 +91,7 @@ public class Info_attendence : System.Web.UI.Page
                 DateTime checktime = Convert.ToDateTime(objDS.Tables[0].Rows[i]["checkdate"]);
                 string checkdate;
                 int year = checktime.Year;
-                checkdate = year.ToString() + "年" + checktime.Month.ToString() + "月";
+                checkdate = year.ToString() + "年" + checktime.Month.ToString("00") + "月";
                 //检查是否存在这个月份，月份不重复
                 int sames = 0;
                 for (int j = 0; j < this.lstMonth.Items.Count; j++)

@@ -54,7 +54,8 @@ public class Info_importRest : System.Web.UI.Page
                 string url = Server.MapPath("~/Info/" + FileUpload1.FileName);
                 FileUpload1.SaveAs(url);
                 string str = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source='" + url + "';Extended Properties='Excel 8.0;HDR=YES'";
-                //把Excel作为一个数据库连接
+                //把Excel作为一个数据库连接（Jet 只在 Windows 上有；Mono 的 OleDbConnection 构造即抛出，其终结器再抛出会结束整个进程，故不构造）
+                if (Type.GetType("Mono.Runtime") != null) { Response.Write("<script>alert('请检查数据格式！')</script>"); return; }
                 OleDbConnection oleCon = new OleDbConnection(str);
                 string strcom = "select * from [sheet1$]";
                 OleDbDataAdapter oleda = new OleDbDataAdapter(strcom, oleCon);

@@ -60,9 +60,9 @@ public class Info_RestBranch : System.Web.UI.Page
                 //将“全部”插入下拉框
                 DropDownList1.Items.Insert(0, "全部");
                 myConnection.Close();
+                Bind();
             }
         }
-        Bind();
     }
     public void Bind()
     {
