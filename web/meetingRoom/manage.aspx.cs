@@ -61,6 +61,7 @@ public partial class meetingRoom_manage : System.Web.UI.Page
         if (b == true)
         {
             ClientScript.RegisterStartupScript(GetType(), "fs", "<script>alert('增加成功！')</script>");
+            Bind();
         }
         else
         {

@@ -15,7 +15,7 @@ public partial class meetingRoom_pic : System.Web.UI.Page
     protected void Page_Load(object sender, EventArgs e)
     {
         string whichMeetingroom = Request.QueryString["whichMeetingroom"].ToString();
-        System.Drawing.Image img = System.Drawing.Image.FromFile(Server.MapPath("~\\images\\showMeetingroom.jpg"));
+        System.Drawing.Image img = System.Drawing.Image.FromFile(Server.MapPath("~/images/showMeetingroom.jpg"));
         Graphics g = System.Drawing.Graphics.FromImage(img);
 
         Font fontDraw = new Font("宋体", 16);

@@ -14,7 +14,7 @@ public partial class car_pic : System.Web.UI.Page
     protected void Page_Load(object sender, EventArgs e)
     {
         string whichCar = Request.QueryString["whichCar"].ToString();
-        System.Drawing.Image image = System.Drawing.Image.FromFile(Server.MapPath("~\\images\\showCar.jpg"));
+        System.Drawing.Image image = System.Drawing.Image.FromFile(Server.MapPath("~/images/showCar.jpg"));
         Graphics gs = Graphics.FromImage(image);
         Font font = new Font("宋体", 16);
         DateTime time = DateTime.Now;
