@@ -5,10 +5,9 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using vwOffALib;
 using System.Data.OleDb;
 
-public class query_upsalary : System.Web.UI.Page
+public class query_upothers : System.Web.UI.Page
 {
     protected DropDownList listFilename;
     protected Button btnDel;
@@ -119,7 +118,7 @@ public class query_upsalary : System.Web.UI.Page
             {
                 string[] temparr, temparr2;
 
-                temparr = st.Split('\\');
+                temparr = st.Split('\\', '/');
                 string temp = temparr[temparr.Length - 1];
                 temparr2 = temp.Split('.');
                 listFilename.Items.Add(temparr2[0]);

@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Data.OleDb;
-using vwOffALib;
 
 public class query_others : System.Web.UI.Page
 {
@@ -37,7 +36,7 @@ public class query_others : System.Web.UI.Page
             {
                 string[] temparr,temparr2;
                
-                temparr = st.Split('\\');
+                temparr = st.Split('\\', '/');
                 string temp = temparr[temparr.Length-1];
                 temparr2 = temp.Split('.');
                 listFilename.Items.Add(temparr2[0]);
@@ -56,16 +55,15 @@ public class query_others : System.Web.UI.Page
         string strCon = "Provider=Microsoft.Jet.OLEDB.4.0;" +
           "Data Source=" + Server.MapPath("..\\upfiles\\othQuery\\" + filename) + ";" +
           "Extended Properties=Excel 8.0;";
-        OleDbConnection objConn = new OleDbConnection(strCon);
         string strSQL = "select * from [sheet1$] where 身份证号=?";
-        OleDbDataAdapter objCmd = new OleDbDataAdapter(strSQL, strCon);
-        objCmd.SelectCommand.Parameters.AddWithValue("?", NO ?? "");
         DataSet ds = new DataSet();
 
         #endregion
 
         try
         {
+            OleDbDataAdapter objCmd = new OleDbDataAdapter(strSQL, strCon);
+            objCmd.SelectCommand.Parameters.AddWithValue("?", NO ?? "");
             objCmd.Fill(ds);
             GridView1.DataSource = ds.Tables[0];
             GridView1.DataBind();

@@ -123,9 +123,9 @@ public partial class query_upsalary : System.Web.UI.Page
             string[] filenames = Directory.GetFiles(Server.MapPath("..\\upfiles\\slrQuery")); //获得文件列表
             foreach (string filename in filenames)
             {
-                // Keeps only the part after the last backslash, so the list holds bare names that
+                // Keeps only the part after the last separator, so the list holds bare names that
                 // btnDel maps back into the same folder.
-                string[] filenames1 = filename.Split('\\');
+                string[] filenames1 = filename.Split('\\', '/');
                 listFilename.Items.Add(filenames1[filenames1.Length - 1]);
             }
         }
