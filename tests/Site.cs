@@ -18,10 +18,16 @@ public class SiteCollection : ICollectionFixture<Site> { }
 /// </summary>
 public sealed class Site : IDisposable
 {
-    public readonly string Root, Dir, Web, DbFile, BaseUrl;
+    public string Root, Dir, Web, DbFile, BaseUrl;
     readonly List<Process> procs = new();
 
     public Site()
+    {
+        try { Boot(); }
+        catch { Dispose(); throw; }
+    }
+
+    void Boot()
     {
         Root = Path.GetDirectoryName(Path.GetDirectoryName(SourceFile()));
         Dir = Directory.CreateTempSubdirectory("oa-site-").FullName;
@@ -64,10 +70,12 @@ http {{
         Start("nginx", "nginx", $"-p {Dir} -c {Dir}/nginx.conf -g \"daemon off;\"", null);
         BaseUrl = $"http://127.0.0.1:{port}/";
         var until = DateTime.Now.AddMinutes(3);
+        string last = "";
         while (true)
         {
-            try { if (new Browser(this).Get("Login.aspx").Status == 200) break; } catch (HttpRequestException) { }
-            if (DateTime.Now > until) throw new Exception("the site did not start; logs in " + Dir);
+            try { var page = new Browser(this).Get("Login.aspx"); if (page.Status == 200) break; last = page.Text; }
+            catch (HttpRequestException e) { last = e.Message; }
+            if (DateTime.Now > until) throw new Exception("the site did not start; logs in " + Dir + ": " + last);
             Thread.Sleep(500);
         }
     }
