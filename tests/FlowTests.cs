@@ -48,6 +48,7 @@ public class FlowTests
         var p = Author(h, id);
         Assert.Contains("流程甲1正文", p.Text);
         Assert.Contains("fj1.txt", p.Text);
+        Assert.DoesNotContain(site.Web, p.Html);
         p = h.Post(p, button: "btnAddHq");
         p = h.Post(p, new() { ["lstBranchHq"] = "03" }, target: "lstBranchHq");
         p = h.Post(p, new() { ["lstEmployeeHq"] = "fl1c", ["hqType"] = "RadioQzHq" }, button: "btnHqAdd");

@@ -94,7 +94,7 @@ public partial class Flow_flowauthor : System.Web.UI.Page
             {
                 if (files[j] != "")
                 {
-                    att = att + files[j].Substring(files[j].LastIndexOf("\\") + 1, files[j].Length - files[j].LastIndexOf("\\") - 1) + " <a href=\\upfiles\\flowFiles\\" + username + "\\" + filename + "\\" + files[j].Substring(files[j].LastIndexOf("\\") + 1, files[j].Length - files[j].LastIndexOf("\\") - 1) + " >下载</a> <br/>";
+                    att = att + Path.GetFileName(files[j]) + " <a href=\\upfiles\\flowFiles\\" + username + "\\" + filename + "\\" + Path.GetFileName(files[j]) + " >下载</a> <br/>";
                 }
                 
             }

@@ -96,7 +96,7 @@ public partial class Flow_flowdetails : System.Web.UI.Page
                 {
                     if (spath[i] != "")
                     {
-                        this.att = this.att + spath[i].Substring(spath[i].LastIndexOf("\\") + 1, spath[i].Length - spath[i].LastIndexOf("\\") - 1) + " <a href=..\\upfiles\\flowFiles\\" + sendname + "\\" + attachment + "\\" + spath[i].Substring(spath[i].LastIndexOf("\\") + 1, spath[i].Length - spath[i].LastIndexOf("\\") - 1) + " >下载</a> <br/>";
+                        this.att = this.att + System.IO.Path.GetFileName(spath[i]) + " <a href=..\\upfiles\\flowFiles\\" + sendname + "\\" + attachment + "\\" + System.IO.Path.GetFileName(spath[i]) + " >下载</a> <br/>";
                     }
                 }
             }
