@@ -133,7 +133,8 @@ public class PowerInfoTests
         var b = Admin();
         var first = b.Get("Info/RestBranch.aspx");
         var second = b.Post(first, target: "GridView1", argument: "Page$2");
-        Assert.Contains(names, n => second.Text.Contains(n) && !first.Text.Contains(n));
+        var users = ((string)site.Scalar("select group_concat(username, ',') from Employee")).Split(',');
+        Assert.Contains(users, n => second.Text.Contains(" " + n + " ") && !first.Text.Contains(" " + n + " "));
     }
 
     [Fact]
