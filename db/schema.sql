@@ -430,14 +430,16 @@ CREATE TABLE WorkLog (
     WorkInfo nvarchar(500)
 )
 GO
+-- The forum's data classes return 1 when an insert yields no id, and its pages read an id of 1
+-- as a failure: forum ids start at 2.
 CREATE TABLE bbsCatalog (
-    id int IDENTITY(1,1) PRIMARY KEY,
+    id int IDENTITY(2,1) PRIMARY KEY,
     name nvarchar(50),
     depict nvarchar(200)
 )
 GO
 CREATE TABLE bbsSection (
-    id int IDENTITY(1,1) PRIMARY KEY,
+    id int IDENTITY(2,1) PRIMARY KEY,
     name nvarchar(50),
     clickCount int DEFAULT 0,
     topicCount int DEFAULT 0,
@@ -446,13 +448,13 @@ CREATE TABLE bbsSection (
 )
 GO
 CREATE TABLE bbsSecMaster (
-    id int IDENTITY(1,1) PRIMARY KEY,
+    id int IDENTITY(2,1) PRIMARY KEY,
     userId int,
     secId int
 )
 GO
 CREATE TABLE bbsTopic (
-    id int IDENTITY(1,1) PRIMARY KEY,
+    id int IDENTITY(2,1) PRIMARY KEY,
     userId int,
     secId int,
     title nvarchar(200),
@@ -468,7 +470,7 @@ CREATE TABLE bbsTopic (
 )
 GO
 CREATE TABLE bbsReply (
-    id int IDENTITY(1,1) PRIMARY KEY,
+    id int IDENTITY(2,1) PRIMARY KEY,
     tpcId int,
     userId int,
     title nvarchar(200),
@@ -477,13 +479,13 @@ CREATE TABLE bbsReply (
 )
 GO
 CREATE TABLE bbsTAttachment (
-    id int IDENTITY(1,1) PRIMARY KEY,
+    id int IDENTITY(2,1) PRIMARY KEY,
     tpcId int,
     fileUrl nvarchar(200)
 )
 GO
 CREATE TABLE bbsRAttachment (
-    id int IDENTITY(1,1) PRIMARY KEY,
+    id int IDENTITY(2,1) PRIMARY KEY,
     rpyId int,
     fileUrl nvarchar(200)
 )

@@ -85,7 +85,7 @@ public class ForumTests
         Assert.DoesNotContain("版甲10", b.Post(list, new() { ["DropDownList1"] = other.ToString() }, target: "DropDownList1").Text);
         p = Cross(b, list, "BBSSecAddMst.aspx?secId=" + s);
         Assert.Contains("版甲10", p.Text);
-        b.Post(p, Img("ImageButton1", new() { ["txtOtherMan"] = "姓名bbsm10" }));
+        Assert.Contains("保存成功", b.Post(p, Img("ImageButton1", new() { ["txtOtherMan"] = "姓名bbsm10" })).Alerts);
         list = b.Get("Communicate/BBSSecList.aspx");
         Assert.Matches("(?s)版甲10.*姓名bbsm10;", list.Text);
         p = b.Post(list, target: "GridView1", argument: Row(list, "版甲10", "Edit"));
@@ -116,6 +116,7 @@ public class ForumTests
         Assert.Contains("it's <b>主体10</b>", v.Html);
         v = u.Post(v, new() { ["txTitle"] = "回10", ["WebEditor1"] = "回复'体10" }, button: "Submit1");
         Assert.Contains("回复'体10</span>", v.Html);
+        Assert.Contains("保存成功", v.Alerts);
         Assert.Single(Regex.Matches(v.Text, "主体10"));
         Assert.Matches("(?s)题10.*1/1.*姓名bbsu10", u.Get("Communicate/BBSListView.aspx").Text);
         v = u.Get("Communicate/TopicView.aspx?topId=" + t);
