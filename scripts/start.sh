@@ -27,6 +27,7 @@ error_log $run/nginx/error.log;
 events { worker_connections 256; }
 http {
     access_log off;
+    charset utf-8;
     client_max_body_size 20m;
     client_body_temp_path $run/nginx;
     fastcgi_temp_path $run/nginx;

@@ -15,6 +15,7 @@ public class SignInTests
         var b = site.Browser();
         var page = b.Login("SIGN1", "123");
         Assert.EndsWith("/Default.aspx", page.Url);
+        Assert.Equal("utf-8", page.Charset);
         Assert.Contains("Main/top.aspx", page.Html);
         Assert.Contains("Main/left.aspx", page.Html);
         Assert.Contains("Main/main.aspx", page.Html);

@@ -52,6 +52,7 @@ error_log {Dir}/nginx-error.log;
 events {{ worker_connections 256; }}
 http {{
     access_log off;
+    charset utf-8;
     client_max_body_size 20m;
     client_body_temp_path {Dir};
     fastcgi_temp_path {Dir};
@@ -207,19 +208,19 @@ public sealed class Browser
         using var response = http.Send(request);
         var bytes = response.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
         return new Page(response.RequestMessage.RequestUri.ToString(), (int)response.StatusCode,
-            Encoding.UTF8.GetString(bytes), bytes, response.Content.Headers.ContentType?.MediaType);
+            Encoding.UTF8.GetString(bytes), bytes, response.Content.Headers.ContentType?.MediaType, response.Content.Headers.ContentType?.CharSet);
     }
 }
 
 public sealed class Page
 {
-    public readonly string Url, Html, ContentType;
+    public readonly string Url, Html, ContentType, Charset;
     public readonly int Status;
     public readonly byte[] Bytes;
 
-    public Page(string url, int status, string html, byte[] bytes, string contentType)
+    public Page(string url, int status, string html, byte[] bytes, string contentType, string charset = null)
     {
-        Url = url; Status = status; Html = html; Bytes = bytes; ContentType = contentType;
+        Url = url; Status = status; Html = html; Bytes = bytes; ContentType = contentType; Charset = charset;
     }
 
     /// <summary>The page's text without tags, entities decoded.</summary>
