@@ -79,6 +79,20 @@ public class SignInTests
     }
 
     [Fact]
+    public void PresenceTimerDropsStaleUsersAndRefreshesMine()
+    {
+        site.AddUser("tick1");
+        site.AddUser("ghost1");
+        var b = site.Browser();
+        b.Login("tick1", "123");
+        site.Exec("update online set updatetime='2026-01-01 08:00:00.000' where username='tick1'");
+        site.Exec("insert into online (username, loginTime, updatetime) values ('ghost1', '2026-01-01 08:00:00.000', '2026-01-01 08:00:00.000')");
+        b.Post(b.Get("Main/top.aspx"), target: "Timer1");
+        Assert.Equal(0L, site.Scalar("select count(*) from online where username='ghost1'"));
+        Assert.StartsWith(DateTime.Now.ToString("yyyy-MM-dd"), (string)site.Scalar("select updatetime from online where username='tick1'"));
+    }
+
+    [Fact]
     public void SignOutEndsTheSession()
     {
         var b = site.Browser();
