@@ -303,6 +303,21 @@ public class SqlUpdate
         return true;
     }
 
+    //修改本人密码：原密码不符时不改，返回 false
+    public bool updatePassword(string username, string oldPassword, string newPassword)
+    {
+        SqlConnection con = new SqlConnection(ConfigurationManager.AppSettings["Connection"]);
+        con.Open();
+        string sql = "update employee set password=@newpassword where password=@oldpassword and username=@username";
+        SqlCommand cmd = new SqlCommand(sql, con);
+        AddParam(cmd, "@newpassword", newPassword);
+        AddParam(cmd, "@oldpassword", oldPassword);
+        AddParam(cmd, "@username", username);
+        bool changed = cmd.ExecuteNonQuery() > 0;
+        con.Close();
+        return changed;
+    }
+
     //重置员工密码
     public bool updateClearPwd(int empID)
     {

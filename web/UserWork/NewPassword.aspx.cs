@@ -1,12 +1,10 @@
 using System;
-using System.Configuration;
 using System.Web;
 using System.Web.Security;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using System.Data.SqlClient;
 
 public partial class UserWork_NewPassword : System.Web.UI.Page
 {
@@ -26,14 +24,8 @@ public partial class UserWork_NewPassword : System.Web.UI.Page
                 Response.Write("<script>alert('请填写正确资料')</script>");
                 return;
             }
-            SqlConnection mycon = new SqlConnection(ConfigurationManager.AppSettings["Connection"]);
-            mycon.Open();
-            string sql = "update employee set password=@newpassword where password=@oldpassword and username=@username";
-            SqlCommand cmd = new SqlCommand(sql, mycon);
-            cmd.Parameters.AddWithValue("@newpassword", TextBox2.Text);
-            cmd.Parameters.AddWithValue("@oldpassword", TextBox1.Text);
-            cmd.Parameters.AddWithValue("@username", Session["UserName"].ToString());
-            if (cmd.ExecuteNonQuery() > 0)
+            SqlUpdate update = new SqlUpdate();
+            if (update.updatePassword(Session["UserName"].ToString(), TextBox1.Text, TextBox2.Text))
             {
                 Response.Write("<script>alert('修改成功！');</script>");
             }
@@ -41,7 +33,6 @@ public partial class UserWork_NewPassword : System.Web.UI.Page
             {
                 Response.Write("<script>alert('请填写正确资料')</script>");
             }
-            mycon.Close();
         }
         else
         {

@@ -10,7 +10,7 @@ namespace DBUtility
     /// </summary>
     public static class DBAccess
     {
-        private static SqlConnection Open()
+        internal static SqlConnection Open()
         {
             SqlConnection conn = new SqlConnection(ConfigurationManager.AppSettings["Connection"]);
             conn.Open();

@@ -1,26 +1,19 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
-using System.Configuration;
+using DBUtility;
 
 namespace NS_DBOP
 {
     /// <summary>
-    /// 数据操作类: the data helper the news pages call, on the "Connection" setting.
+    /// 数据操作类: the data helper the news pages call, on DBAccess's connection.
     /// </summary>
     public class DBoperate
     {
-        private SqlConnection Open()
-        {
-            SqlConnection conn = new SqlConnection(ConfigurationManager.AppSettings["Connection"]);
-            conn.Open();
-            return conn;
-        }
-
         /// <summary>The first value of the result; values are bound to @p0, @p1...</summary>
         public object ExecuteScalar(string sql, params object[] values)
         {
-            using (SqlConnection conn = Open())
+            using (SqlConnection conn = DBAccess.Open())
             {
                 SqlCommand cmd = new SqlCommand(sql, conn);
                 for (int i = 0; i < values.Length; i++)
@@ -31,16 +24,13 @@ namespace NS_DBOP
 
         public int ExecuteUpdate(string sql)
         {
-            using (SqlConnection conn = Open())
-            {
-                return new SqlCommand(sql, conn).ExecuteNonQuery();
-            }
+            return DBAccess.ExecuteSql(sql);
         }
 
         /// <summary>Rows from start on, at most max of them (0: all), in a table named tableName.</summary>
         public DataSet ExecuteQuery(string sql, int start, int max, string tableName)
         {
-            using (SqlConnection conn = Open())
+            using (SqlConnection conn = DBAccess.Open())
             {
                 DataSet ds = new DataSet();
                 new SqlDataAdapter(sql, conn).Fill(ds, start, max, tableName);
