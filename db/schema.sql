@@ -148,6 +148,13 @@ CREATE TABLE Grouping (
     username nvarchar(50)
 )
 GO
+-- A contact's id is its owner's UserInfo id, as in Calendar: CalendarManage/MyMessage lists
+-- AddressList by id, while UserWork/InfoPub fills every other column and names the owner by UserName.
+CREATE FUNCTION dbo.UserInfoID (@UserName nvarchar(50)) RETURNS int
+AS BEGIN
+    RETURN (SELECT id FROM UserInfo WHERE UserName = @UserName)
+END
+GO
 CREATE TABLE AddressList (
     sid int IDENTITY(1,1) PRIMARY KEY,
     Name nvarchar(50), Sex nvarchar(10), Marry nvarchar(10), Birthday nvarchar(50),
@@ -158,7 +165,8 @@ CREATE TABLE AddressList (
     Mobile nvarchar(50), QQ nvarchar(50), Msn nvarchar(100), Intro ntext,
     UserName nvarchar(50),
     AddTime datetime,
-    Groupingid int
+    Groupingid int,
+    id AS dbo.UserInfoID(UserName)
 )
 GO
 CREATE TABLE Notepaper (

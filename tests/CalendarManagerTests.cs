@@ -143,6 +143,19 @@ public class CalendarManagerTests
     }
 
     [Fact]
+    public void MyContactsAddedInTheAddressBookAreListed()
+    {
+        var b = As("calm1");
+        site.Exec("insert into UserInfo (id, UserName, password) values (6103, 'calm1', '123')");
+        site.Exec("insert into Grouping (Type, username) values ('同事', 'calm1')");
+        var gid = site.Scalar("select groupingid from Grouping where username='calm1'").ToString();
+        Assert.Contains("添加成功！！", b.Post(b.Get("UserWork/InfoPub.aspx"), new() { ["Name"] = "李四", ["Consort"] = gid, ["Mobile"] = "13700000003" }, button: "Submit1").Alerts);
+        var p = b.Get("CalendarManage/MyMessage.aspx");
+        Assert.Contains("13700000003", p.Text);
+        Assert.Contains("共有1位联系人", p.Text);
+    }
+
+    [Fact]
     public void ReportIsWrittenAndListedUnderItsType()
     {
         var b = As("calr1");

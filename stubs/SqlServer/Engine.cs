@@ -41,6 +41,25 @@ sealed class Engine
         conn.CreateFunction("tds_datediff", (string u, object a, object b) => Dt.Diff(u, a, b));
         Exec("PRAGMA journal_mode=WAL; PRAGMA synchronous=NORMAL;");
         LoadSchema();
+        if (Query("SELECT 1 FROM sqlite_master WHERE name='tds_functions'").Count > 0)
+            foreach (var f in Query("SELECT name, params, body FROM tds_functions")) Define((string)f[0], (string)f[1], (string)f[2]);
+    }
+
+    // CREATE FUNCTION name (@p type, ...) RETURNS type AS BEGIN RETURN expr END, alone in its batch:
+    // a scalar function, kept in tds_functions and run as "SELECT expr" with its arguments bound.
+    static readonly Regex Function = new(@"^(?:\s*--[^\n]*)*\s*CREATE\s+FUNCTION\s+(?:\[?\w+\]?\.)*\[?(\w+)\]?\s*\((.*?)\)\s*RETURNS\s+\w+(?:\s*\([^)]*\))?\s*(?:AS\s+)?BEGIN\s+RETURN\s+(.*?);?\s*END\s*;?\s*$",
+        RegexOptions.IgnoreCase | RegexOptions.Singleline);
+
+    void Define(string name, string prms, string body)
+    {
+        var names = Regex.Matches(prms, @"@\w+").Select(m => m.Value.ToLowerInvariant()).ToArray();
+        string sql = Translator.Translate(Lexer.Lex("SELECT " + body), new Ctx { Tables = tables });
+        conn.CreateFunction(name, (object[] a) =>
+        {
+            var p = new Dictionary<string, object>();
+            for (int i = 0; i < names.Length; i++) p[names[i]] = i < a.Length && a[i] is not DBNull ? a[i] : null;
+            return Step(sql, p).Rows is [var r, ..] ? r[0] : null;
+        }, true);
     }
 
     object ObjectId(string n) => n != null && tables.ContainsKey(n.Split('.')[^1].Trim('[', ']')) ? 1L : null;
@@ -72,7 +91,7 @@ sealed class Engine
     void LoadSchema()
     {
         tables.Clear();
-        foreach (var t in Query("SELECT name, sql FROM sqlite_master WHERE type='table' AND name NOT LIKE 'sqlite%'"))
+        foreach (var t in Query("SELECT name, sql FROM sqlite_master WHERE type='table' AND name NOT LIKE 'sqlite%' AND name <> 'tds_functions'"))
         {
             var tb = new Table { Name = (string)t[0] };
             bool auto = ((string)t[1]).Contains("AUTOINCREMENT", StringComparison.OrdinalIgnoreCase);
@@ -100,6 +119,21 @@ sealed class Engine
         var res = new List<Res>();
         lock (this)
         {
+            if (Function.Match(text) is { Success: true } fm)
+            {
+                try
+                {
+                    Exec("CREATE TABLE IF NOT EXISTS tds_functions (name TEXT PRIMARY KEY, params TEXT, body TEXT)");
+                    using var cmd = conn.CreateCommand();
+                    cmd.CommandText = "INSERT INTO tds_functions VALUES ($n, $p, $b)";
+                    cmd.Parameters.AddWithValue("$n", fm.Groups[1].Value); cmd.Parameters.AddWithValue("$p", fm.Groups[2].Value); cmd.Parameters.AddWithValue("$b", fm.Groups[3].Value);
+                    cmd.ExecuteNonQuery();
+                    Define(fm.Groups[1].Value, fm.Groups[2].Value, fm.Groups[3].Value);
+                    res.Add(new Res());
+                }
+                catch (Exception e) { Fail(res, e.Message, text); }
+                return res;
+            }
             List<Stmt> stmts;
             try { stmts = Parser.Parse(Lexer.Lex(text)); }
             catch (SqlError e) { Fail(res, e.Message, text); return res; }
