@@ -124,10 +124,7 @@ sealed class Engine
                 try
                 {
                     Exec("CREATE TABLE IF NOT EXISTS tds_functions (name TEXT PRIMARY KEY, params TEXT, body TEXT)");
-                    using var cmd = conn.CreateCommand();
-                    cmd.CommandText = "INSERT INTO tds_functions VALUES ($n, $p, $b)";
-                    cmd.Parameters.AddWithValue("$n", fm.Groups[1].Value); cmd.Parameters.AddWithValue("$p", fm.Groups[2].Value); cmd.Parameters.AddWithValue("$b", fm.Groups[3].Value);
-                    cmd.ExecuteNonQuery();
+                    Step("INSERT INTO tds_functions VALUES (@n, @p, @b)", new() { ["@n"] = fm.Groups[1].Value, ["@p"] = fm.Groups[2].Value, ["@b"] = fm.Groups[3].Value });
                     Define(fm.Groups[1].Value, fm.Groups[2].Value, fm.Groups[3].Value);
                     res.Add(new Res());
                 }
