@@ -193,11 +193,8 @@ CREATE TABLE Calendar (
     AddTime nvarchar(50)
 )
 GO
-CREATE TABLE UserInfo (
-    id int PRIMARY KEY,
-    UserName nvarchar(50),
-    password nvarchar(50)
-)
+-- The calendar and contact pages know a user by a UserInfo id: the employees.
+CREATE VIEW UserInfo AS SELECT Employeeid AS id, username AS UserName, password FROM Employee
 GO
 CREATE TABLE [Plan] (
     PlanId int IDENTITY(1,1) PRIMARY KEY,
@@ -477,6 +474,17 @@ CREATE TABLE bbsTopic (
     flag int DEFAULT 0
 )
 GO
+-- A board's topic and click counts follow its topics.
+CREATE TRIGGER bbsTopicAdded ON bbsTopic AFTER INSERT AS
+UPDATE bbsSection SET topicCount = topicCount + 1 WHERE id IN (SELECT secId FROM inserted)
+GO
+CREATE TRIGGER bbsTopicDeleted ON bbsTopic AFTER DELETE AS
+UPDATE bbsSection SET topicCount = topicCount - 1 WHERE id IN (SELECT secId FROM deleted)
+GO
+CREATE TRIGGER bbsTopicClicked ON bbsTopic AFTER UPDATE AS
+UPDATE bbsSection SET clickCount = clickCount + 1
+WHERE id IN (SELECT inserted.secId FROM inserted JOIN deleted ON inserted.id = deleted.id WHERE inserted.clickCount > deleted.clickCount)
+GO
 CREATE TABLE bbsReply (
     id int IDENTITY(2,1) PRIMARY KEY,
     tpcId int,
@@ -520,8 +528,6 @@ GO
 INSERT INTO Employee (username, password, name, branch, BranchCodeid, sex, Marry, cardtype, cardid,
     status, ReviseFlag, roleBound)
 VALUES ('admin', 'admin', '管理员', '总经理办公室', '01', '男', '未婚', '身份证', '', 1, 1, '1;')
-GO
-INSERT INTO UserInfo (id, UserName, password) VALUES (1, 'admin', 'admin')
 GO
 INSERT INTO NewsType (Type) VALUES ('公司新闻')
 INSERT INTO NewsType (Type) VALUES ('行业动态')

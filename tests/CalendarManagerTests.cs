@@ -114,14 +114,13 @@ public class CalendarManagerTests
     public void CalendarEntryIsAddedFromTheListAndEmptyFieldsAreRefused()
     {
         var b = As("calc1");
-        site.Exec("insert into UserInfo (id, UserName, password) values (6101, 'calc1', '123')");
         var p = b.Post(b.Get("CalendarManage/HavingCalendar.aspx"), button: "Button1");
         Assert.EndsWith("CalendarManage/AddMessage.aspx", p.Url);
         var form = new Dictionary<string, string> { ["txName"] = "", ["TextBox2"] = "2026-03-10", ["txDes"] = "开会" };
         Assert.Contains("请输入详细信息!!", b.Post(p, form, button: "bnSave").Alerts);
         form["txName"] = "周会";
         Assert.Contains("添加成功！！", b.Post(p, form, button: "bnSave").Alerts);
-        Assert.Equal("周会", site.Scalar("select Motif from Calendar where id=6101 and AddTime='2026-03-10' and Content='开会'"));
+        Assert.Equal("周会", site.Scalar("select Motif from Calendar where id=(select Employeeid from Employee where username='calc1') and AddTime='2026-03-10' and Content='开会'"));
         Assert.Contains("共有1条记录", b.Get("CalendarManage/HavingCalendar.aspx").Text);
     }
 
@@ -129,8 +128,7 @@ public class CalendarManagerTests
     public void CalendarEntryIsEditedAndDeleted()
     {
         var b = As("calc2");
-        site.Exec("insert into UserInfo (id, UserName, password) values (6102, 'calc2', '123')");
-        site.Exec("insert into Calendar (id, Motif, Content, AddTime) values (6102, '旧主题', '旧内容', '2026-03-11')");
+        site.Exec("insert into Calendar (id, Motif, Content, AddTime) select Employeeid, '旧主题', '旧内容', '2026-03-11' from Employee where username='calc2'");
         long id = (long)site.Scalar("select max(CalendarID) from Calendar");
         var p = b.Get("CalendarManage/HavingCalendar.aspx");
         Assert.Contains("AddMessage.aspx?id=" + id, b.Post(p, target: "GridView1", argument: "Edit$0").Html);
@@ -146,7 +144,6 @@ public class CalendarManagerTests
     public void MyContactsAddedInTheAddressBookAreListed()
     {
         var b = As("calm1");
-        site.Exec("insert into UserInfo (id, UserName, password) values (6103, 'calm1', '123')");
         site.Exec("insert into Grouping (Type, username) values ('同事', 'calm1')");
         var gid = site.Scalar("select groupingid from Grouping where username='calm1'").ToString();
         Assert.Contains("添加成功！！", b.Post(b.Get("UserWork/InfoPub.aspx"), new() { ["Name"] = "李四", ["Consort"] = gid, ["Mobile"] = "13700000003" }, button: "Submit1").Alerts);

@@ -56,13 +56,14 @@ public class FlowTests
         Assert.Contains("提交成功！", p.Alerts);
         Assert.Contains("流程甲1", h.Get("Flow/authored.aspx").Text);
         Assert.Contains("未完成", d.Get($"Flow/flowauthor.aspx?flowid={id}").Text);
-        Assert.Contains("流程甲1", c.Get("Flow/HqedList.aspx").Text);
+        Assert.DoesNotContain("流程甲1", c.Get("Flow/HqedList.aspx").Text);
         var list = c.Get("Flow/FlowHqList.aspx");
         p = c.Post(list, target: Link(list, "流程甲1", "LinkButton1"));
         Assert.Contains("huiqianDetail.aspx?hqid=", p.Url);
         Assert.Contains("流程甲1正文", p.Text);
         Assert.Contains("会签成功！", c.Post(p, new() { ["txtHqTitle"] = "会签甲1", ["txtHqContent"] = "会签意见甲1" }, button: "btnSave").Alerts);
         Assert.DoesNotContain("流程甲1", c.Get("Flow/FlowHqList.aspx").Text);
+        Assert.Contains("流程甲1", c.Get("Flow/HqedList.aspx").Text);
         p = d.Get($"Flow/flowauthor.aspx?flowid={id}");
         Assert.Contains("已完成", p.Text);
         p = d.Post(p, new() { ["chkIsEnd"] = "on", ["txtAuthor"] = "完成甲1", ["txtNote"] = "结束" }, button: "btnGo");

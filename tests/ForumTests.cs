@@ -75,6 +75,7 @@ public class ForumTests
     {
         long c = Cat("类丙10"), other = Cat("类丁10");
         site.AddUser("bbsm10");
+        site.AddUser("bbsn10");
         var b = As("admin");
         var p = b.Post(b.Get("Communicate/BBSSecList.aspx"), Img("ImageButton1"));
         p = b.Post(p, new() { ["DropDownList1"] = c.ToString() }, target: "DropDownList1");
@@ -85,9 +86,9 @@ public class ForumTests
         Assert.DoesNotContain("版甲10", b.Post(list, new() { ["DropDownList1"] = other.ToString() }, target: "DropDownList1").Text);
         p = Cross(b, list, "BBSSecAddMst.aspx?secId=" + s);
         Assert.Contains("版甲10", p.Text);
-        Assert.Contains("保存成功", b.Post(p, Img("ImageButton1", new() { ["txtOtherMan"] = "姓名bbsm10" })).Alerts);
+        Assert.Contains("保存成功", b.Post(p, Img("ImageButton1", new() { ["txtOtherMan"] = "姓名bbsm10;姓名bbsn10" })).Alerts);
+        Assert.Matches("(?s)版甲10.*姓名bbsm10;姓名bbsn10;", b.Get("Communicate/BBSIndex.aspx").Text);
         list = b.Get("Communicate/BBSSecList.aspx");
-        Assert.Matches("(?s)版甲10.*姓名bbsm10;", list.Text);
         p = b.Post(list, target: "GridView1", argument: Row(list, "版甲10", "Edit"));
         Assert.Contains("修改成功！", b.Post(p, Img("imbSave", new() { ["txtName"] = "版乙10" })).Alerts);
         list = b.Get("Communicate/BBSSecList.aspx");
@@ -125,6 +126,19 @@ public class ForumTests
         Assert.DoesNotContain("回复'体10", v.Text);
         Assert.Contains("删除成功！", u.Post(v, target: "btnDelTopic").Alerts);
         Assert.Equal(0L, site.Scalar("select count(*) from bbsTopic where id=@p0", t));
+        Assert.Equal(0L, site.Scalar("select topicCount from bbsSection where id=@p0", s));
+    }
+
+    [Fact]
+    public void IndexCountsABoardsTopicsAndClicks()
+    {
+        long s = Sec("版己10", Cat("类己10"));
+        var u = As("bbsc10");
+        var list = Cross(u, u.Get("Communicate/BBSIndex.aspx"), "BBSListView.aspx?secId=" + s);
+        foreach (var title in new[] { "计甲10", "计乙10" })
+            Assert.Contains("保存成功", u.Post(u.Post(list, Img("imbAddTop")), new() { ["txTitle"] = title, ["WebEditor1"] = "体" }, button: "Submit1").Alerts);
+        u.Get("Communicate/TopicView.aspx?topId=" + site.Scalar("select id from bbsTopic where title='计甲10'"));
+        Assert.Matches(@"(?s)版己10.*?<td>2</td>\s*<td>1</td>", u.Get("Communicate/BBSIndex.aspx").Html);
     }
 
     [Fact]

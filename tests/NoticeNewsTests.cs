@@ -26,9 +26,11 @@ public class NoticeNewsTests
             type, title, allowRemark, pubdate);
 
     [Fact]
-    public void AddNoteUploadsDropsAndPublishesWithAttachments()
+    public void AddNoteUploadsDropsAndPublishesWithAttachmentsThatAReaderDownloads()
     {
-        var b = Admin();
+        site.AddUser("NtPub", "noticeadd");
+        var b = site.Browser();
+        b.Login("NtPub", "123");
         var p = b.Get("note/addnote.aspx");
         p = b.Post(p, button: "btnUpLoad", files: new() { ["FileUpload1"] = ("keep.txt", Encoding.UTF8.GetBytes("附件内容")) });
         p = b.Post(p, button: "btnUpLoad", files: new() { ["FileUpload1"] = ("drop.txt", new byte[] { 1 }) });
@@ -37,9 +39,15 @@ public class NoticeNewsTests
         Assert.DoesNotContain("drop.txt", p.Text);
         p = b.Post(p, new() { ["txtTitle"] = "通知甲001", ["WebEditor1"] = "<p>请按时参加</p>" }, button: "btnSubmit");
         Assert.Contains("提交成功！", p.Alerts);
-        var att = (string)site.Scalar("select att from notice where title='通知甲001' and username='admin' and content='<p>请按时参加</p>'");
-        var dir = Path.Combine(site.Web, "upfiles", "ntsFiles", "admin", att);
+        var att = (string)site.Scalar("select att from notice where title='通知甲001' and username='NtPub' and content='<p>请按时参加</p>'");
+        var dir = Path.Combine(site.Web, "upfiles", "ntsFiles", "ntpub", att);
         Assert.Equal(new[] { "keep.txt" }, Directory.GetFiles(dir).Select(Path.GetFileName));
+        site.AddUser("nt_reader1");
+        var r = site.Browser();
+        r.Login("nt_reader1", "123");
+        p = r.Get("notice/viewnotice.aspx?noticeID=" + site.Scalar("select id from notice where title='通知甲001'"));
+        var href = Regex.Match(p.Html, @"href=(\S*keep\.txt) >下载").Groups[1].Value.Replace('\\', '/');
+        Assert.Equal("附件内容", Encoding.UTF8.GetString(r.Get(href.TrimStart('/')).Bytes));
     }
 
     [Fact]
@@ -66,10 +74,10 @@ public class NoticeNewsTests
     public void NoticeManageShowsReadersAndDeletesWithAttachments()
     {
         site.AddUser("nt_seen");
-        site.Exec("insert into notice (username, addtime, title, content, att) values ('admin', '2026-02-02 09:00:00.000', '通知丙003', '', 'n003')");
+        site.Exec("insert into notice (username, addtime, title, content, att) values ('NtMgr', '2026-02-02 09:00:00.000', '通知丙003', '', 'n003')");
         var id = site.Scalar("select id from notice where title='通知丙003'");
         site.Exec("insert into noticeRead (noticeID, userName, readCount, lastReadTime) values (@p0, 'nt_seen', 3, '2026-02-03 08:00:00.000')", id);
-        var file = Path.Combine(Directory.CreateDirectory(Path.Combine(site.Web, "upfiles", "ntsFiles", "admin", "n003")).FullName, "x.txt");
+        var file = Path.Combine(Directory.CreateDirectory(Path.Combine(site.Web, "upfiles", "ntsFiles", "ntmgr", "n003")).FullName, "x.txt");
         File.WriteAllText(file, "x");
         var b = Admin();
         var list = b.Get("notice/noticemanage.aspx");

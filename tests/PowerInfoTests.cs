@@ -35,12 +35,12 @@ public class PowerInfoTests
     }
 
     [Fact]
-    public void RoleCountedAsInUseIsKeptAndAFreeOneIsDeleted()
+    public void RoleBoundToAnEmployeeIsKeptAndAFreeOneIsDeleted()
     {
         site.Exec("insert into power (role, scope) values ('删甲4', '1')");
         site.Exec("insert into power (role, scope) values ('删乙4', '1')");
         site.AddUser("inuse4");
-        site.Exec("update Employee set roleID=@p0 where username='inuse4'", RoleId("删甲4"));
+        site.Exec("update Employee set roleBound=roleBound || @p0 || ';' where username='inuse4'", RoleId("删甲4"));
         var b = Admin();
         var p = b.Get("power/role.aspx");
         Assert.Contains("还有关联此角色的人员，不能删除！", b.Post(p, target: In(p, "删甲4", "LinkButton2")).Alerts);

@@ -232,18 +232,20 @@ public class SuppliesTests
     }
 
     [Fact]
-    public void MyBookingsListsAndDeletesOnlyUnapprovedCarBookings()
+    public void MyBorrowingsListsAndDeletesOnlyUnapprovedOnes()
     {
-        site.Exec("insert into car (carname) values ('借用车')");
+        long item = BroItem("借用相机");
         var u = As("supchk");
-        foreach (var (reason, status) in new[] { ("待批行程", "0"), ("已批行程", "1") })
-            site.Exec("insert into caruse (username, whichcar, type, starttime, endtime, reason, status) values ('supchk', (select max(id) from car), 'bor', @p0, @p0, @p1, @p2)", T, reason, status);
+        foreach (var reason in new[] { "待批借用", "已批借用" })
+            Assert.Contains("申请成功，请及时关注申请结果！", u.Post(u.Post(u.Get("supplies/ofibro.aspx"), new() { ["lstOfi"] = item.ToString() }, target: "lstOfi"),
+                new() { ["txtStartTime"] = "2026-01-08 9:00", ["txtEndTime"] = "2026-01-08 11:00", ["txtReason"] = reason }, button: "btnSubmit").Alerts);
+        site.Exec("update ofiBro set agrState='同意' where appReason='已批借用'");
         var p = u.Get("supplies/ofibroCheck.aspx");
-        Assert.Contains("借用车", p.Text);
-        Assert.Contains("审批通过", p.Text);
-        Assert.Contains("对不起，已经批准的申请无法删除！如若取消申请，请联系办公设备管理员。", u.Post(p, target: Link(p, "已批行程", "LinkButton1")).Alerts);
-        Assert.Contains("删除成功！", u.Post(p, target: Link(p, "待批行程", "LinkButton1")).Alerts);
-        Assert.Equal("已批行程", site.Scalar("select group_concat(reason) from caruse where username='supchk'"));
+        Assert.Contains("借用相机", p.Text);
+        Assert.Contains("未审批", p.Text);
+        Assert.Contains("对不起，已经批准的申请无法删除！如若取消申请，请联系办公设备管理员。", u.Post(p, target: Link(p, "已批借用", "LinkButton1")).Alerts);
+        Assert.Contains("删除成功！", u.Post(p, target: Link(p, "待批借用", "LinkButton1")).Alerts);
+        Assert.Equal("已批借用", site.Scalar("select group_concat(appReason) from ofiBro where appUserName='supchk'"));
     }
 
     [Fact]

@@ -50,6 +50,27 @@ sealed class Engine
     static readonly Regex Function = new(@"^(?:\s*--[^\n]*)*\s*CREATE\s+FUNCTION\s+(?:\[?\w+\]?\.)*\[?(\w+)\]?\s*\((.*?)\)\s*RETURNS\s+\w+(?:\s*\([^)]*\))?\s*(?:AS\s+)?BEGIN\s+RETURN\s+(.*?);?\s*END\s*;?\s*$",
         RegexOptions.IgnoreCase | RegexOptions.Singleline);
 
+    // CREATE TRIGGER name ON table AFTER|FOR INSERT|UPDATE|DELETE AS statements, alone in its batch: a SQLite
+    // row trigger, in which the pseudo-tables inserted and deleted hold that row's NEW and OLD values.
+    static readonly Regex Trigger = new(@"^(?:\s*--[^\n]*)*\s*CREATE\s+TRIGGER\s+(?:\[?\w+\]?\.)*\[?(\w+)\]?\s+ON\s+(?:\[?\w+\]?\.)*\[?(\w+)\]?\s+(?:AFTER|FOR)\s+(INSERT|UPDATE|DELETE)\s+AS\s+(.*)$",
+        RegexOptions.IgnoreCase | RegexOptions.Singleline);
+
+    string RowTrigger(Match m)
+    {
+        var tb = tables[m.Groups[2].Value];
+        var body = new List<string>();
+        foreach (Simple st in Parser.Parse(Lexer.Lex(m.Groups[4].Value)))
+        {
+            var t = new List<Tok>();
+            foreach (var k in st.T)
+                if ((k.Is("inserted") || k.Is("deleted")) && t.Count > 0 && (t[^1].Is("FROM") || t[^1].Is("JOIN")))
+                    t.AddRange(Lexer.Lex("(SELECT " + string.Join(", ", tb.Cols.Select(c => $"{(k.Is("inserted") ? "NEW" : "OLD")}.[{c.Name}] AS [{c.Name}]")) + ") AS " + k.Text));
+                else t.Add(k);
+            body.Add(Translator.Translate(t, new Ctx { Tables = tables }) + ";");
+        }
+        return $"CREATE TRIGGER [{m.Groups[1].Value}] AFTER {m.Groups[3].Value} ON [{tb.Name}] FOR EACH ROW BEGIN {string.Join(" ", body)} END";
+    }
+
     void Define(string name, string prms, string body)
     {
         var names = Regex.Matches(prms, @"@\w+").Select(m => m.Value.ToLowerInvariant()).ToArray();
@@ -128,6 +149,12 @@ sealed class Engine
                     Define(fm.Groups[1].Value, fm.Groups[2].Value, fm.Groups[3].Value);
                     res.Add(new Res());
                 }
+                catch (Exception e) { Fail(res, e.Message, text); }
+                return res;
+            }
+            if (Trigger.Match(text) is { Success: true } tm)
+            {
+                try { Exec(RowTrigger(tm)); res.Add(new Res()); }
                 catch (Exception e) { Fail(res, e.Message, text); }
                 return res;
             }

@@ -87,6 +87,25 @@ public class SqlDelete
             return false;
     }
     /// <summary>
+    /// 删除办公设备借用记录
+    /// </summary>
+    /// <param name="id">记录号</param>
+    /// <returns></returns>
+    public bool deleteOfiBro(string id)
+    {
+        SqlConnection conn = new SqlConnection(System.Configuration.ConfigurationManager.AppSettings["Connection"]);
+        conn.Open();
+        string str = "delete from ofiBro where broid=@id";
+        SqlCommand cmd = new SqlCommand(str, conn);
+        cmd.Parameters.AddWithValue("@id", (object)id ?? string.Empty);
+        int r = cmd.ExecuteNonQuery();
+        conn.Close();
+        if (r == 1)
+            return true;
+        else
+            return false;
+    }
+    /// <summary>
     /// 删除会议室安排记录
     /// </summary>
     /// <param name="id">记录号</param>

@@ -888,7 +888,7 @@ public class Sqlselete
     {
         SqlConnection conn = new SqlConnection(ConfigurationManager.AppSettings["Connection"]);
 
-        string selectAllOfibroStr = "select meetingroom.meetingroomname,meetingroomuse.id,meetingroomuse.starttime,meetingroomuse.endtime ,meetingroomuse.reason,meetingroomuse.status from meetingroomuse,meetingroom where  username=@username and meetingroomuse.whichroom=meetingroom.id order by meetingroomuse.id desc";
+        string selectAllOfibroStr = "select ofiDetail.ofiName,ofiBro.broid,ofiBro.appStartTime,ofiBro.appEndTime,ofiBro.appReason,ofiBro.agrState from ofiBro,ofiDetail where appUserName=@username and ofiBro.ofiBroID=ofiDetail.ofiid order by ofiBro.broid desc";
         SqlDataAdapter ad = new SqlDataAdapter(selectAllOfibroStr, conn);
         ad.SelectCommand.Parameters.AddWithValue("@username", username ?? "");
         DataSet ds = new DataSet();
@@ -1557,13 +1557,13 @@ public class Sqlselete
     }
 
     /*
-     * 显示全部我的会签公文，并且还有办理必选中已办理的公文不再显示。
+     * 显示我已会签的公文。
      */
     public DataSet selectFlowHqedList(string userName)
     {
         SqlConnection conn = new SqlConnection(ConfigurationManager.AppSettings["Connection"]);
 
-        string selectStr = @"select * from flowdoc where flowid in (select FlowID from flowstep where hqStepRelation in (select stepRelation from flowHq where hqTitle is null and userName=@userName))";
+        string selectStr = @"select * from flowdoc where flowid in (select FlowID from flowstep where hqStepRelation in (select stepRelation from flowHq where hqTitle is not null and userName=@userName))";
         SqlDataAdapter ad = new SqlDataAdapter(selectStr, conn);
         ad.SelectCommand.Parameters.AddWithValue("@userName", userName ?? "");
         DataSet ds = new DataSet();
@@ -1893,7 +1893,7 @@ public class Sqlselete
         {
             conn.Open();
 
-            string selectStr = "select count(*) from employee where status=1 and roleID=" + roleID;
+            string selectStr = "select count(*) from employee where status=1 and ';' + roleBound like '%;" + roleID + ";%'";
             SqlCommand cmd = new SqlCommand(selectStr, conn);
             count = Convert.ToInt32(cmd.ExecuteScalar());
         }

@@ -81,6 +81,7 @@ public partial class Communicate_BBSSecAddMst : System.Web.UI.Page
             Model.bbsSecMaster bsm = new Model.bbsSecMaster();
             int userId = 0;
             bool IsSucce = true;
+            DBUtility.DBAccess.ExecuteSql("delete bbsSecMaster where secID=" + int.Parse(secId) + ";");
             //循环插入为担任版主添加记录
             for (int i = 0; i < strArr.Length; i++)
             {

@@ -54,7 +54,7 @@ public partial class notice_noticemanage : System.Web.UI.Page
         string att = "";
         while (rd.Read())
         {
-            username = rd["username"].ToString();
+            username = rd["username"].ToString().ToLower();
             att = rd["att"].ToString();
         }
         if (System.IO.Directory.Exists(Server.MapPath(@"~/upfiles/ntsFiles/" + username + @"\" + att)))

@@ -40,10 +40,10 @@ public partial class notice_viewnotice : System.Web.UI.Page
             Label1.Visible = true;
         }
         rd.Close();
-        Server.MapPath(@"..\upfiles\ntsFiles\" + username + @"\" + attBag); 
-        if (System.IO.Directory.Exists(Server.MapPath(@"..\upfiles\ntsFiles\" + username + @"\" + attBag)))
+        Server.MapPath(@"..\upfiles\ntsFiles\" + username.ToLower() + @"\" + attBag); 
+        if (System.IO.Directory.Exists(Server.MapPath(@"..\upfiles\ntsFiles\" + username.ToLower() + @"\" + attBag)))
         {
-            string[] fileNames = System.IO.Directory.GetFiles(Server.MapPath(@"..\upfiles\ntsFiles\" + username + @"\" + attBag));
+            string[] fileNames = System.IO.Directory.GetFiles(Server.MapPath(@"..\upfiles\ntsFiles\" + username.ToLower() + @"\" + attBag));
             if (fileNames.Length == 0)
             {
                 Label1.Visible = false;
@@ -61,7 +61,7 @@ public partial class notice_viewnotice : System.Web.UI.Page
                     {
                         attContent += fileNames[i].Substring(fileNames[i].LastIndexOf(@"\") + 1, fileNames[i].Length - fileNames[i].LastIndexOf(@"\") - 1) + 
                             " <a href=\\upfiles\\ntsFiles\\" +
-                            username +@"\" + attBag +@"\"+ fileNames[i].Substring(fileNames[i].LastIndexOf(@"\") + 1, fileNames[i].Length - fileNames[i].LastIndexOf(@"\") - 1) + 
+                            username.ToLower() +@"\" + attBag +@"\"+ fileNames[i].Substring(fileNames[i].LastIndexOf(@"\") + 1, fileNames[i].Length - fileNames[i].LastIndexOf(@"\") - 1) + 
                             " >下载</a> <br/>";
                     }
                 }

@@ -28,7 +28,7 @@ public partial class supplies_ofibroCheck : System.Web.UI.Page
         Sqlselete myuse = new Sqlselete();
         try
         {
-            DataSet dr = myuse.selectOneAllCarUse(username);
+            DataSet dr = myuse.selectAllOfibroWithUsername(username);
             grdOfibro.DataSource = dr.Tables[0];
             grdOfibro.DataBind();
 
@@ -49,7 +49,7 @@ public partial class supplies_ofibroCheck : System.Web.UI.Page
     {
         string useid = e.CommandArgument.ToString().Trim();
         string status = e.CommandName.Trim();
-        if (status == "1")
+        if (status == "同意")
         {
             this.ClientScript.RegisterStartupScript(this.GetType(), "", "<script>alert('对不起，已经批准的申请无法删除！如若取消申请，请联系办公设备管理员。')</script>");
             return;
@@ -58,7 +58,7 @@ public partial class supplies_ofibroCheck : System.Web.UI.Page
         SqlDelete sqldelete = new SqlDelete();
         try
         {
-            bool result = sqldelete.deleteCaruse(useid);
+            bool result = sqldelete.deleteOfiBro(useid);
             if (result)
             {
 

@@ -40,7 +40,6 @@ namespace DAL
 		public int  Add(Model.bbsSecMaster model)
 		{
 			StringBuilder strSql=new StringBuilder();
-			strSql.Append("delete bbsSecMaster where secID="+model.secId+";");
 			strSql.Append("insert into bbsSecMaster(");
 			strSql.Append("userId,secId");
 			strSql.Append(")");
