@@ -293,4 +293,17 @@ public class CalendarManagerTests
         long id = Diary("caln1", "无权日志", "2026-03-06");
         Assert.Matches("name=\"txtReplySubmit\"[^>]*disabled", b.Get("manager/Reply.aspx?id=" + id).Html);
     }
+
+    [Fact]
+    public void ManagerWithABranchRoleAndAnOwnBranchRoleSeesBothBranches()
+    {
+        var b = Boss("calm8", "cals8");
+        site.AddUser("cals9");
+        site.Exec("update Employee set BranchCodeid='08calm8' where username in ('calm8', 'cals9')");
+        site.Exec("insert into power (role, scope) values ('calm8_own', '0')");
+        site.Exec("update Employee set roleBound=roleBound || (select max(id) from power) || ';' where username='calm8'");
+        var text = b.Get("manager/employee.aspx").Text;
+        Assert.Contains("姓名cals8", text);
+        Assert.Contains("姓名cals9", text);
+    }
 }

@@ -30,6 +30,7 @@ public class Bind
         SqlDataAdapter ad = new SqlDataAdapter(sql, conn);
         DataSet ds = new DataSet();
         ad.Fill(ds);
+        conn.Close();
         return ds.Tables[0];
     }
     public DataSet ClassInfo()//填充班级信息的方法
@@ -41,6 +42,7 @@ public class Bind
         SqlDataAdapter ad = new SqlDataAdapter(sql,conn);
         DataSet ds = new DataSet();
         ad.Fill(ds);
+        conn.Close();
         return ds;
     }
 
@@ -55,6 +57,7 @@ public class Bind
         SqlDataAdapter ad = new SqlDataAdapter(sql, conn);
         DataSet ds = new DataSet();
         ad.Fill(ds);
+        conn.Close();
         return ds;
     }
 
@@ -66,6 +69,7 @@ public class Bind
         SqlDataAdapter ad = new SqlDataAdapter(sql, conn);
         DataSet ds = new DataSet();
         ad.Fill(ds);
+        conn.Close();
         return ds;
     }
 }

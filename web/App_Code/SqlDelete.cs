@@ -22,7 +22,9 @@ public class SqlDelete
         conn.Open();
         string str = "delete from Calendar where CalendarID=" + id;
         SqlCommand cmd = new SqlCommand(str, conn);
-        return cmd.ExecuteNonQuery();
+        int r = cmd.ExecuteNonQuery();
+        conn.Close();
+        return r;
     }
 
 

@@ -101,7 +101,7 @@ public class Sqlselete
                 SqlCommand cmdUserInfo = new SqlCommand(selectDeptid, conn);
                 cmdUserInfo.Parameters.AddWithValue("@username", username ?? "");
                 string dept = cmdUserInfo.ExecuteScalar().ToString();
-                selectStr += "'" + dept + "%'";
+                selectStr += (i == 0 ? "'" : " or BranchCodeid like '") + dept + "%'";
             }
             else if (tempStr == "1")
             {
@@ -196,7 +196,7 @@ public class Sqlselete
         string sql = "select * from Calendar where id=" + TeacherID + " and AddTime=@AddTime";
         SqlCommand cmd = new SqlCommand(sql, conn);
         cmd.Parameters.AddWithValue("@AddTime", AddTime ?? "");
-        SqlDataReader sdr = cmd.ExecuteReader();
+        SqlDataReader sdr = cmd.ExecuteReader(CommandBehavior.CloseConnection);
         return sdr;
     }
 
@@ -1968,7 +1968,7 @@ public class Sqlselete
         conn.Open();
         string sql = "select * from News where NewsID=" + newsID + " ";
         SqlCommand cmd = new SqlCommand(sql, conn);
-        SqlDataReader sdr = cmd.ExecuteReader();
+        SqlDataReader sdr = cmd.ExecuteReader(CommandBehavior.CloseConnection);
         return sdr;
     }
 

@@ -31,7 +31,7 @@ public class SystemTools
                 DataRow dataRow = objDataTable.NewRow();
                 for (int i = 0; i < dataReader.FieldCount; i++)
                 {
-                    dataRow[i] = dataReader[i].ToString();
+                    dataRow[i] = dataReader[i];
                 }
                 objDataTable.Rows.Add(dataRow);
                 dataRow = null;

@@ -42,7 +42,7 @@ public class sysSelect
         {
             conn.Open();
             SqlCommand mycomm = new SqlCommand("select * from WorkTimeSet", conn);
-            dr = mycomm.ExecuteReader();
+            dr = mycomm.ExecuteReader(CommandBehavior.CloseConnection);
         }
         catch (Exception ex)
         {

@@ -25,7 +25,7 @@ public class sysUpdate
         try
         {
             conn.Open();
-            SqlCommand sqlcommand = new SqlCommand("update WoreTimeSet set OndutyTime=@OndutyTime, OffdutyTime=@OffdutyTime", conn);
+            SqlCommand sqlcommand = new SqlCommand("update WorkTimeSet set OndutyTime=@OndutyTime, OffdutyTime=@OffdutyTime", conn);
             sqlcommand.Parameters.AddWithValue("@OndutyTime", OndutyTime ?? "");
             sqlcommand.Parameters.AddWithValue("@OffdutyTime", OffdutyTime ?? "");
             x = sqlcommand.ExecuteNonQuery();

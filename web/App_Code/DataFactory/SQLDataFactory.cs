@@ -236,7 +236,10 @@ namespace DataFactory
 				{
 					cmd.Transaction=tr;
 				}
-				cmd.Parameters.AddRange(sqlParams);
+				if (sqlParams!=null)
+				{
+					cmd.Parameters.AddRange(sqlParams);
+				}
                 obj = cmd.ExecuteScalar();
 				cmd.Parameters.Clear();
 			}
