@@ -281,4 +281,102 @@ public class UserWorkTests
         foreach (var page in new[] { "Bottom.aspx", "SendPost.aspx", "MailRead.aspx?sid=1", "MyGrouping.aspx", "Check.aspx", "PlanManage.aspx" })
             Assert.Contains("top.location.href='../Login.aspx'", site.Browser().Get("UserWork/" + page).Html);
     }
+
+    // the sid of a contact of `user` in a new group `group`, added through the form
+    long Contact(Browser b, string user, string group, string name)
+    {
+        site.Exec("insert into Grouping (Type, username) values (@p0, @p1)", group, user);
+        long gid = (long)site.Scalar("select max(groupingid) from Grouping where username=@p0", user);
+        b.Post(b.Get("UserWork/InfoPub.aspx"), new() { ["Name"] = name, ["Consort"] = gid.ToString(), ["Sex"] = "男", ["Mobile"] = "13800000009" }, button: "Submit1");
+        return (long)site.Scalar("select max(sid) from AddressList where UserName=@p0", user);
+    }
+
+    long Plan(string user, string topic)
+    {
+        site.Exec("insert into [Plan] (addtime, content, topic, username) values ('2026-01-01 00:00:00.000', @p1, @p1, @p0)", user, topic);
+        return (long)site.Scalar("select max(PlanId) from [Plan] where username=@p0", user);
+    }
+
+    // the page with its form posted to `to` in place of `from`
+    static Page Retarget(Page p, string from, string to) => new(p.Url, p.Status, p.Html.Replace(from + "\"", to + "\""), p.Bytes, p.ContentType);
+
+    [Fact]
+    public void ContactPlanNewsMailAndGroupPagesShowAndChangeNothingWithoutASession()
+    {
+        var u = As("uwy1");
+        var r = As("uwy2");
+        long sid = Contact(u, "uwy1", "uwy组", "uwy联系人");
+        long plan = Plan("uwy1", "uwy计划");
+        site.Exec("insert into News (TypeId, Title, Content, AllowRemark, userid, pubdate) values (2, 'uwy新闻', 'uwy新闻正文', 1, 1, '2026-01-04 10:00:00.000')");
+        long news = (long)site.Scalar("select NewsID from News where Title='uwy新闻'");
+        foreach (var (page, shown) in new[] { ("Address.aspx", "姓名uwy1"), ("InfoView.aspx?sid=" + sid, "uwy联系人"), ("MyPlan.aspx?PlanId=" + plan, "uwy计划"),
+            ("News.aspx", "uwy新闻"), ("NewsView.aspx?id=" + news, "uwy新闻正文") })
+        {
+            var p = site.Browser().Get("UserWork/" + page);
+            Assert.Contains("top.location.href='../Login.aspx'", p.Html);
+            Assert.DoesNotContain(shown, p.Html);
+        }
+        var anon = site.Browser();
+        var check = anon.Post(u.Get("UserWork/Check.aspx"), button: "btnCheckAttendance");
+        Assert.Equal(200, check.Status);
+        Assert.Contains("top.location.href='../Login.aspx'", check.Html);
+        anon.Post(u.Get("UserWork/MyGrouping.aspx"), target: "GridView1", argument: "Delete$0");
+        Assert.Equal(1L, site.Scalar("select count(*) from Grouping where username='uwy1'"));
+        anon.Post(u.Get("UserWork/MyPlan.aspx?PlanId=" + plan), new() { ["txTitle"] = "改过" }, button: "Button1");
+        Assert.Equal("uwy计划", site.Scalar("select topic from [Plan] where PlanId=@p0", plan));
+        Assert.Equal(200, anon.Post(u.Get("UserWork/NewsView.aspx?id=" + news), new() { ["txContent"] = "无会话评论", ["CheckBox1"] = "on" }, button: "bnSave").Status);
+        Assert.Equal(0L, site.Scalar("select count(*) from NewsRemark where NewID=@p0", news));
+        Send(u, "uwy2", "uwy邮件");
+        var read = r.Get("UserWork/MailRead.aspx?sid=" + site.Scalar("select sid from Email where meetname='uwy2'"));
+        Assert.Contains("UserWork/MailRead.aspx", anon.Post(read, button: "btnReply").Url);
+    }
+
+    [Fact]
+    public void ContactsPlansAndMailsOfOthersAreNeitherShownNorOverwritten()
+    {
+        var a = As("uwo1");
+        var b = As("uwo2");
+        var c = As("uwo3");
+        long sa = Contact(a, "uwo1", "uwo组甲", "uwo联系人甲");
+        long sb = Contact(b, "uwo2", "uwo组乙", "uwo联系人乙");
+        Assert.DoesNotContain("uwo联系人甲", b.Get("UserWork/InfoView.aspx?sid=" + sa).Html);
+        Assert.DoesNotContain("uwo联系人甲", b.Get("UserWork/InfoPub.aspx?Sid=" + sa).Html);
+        b.Post(Retarget(b.Get("UserWork/InfoPub.aspx?Sid=" + sb), "Sid=" + sb, "Sid=" + sa), new() { ["Mobile"] = "13000000000" }, button: "Button1");
+        Assert.Equal("13800000009", site.Scalar("select Mobile from AddressList where sid=@p0", sa));
+        long pa = Plan("uwo1", "uwo计划甲"), pb = Plan("uwo2", "uwo计划乙");
+        Assert.DoesNotContain("uwo计划甲", b.Get("UserWork/MyPlan.aspx?PlanId=" + pa).Html);
+        b.Post(Retarget(b.Get("UserWork/MyPlan.aspx?PlanId=" + pb), "PlanId=" + pb, "PlanId=" + pa), new() { ["txTitle"] = "改过" }, button: "Button1");
+        Assert.Equal("uwo计划甲", site.Scalar("select topic from [Plan] where PlanId=@p0", pa));
+        Send(a, "uwo2", "uwo信件");
+        Assert.DoesNotContain("uwo信件", c.Get("UserWork/MailReadF.aspx?sid=" + site.Scalar("select sid from SendMail where sendname='uwo1'")).Html);
+        Assert.DoesNotContain("uwo信件", c.Get("UserWork/MailRead.aspx?sid=" + site.Scalar("select sid from Email where sendname='uwo1'")).Html);
+    }
+
+    [Fact]
+    public void ContactEditSavesSexAndGroupAndOpensAfterItsGroupIsDeleted()
+    {
+        var u = As("uwe1");
+        long sid = Contact(u, "uwe1", "uwe组甲", "uwe联系人");
+        site.Exec("delete from Grouping where Type='uwe组甲'");
+        site.Exec("insert into Grouping (Type, username) values ('uwe组乙', 'uwe1')");
+        long g2 = (long)site.Scalar("select groupingid from Grouping where Type='uwe组乙'");
+        var edit = u.Get("UserWork/InfoPub.aspx?Sid=" + sid);
+        Assert.Equal(("uwe联系人", g2.ToString()), (edit.Form()["Name"], edit.Form()["Consort"]));
+        Assert.Contains("修改成功!", u.Post(edit, new() { ["Sex"] = "女" }, button: "Button1").Alerts);
+        Assert.Equal("女|uwe组乙|" + g2, site.Scalar("select Sex||'|'||Consort||'|'||Groupingid from AddressList where sid=@p0", sid));
+    }
+
+    [Fact]
+    public void ClockOutAfterTheCheckTimeIsUnassignedAlertsInsteadOfFailing()
+    {
+        var u = As("uwc2");
+        site.Exec("insert into Checktime (chkTimeName, shangTime, xiaTime) values ('uwc2', '1900-01-01 23:59:59.000', '1900-01-01 00:00:01.000')");
+        site.Exec("insert into checkTimeRelation (username, chktimeid) values ('uwc2', (select max(chktimeid) from Checktime))");
+        var p = u.Get("UserWork/Check.aspx");
+        p = u.Post(u.Post(p, button: "btnCheckAttendance"), button: "Button1");
+        site.Exec("delete from checkTimeRelation where username='uwc2'");
+        var done = u.Post(u.Post(p, button: "Button3"), button: "Button4");
+        Assert.Contains("尚未设置考勤时间，无法考勤，请联系考勤负责人！", done.Alerts);
+        Assert.Equal(DBNull.Value, site.Scalar("select offdutystate from [Check] where username='uwc2'"));
+    }
 }

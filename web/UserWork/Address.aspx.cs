@@ -16,6 +16,7 @@ public partial class UserWork_Address : System.Web.UI.Page
         if ((Session["UserName"] == null))
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
+            Response.End();
         }
         else if (!this.IsPostBack)
         {

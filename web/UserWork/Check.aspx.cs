@@ -18,7 +18,7 @@ public partial class UserWork_Check : System.Web.UI.Page
         if (Session["UserName"] == null)
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
-            return;
+            Response.End();
         }
         MySpan.Visible = false;
         MySpan1.Visible = false;
@@ -116,7 +116,7 @@ public partial class UserWork_Check : System.Web.UI.Page
         if (!drqukao.HasRows)
         {
             ClientScript.RegisterStartupScript(this.GetType(), "", "<script>alert('尚未设置考勤时间，无法考勤，请联系考勤负责人！')</script>");
-
+            scon.Close();
             return;
         }
 
@@ -265,11 +265,17 @@ public partial class UserWork_Check : System.Web.UI.Page
         SqlConnection scon = new SqlConnection(strCon);
         scon.Open();
 
-        string sql = "select * from Checktime where chktimeid = (select chktimeid from checktimerelation where username=@username ) ";
+        string sql = "select * from Checktime where chktimeid in (select chktimeid from checktimerelation where username=@username ) ";
 
         SqlCommand scom = new SqlCommand(sql, scon);
         scom.Parameters.AddWithValue("@username", Session["username"].ToString());
         SqlDataReader dr = scom.ExecuteReader();
+        if (!dr.HasRows)
+        {
+            ClientScript.RegisterStartupScript(this.GetType(), "", "<script>alert('尚未设置考勤时间，无法考勤，请联系考勤负责人！')</script>");
+            scon.Close();
+            return;
+        }
         dr.Read();
         DateTime xiatime = Convert.ToDateTime(dr["xiaTime"].ToString());
         DateTime dtnow = DateTime.Now;

@@ -18,7 +18,7 @@ public partial class UserWork_InfoPub : System.Web.UI.Page
         if ((Session["UserName"] == null))
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
-            return;
+            Response.End();
         }
         if (!this.IsPostBack)
         {
@@ -44,12 +44,14 @@ public partial class UserWork_InfoPub : System.Web.UI.Page
                 this.Label1.Text = "修改联系人";
                 SqlConnection myConn1 = new SqlConnection(ConfigurationManager.AppSettings["Connection"]);
                 myConn1.Open();
-                string sqlSel = "select * from AddressList where sid=" + Sid;
+                string sqlSel = "select * from AddressList where sid=" + Sid + " and UserName=@UserName";
                 SqlCommand myCmmd = new SqlCommand(sqlSel, myConn1);
+                myCmmd.Parameters.AddWithValue("@UserName", username);
                 SqlDataReader myReader = myCmmd.ExecuteReader();
                 if (myReader.Read())
                 {
-                    this.Consort.Items.FindByValue(myReader["Groupingid"].ToString()).Selected = true;
+                    ListItem group = this.Consort.Items.FindByValue(myReader["Groupingid"].ToString());
+                    if (group != null) group.Selected = true;
                     this.Sex.Items.FindByValue(myReader["sex"].ToString()).Selected = true;
                     this.Marry.Items.FindByValue(myReader["marry"].ToString()).Selected = true;
 
@@ -75,8 +77,8 @@ public partial class UserWork_InfoPub : System.Web.UI.Page
                     this.QQ.Text = myReader["QQ"].ToString();
                     this.Msn.Text = myReader["Msn"].ToString();
                     this.Intro.Text = myReader["Intro"].ToString();
-                    myConn1.Close();
                 }
+                myConn1.Close();
             }
 
         }
@@ -147,6 +149,7 @@ public partial class UserWork_InfoPub : System.Web.UI.Page
         mycmmd.Parameters.AddWithValue("@UserName", UserName);
         mycmmd.Parameters.AddWithValue("@Time", Time);
         mycmmd.ExecuteNonQuery();
+        myconn.Close();
         Response.Write("<script>alert('添加成功！！');window.location.href='Vindicate.aspx';</script>");
     }
     protected void Button1_Click(object sender, EventArgs e) //修改
@@ -154,10 +157,11 @@ public partial class UserWork_InfoPub : System.Web.UI.Page
         SqlConnection myConn1 = new SqlConnection(ConfigurationManager.AppSettings["Connection"]);
         myConn1.Open();
         int Sid = Convert.ToInt32(Request["Sid"].ToString());
-        string sqlSel1 = "update addresslist set Marry=@Marry,Birthday=@Birthday,Consort=@Consort,Country=@Country,Province=@Province,City=@City,OrgName=@OrgName,OrgAddress=@OrgAddress,OrgPost=@OrgPost,OrgTel=@OrgTel,OrgFax=@OrgFax,Department=@Department,Duty=@Duty,Url=@Url,Email=@Email,HomeAddress=@HomeAddress,HomePost=@HomePost,HomeTel=@HomeTel,Mobile=@Mobile,QQ=@QQ,Msn=@Msn,Intro=@Intro where sid=" + Sid + " ";
+        string sqlSel1 = "update addresslist set Sex=@Sex,Marry=@Marry,Birthday=@Birthday,Consort=@Consort,Country=@Country,Province=@Province,City=@City,OrgName=@OrgName,OrgAddress=@OrgAddress,OrgPost=@OrgPost,OrgTel=@OrgTel,OrgFax=@OrgFax,Department=@Department,Duty=@Duty,Url=@Url,Email=@Email,HomeAddress=@HomeAddress,HomePost=@HomePost,HomeTel=@HomeTel,Mobile=@Mobile,QQ=@QQ,Msn=@Msn,Intro=@Intro,Groupingid=@Groupingid where sid=" + Sid + " and UserName=@UserName";
         try
         {
             SqlCommand myCmmd1 = new SqlCommand(sqlSel1, myConn1);
+            myCmmd1.Parameters.AddWithValue("@Sex", Sex.SelectedItem.Text);
             myCmmd1.Parameters.AddWithValue("@Marry", Marry.SelectedItem.Text);
             myCmmd1.Parameters.AddWithValue("@Birthday", Birthday.Text);
             myCmmd1.Parameters.AddWithValue("@Consort", Consort.SelectedItem.Text);
@@ -180,12 +184,18 @@ public partial class UserWork_InfoPub : System.Web.UI.Page
             myCmmd1.Parameters.AddWithValue("@QQ", QQ.Text);
             myCmmd1.Parameters.AddWithValue("@Msn", Msn.Text);
             myCmmd1.Parameters.AddWithValue("@Intro", Intro.Text);
+            myCmmd1.Parameters.AddWithValue("@Groupingid", Convert.ToInt32(Consort.SelectedItem.Value));
+            myCmmd1.Parameters.AddWithValue("@UserName", Session["UserName"].ToString());
             myCmmd1.ExecuteNonQuery();
             Response.Write("<script>alert('修改成功!');window.location.href='Vindicate.aspx';</script>");
         }
         catch (Exception err)
         {
             throw err;
+        }
+        finally
+        {
+            myConn1.Close();
         }
     }
     protected void Button2_Click(object sender, EventArgs e)

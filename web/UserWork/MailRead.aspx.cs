@@ -22,7 +22,7 @@ public partial class UserWork_MailRead : System.Web.UI.Page
         if (Session["UserName"] == null)
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
-            return;
+            Response.End();
         }
         string AssistantName = Session["UserName"].ToString().ToLower();
         string sid = Request.QueryString["sid"].ToString();
@@ -41,12 +41,16 @@ public partial class UserWork_MailRead : System.Web.UI.Page
             Contents = danwei.Tables[0].Rows[ik]["Content"].ToString();
 
         }
+        if (meetName != AssistantName)
+        {
+            Response.Redirect("../Info/remind.aspx?action=1");
+        }
         if (Directory.Exists(Server.MapPath("~/upfiles/mailFiles/" + meetName + "\\" + att)))
         {
             string[] filenames = Directory.GetFiles(Server.MapPath("~/upfiles/mailFiles/" + meetName + "\\" + att));
             for (int i = 0; i < filenames.Length; i++)
             {
-                attShow += "<a href=\"../upfiles/" + "mailFiles/" + AssistantName + "/" + att + "\\" + Path.GetFileName(filenames[i]) + "\" target=\"_blank\">" + Path.GetFileName(filenames[i]) + "</a></br>";
+                attShow += "<a href=\"../upfiles/" + "mailFiles/" + meetName + "/" + att + "\\" + Path.GetFileName(filenames[i]) + "\" target=\"_blank\">" + Path.GetFileName(filenames[i]) + "</a></br>";
             }
         }
 

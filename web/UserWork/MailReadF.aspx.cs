@@ -31,6 +31,10 @@ public partial class UserWork_MailReadF : System.Web.UI.Page
             att = mymeeting.Tables[0].Rows[j]["Appurtenance"].ToString();
             Contents = mymeeting.Tables[0].Rows[j]["Content"].ToString();
         }
+        if (sendname != Session["UserName"].ToString())
+        {
+            Response.Redirect("../Info/remind.aspx?action=1");
+        }
         
         // 读取收件人姓名
         Meetname = Meetname.Remove(Meetname.Length-1).Replace(";","','");

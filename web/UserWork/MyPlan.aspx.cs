@@ -15,6 +15,7 @@ public partial class UserWork_MyPlan : System.Web.UI.Page
         if ((Session["UserName"] == null))
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
+            Response.End();
         }
         if (!this.IsPostBack)
         {
@@ -25,8 +26,9 @@ public partial class UserWork_MyPlan : System.Web.UI.Page
                 int PlanId = Convert.ToInt32(Request["PlanId"].ToString());
                 SqlConnection myConn = new SqlConnection(ConfigurationManager.AppSettings["Connection"]);
                 myConn.Open();
-                string sqlSel = "select * from [Plan] where planid=" + PlanId;
+                string sqlSel = "select * from [Plan] where planid=" + PlanId + " and username=@username";
                 SqlCommand mycmmd = new SqlCommand(sqlSel, myConn);
+                mycmmd.Parameters.AddWithValue("@username", Session["UserName"].ToString());
                 SqlDataReader myReader = mycmmd.ExecuteReader();
                 myReader.Read();
                 this.txTitle.Value = myReader["topic"].ToString();
@@ -72,10 +74,11 @@ public partial class UserWork_MyPlan : System.Web.UI.Page
 
         SqlConnection myConn = new SqlConnection(ConfigurationManager.AppSettings["Connection"]);
         myConn.Open();
-        string strSql = "update [Plan] set Topic=@Topic,Content=@Content where PlanId=" + PlanId + " ";
+        string strSql = "update [Plan] set Topic=@Topic,Content=@Content where PlanId=" + PlanId + " and username=@username";
         SqlCommand cmmd = new SqlCommand(strSql, myConn);
         cmmd.Parameters.AddWithValue("@Topic", txTitle.Value.Trim());
         cmmd.Parameters.AddWithValue("@Content", WebEditor1.Text.Trim());
+        cmmd.Parameters.AddWithValue("@username", Session["UserName"].ToString());
         cmmd.ExecuteNonQuery();
         Response.Write("<script>alert('修改成功！');window.location.href='PlanManage.aspx';</script>");
         myConn.Close();

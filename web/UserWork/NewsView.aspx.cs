@@ -16,6 +16,7 @@ public partial class UserWork_NewsView : System.Web.UI.Page
         if (Session["UserName"] == null)
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
+            Response.End();
         }
         if (!IsPostBack)
         {
@@ -59,6 +60,7 @@ public partial class UserWork_NewsView : System.Web.UI.Page
         {
             a = dr["Name"].ToString();
         }
+        scon.Close();
         return a;
     }
     public string TypeName()
@@ -74,7 +76,9 @@ public partial class UserWork_NewsView : System.Web.UI.Page
         SqlDataReader dr = scom.ExecuteReader();
 
         dr.Read();
-        return dr["type"].ToString();
+        string type = dr["type"].ToString();
+        scon.Close();
+        return type;
     }
 
     protected void bnSave_ServerClick(object sender, EventArgs e)
@@ -118,6 +122,7 @@ public partial class UserWork_NewsView : System.Web.UI.Page
         {
             a = dr["Name"].ToString();
         }
+        scon.Close();
         return a;
     }
     private string allowRemark = "0";
