@@ -92,7 +92,7 @@ public class CalendarManagerTests
         p = b.Post(p, target: Link(p, "附件日志", "LinkButton1"));
         Assert.Contains("CalendarManage/DiaryView.aspx?id=", p.Url);
         Assert.Contains("正文附件日志", p.Text);
-        var href = Regex.Match(p.Html, @"href=(\S*a\.txt)").Groups[1].Value.Replace('\\', '/');
+        var href = Regex.Match(p.Html, @"href=""(\S*a\.txt)""").Groups[1].Value.Replace('\\', '/');
         Assert.Equal("附件内容", b.Get(href.TrimStart('/')).Html);
     }
 
@@ -206,7 +206,7 @@ public class CalendarManagerTests
         var reply = b.Post(p, target: Link(p, "员工日志甲", "LinkButton1"));
         Assert.Contains("manager/Reply.aspx?id=" + id, reply.Url);
         Assert.Contains("正文员工日志甲", reply.Text);
-        Assert.Contains(@"href=\upfiles\diaryFiles\cals1\20260304100000\r.txt", reply.Html);
+        Assert.Contains(@"href=""\upfiles\diaryFiles\cals1\20260304100000\r.txt""", reply.Html);
         Assert.Contains("批复成功！", b.Post(reply, new() { ["txtReply"] = "很好", ["txtCheck"] = "已阅" }, button: "txtReplySubmit").Alerts);
         Assert.Equal("很好|已阅|calm1|calm1", site.Scalar("select reply || '|' || noteCheck || '|' || whore || '|' || whoCheck from Notepaper where id=@p0", id));
     }
@@ -292,5 +292,94 @@ public class CalendarManagerTests
             Assert.EndsWith("Info/remind.aspx?action=1", b.Get("manager/" + page + ".aspx").Url);
         long id = Diary("caln1", "无权日志", "2026-03-06");
         Assert.Matches("name=\"txtReplySubmit\"[^>]*disabled", b.Get("manager/Reply.aspx?id=" + id).Html);
+    }
+
+    [Fact]
+    public void PagesPostedWithoutASessionChangeNothing()
+    {
+        var b = Boss("calx1", "calx2");
+        var anon = site.Browser();
+        site.Exec("insert into Checktime (chkTimeName, shangTime, xiaTime) values ('夜班calx', '2026-01-01 22:00:00.000', '2026-01-01 23:00:00.000')");
+        var p = b.Get("manager/checktimeset.aspx");
+        anon.Post(p, target: Link(p, "夜班calx", "lkbtn"));
+        anon.Post(p, new() { ["txtName"] = "新班calx" }, button: "Button1");
+        Assert.Equal("夜班calx", site.Scalar("select group_concat(chkTimeName) from Checktime where chkTimeName like '%班calx'"));
+        string tid = site.Scalar("select chktimeid from Checktime where chkTimeName='夜班calx'").ToString();
+        p = b.Post(b.Get("manager/checkset.aspx"), new() { ["lstChecktime"] = tid }, target: "lstChecktime");
+        anon.Post(p, new() { ["lstPeople"] = "calx2" }, button: "btnRevise");
+        Assert.Equal(0L, site.Scalar("select count(*) from checkTimeRelation where username='calx2'"));
+        long diary = Diary("calx1", "匿名日志", "2026-03-07");
+        p = b.Get("CalendarManage/Notepad.aspx");
+        anon.Post(p, target: Link(p, "匿名日志", "LinkButton2"));
+        Assert.Equal(1L, site.Scalar("select count(*) from Notepaper where id=@p0", diary));
+        Assert.DoesNotContain("正文匿名日志", anon.Get("CalendarManage/DiaryView.aspx?id=" + diary).Text);
+        site.Exec("insert into Calendar (id, Motif, Content, AddTime) select Employeeid, '日程calx', '内容', '2026-03-12' from Employee where username='calx1'");
+        long cal = (long)site.Scalar("select max(CalendarID) from Calendar");
+        anon.Post(b.Get("CalendarManage/AddMessage.aspx?id=" + cal), new() { ["txName"] = "改过" }, button: "bnSave");
+        anon.Post(b.Get("CalendarManage/HavingCalendar.aspx"), target: "GridView1", argument: "Delete$0");
+        Assert.Equal("日程calx", site.Scalar("select Motif from Calendar where CalendarID=@p0", cal));
+        long report = Report("calx1", "匿名总结");
+        p = b.Get("CalendarManage/workreport.aspx");
+        anon.Post(p, target: Link(p, "匿名总结", "LinkButton2"));
+        Assert.Equal(1L, site.Scalar("select count(*) from report where id=@p0", report));
+        Assert.Contains("会话已结束，请先登录！", anon.Post(b.Get("CalendarManage/newreport.aspx"), new() { ["txtName"] = "匿名" }, button: "btnSave").Alerts);
+    }
+
+    [Fact]
+    public void DiaryIsShownToItsOwnerAloneWithAttachmentNamesEncoded()
+    {
+        var b = Boss("calx3", "calx4");
+        long id = Diary("calx4", "他人日志", "2026-03-08", "20260308100000");
+        string dir = Path.Combine(site.Web, "upfiles", "diaryFiles", "calx4", "20260308100000");
+        Directory.CreateDirectory(dir);
+        File.WriteAllText(Path.Combine(dir, "<b>x y.txt"), "附件");
+        Assert.EndsWith("Info/remind.aspx?action=1", b.Get("CalendarManage/DiaryView.aspx?id=" + id).Url);
+        var own = site.Browser();
+        own.Login("calx4", "123");
+        foreach (var p in new[] { own.Get("CalendarManage/DiaryView.aspx?id=" + id), b.Get("manager/Reply.aspx?id=" + id) })
+        {
+            Assert.Contains("正文他人日志", p.Text);
+            Assert.DoesNotContain("<b>x", p.Html);
+            Assert.Contains("&lt;b&gt;x y.txt", p.Html);
+            var href = Regex.Match(p.Html, "href=\"([^\"]*y\\.txt)\"").Groups[1].Value.Replace('\\', '/');
+            Assert.Equal("附件", b.Get(href.TrimStart('/')).Html);
+        }
+    }
+
+    [Fact]
+    public void DiaryWithABadDateIsRefusedAndKeepsItsAttachment()
+    {
+        var b = As("calx5");
+        var p = b.Get("CalendarManage/NewNotepad.aspx");
+        p = b.Post(p, files: new() { ["FileUpload1"] = ("keep.txt", "k"u8.ToArray()) }, button: "bnUpload");
+        var form = new Dictionary<string, string> { ["txTitle"] = "日志乙", ["txtTime"] = "", ["txContent"] = "内容" };
+        Assert.Contains("请输入正确的日期格式！", b.Post(p, form, button: "Button1").Alerts);
+        form["txtTime"] = "2026-03-09";
+        Assert.Contains("保存成功！", b.Post(p, form, button: "Button1").Alerts);
+        string bag = (string)site.Scalar("select [file] from Notepaper where username='calx5'");
+        Assert.Equal(new[] { "keep.txt" }, Directory.GetFiles(Path.Combine(site.Web, "upfiles", "diaryFiles", "calx5", bag)).Select(Path.GetFileName));
+    }
+
+    [Fact]
+    public void ManagerWithoutStaffSearchesDiariesAndAttendance()
+    {
+        var b = Boss("calx6");
+        var p = b.Get("manager/attendance.aspx");
+        Assert.Equal(200, p.Status);
+        Assert.Equal(200, b.Post(p, button: "btnSel").Status);
+        p = b.Get("manager/alldiary.aspx");
+        Assert.Equal(200, b.Post(p, new() { ["TextBox1"] = "2026-03-05", ["TextBox2"] = "2026-03-05" }, button: "btnSel").Status);
+    }
+
+    [Fact]
+    public void StaffDiariesKeepTheDateSearchWhenPaged()
+    {
+        var b = Boss("calx7", "calx8");
+        Diary("calx8", "一月旧日志", "2026-01-02");
+        for (int i = 1; i <= 16; i++) Diary("calx8", "四月日志" + i, "2026-04-" + i.ToString("00"));
+        var p = b.Post(b.Get("manager/alldiary.aspx"), new() { ["TextBox1"] = "2026-04-01", ["TextBox2"] = "2026-04-30" }, button: "btnSel");
+        p = b.Post(p, target: "grdDiary", argument: "Page$2");
+        Assert.Contains("四月日志1 ", p.Text);
+        Assert.DoesNotContain("一月旧日志", p.Text);
     }
 }

@@ -28,6 +28,7 @@ public partial class CalendarManage_DiaryView : System.Web.UI.Page
         if (Session["UserName"] == null)
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
+            Response.End();
         }
         SqlConnection con = new SqlConnection(ConfigurationManager.AppSettings["Connection"]);
         con.Open();
@@ -57,15 +58,19 @@ public partial class CalendarManage_DiaryView : System.Web.UI.Page
             username = Convert.ToString(dr["username"]).ToLower();
         }
         con.Close();
+        if (username != Session["UserName"].ToString().ToLower())
+        {
+            Response.Redirect("../Info/remind.aspx?action=1");
+        }
         if (Directory.Exists(Server.MapPath("..\\upfiles\\diaryFiles\\" + username + "\\" + attBag)))
         {
             string[] AttFile = Directory.GetFiles(Server.MapPath("..\\upfiles\\diaryFiles\\" + username + "\\" + attBag));
             for (int i = 0; i < AttFile.Length; i++)
             {
                 if(AttFile[i]!="")
-                att=att + AttFile[i].Substring(AttFile[i].LastIndexOf(Path.DirectorySeparatorChar)+1,AttFile[i].Length-AttFile[i].LastIndexOf(Path.DirectorySeparatorChar)-1)
-                    +" <a href=\\upfiles\\diaryFiles\\"+
-                    username+"\\"+attBag+"\\"+AttFile[i].Substring(AttFile[i].LastIndexOf(Path.DirectorySeparatorChar)+1,AttFile[i].Length-AttFile[i].LastIndexOf(Path.DirectorySeparatorChar)-1)+" >下载</a> <br/>";
+                att=att + HttpUtility.HtmlEncode(AttFile[i].Substring(AttFile[i].LastIndexOf(Path.DirectorySeparatorChar)+1,AttFile[i].Length-AttFile[i].LastIndexOf(Path.DirectorySeparatorChar)-1))
+                    +" <a href=\"\\upfiles\\diaryFiles\\"+
+                    username+"\\"+attBag+"\\"+Uri.EscapeDataString(AttFile[i].Substring(AttFile[i].LastIndexOf(Path.DirectorySeparatorChar)+1,AttFile[i].Length-AttFile[i].LastIndexOf(Path.DirectorySeparatorChar)-1))+"\" >下载</a> <br/>";
             }
         }
     }

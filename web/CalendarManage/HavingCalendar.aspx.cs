@@ -15,7 +15,7 @@ public partial class CalendarManage_HavingCalendar : System.Web.UI.Page
         if (Session["UserName"] == null)
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
-            return;
+            Response.End();
         }
         Bind();
 

@@ -14,7 +14,7 @@ public partial class CalendarManage_NewNotepad : System.Web.UI.Page
         if (Session["UserName"] == null)
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
-            return;
+            Response.End();
         }
         if (!IsPostBack)
         {
@@ -56,6 +56,16 @@ public partial class CalendarManage_NewNotepad : System.Web.UI.Page
             Response.Write("<script>alert('请输入详细信息！')</script>");
             return;
         }
+        DateTime whichDay;
+        try
+        {
+            whichDay = Convert.ToDateTime(txtTime.Value.Trim());
+        }
+        catch
+        {
+            Response.Write("<script>alert('请输入正确的日期格式！')</script>");
+            return;
+        }
         DateTime today = DateTime.Now;
         string Dir = Server.MapPath("~/upfiles/diaryFiles/" + Session["username"].ToString().ToLower()
             + "\\" + today.ToString("yyyyMMddHHmmss"));
@@ -77,7 +87,6 @@ public partial class CalendarManage_NewNotepad : System.Web.UI.Page
         string message = txContent.Text;
         string title = txTitle.Value.Trim();
         DateTime addTime = DateTime.Now;
-        DateTime whichDay = Convert.ToDateTime(txtTime.Value.Trim());
         string username = Session["UserName"].ToString();
         SqlInsert s = new SqlInsert();
         bool result = s.InsertNotepaper(message, addTime, username, title, whichDay, today.ToString("yyyyMMddHHmmss"));

@@ -16,7 +16,7 @@ public partial class CalendarManage_Notepad : System.Web.UI.Page
         if (Session["UserName"] == null)
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
-            return;
+            Response.End();
         }
         if (!IsPostBack)
         {
@@ -85,6 +85,7 @@ public partial class CalendarManage_Notepad : System.Web.UI.Page
             username = dr["username"].ToString().ToLower();
             files = dr["file"].ToString();
         }
+        dr.Close();
         if (Directory.Exists(Server.MapPath("~/upfiles/diaryFiles/" + username + "\\" + files)))
         {
             string[] attFile = Directory.GetFiles(Server.MapPath("~/upfiles/diaryFiles/" + username + "\\" + files));

@@ -42,6 +42,7 @@ public partial class CalendarManage_editwr : System.Web.UI.Page
             reportPlan = dr["reportPlan"].ToString();
             reportNote = dr["reportNote"].ToString();
         }
+        dr.Close();
         txtName.Text = reportName;
         txtRecall.Text = reportSum;
         txtPlan.Text = reportPlan;

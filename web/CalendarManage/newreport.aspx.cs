@@ -74,6 +74,7 @@ public partial class CalendarManage_newreport : System.Web.UI.Page
         {
             ClientScript.RegisterStartupScript(this.GetType(), "", "<script>alert('请重新登录操作！')</script>");
             Response.Write("<script>alert('会话已结束，请先登录！');top.location.href='../Login.aspx'</script>");
+            Response.End();
         }
         name = txtName.Text.Trim();
         reportYear = lstYear.SelectedItem.Text;

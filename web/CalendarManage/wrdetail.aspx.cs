@@ -43,6 +43,7 @@ public partial class CalendarManage_wrdetail : System.Web.UI.Page
             reportPlan = sreader["reportPlan"].ToString();
             reportNote = sreader["reportNote"].ToString(); 
         }
+        sreader.Close();
         
     }
 

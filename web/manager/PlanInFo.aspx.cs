@@ -20,7 +20,7 @@ public partial class UserWork_PlanInFo : System.Web.UI.Page
         if (Session["UserName"] == null)//记住跳转的标志
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
-            return;
+            Response.End();
         }
         if (!IsPostBack)
         {

@@ -25,7 +25,7 @@ public partial class CalendarManage_DiaryView : System.Web.UI.Page
         if (Session["UserName"] == null)//记住跳转的标志
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
-            return;
+            Response.End();
         }
 
         Notepaperid = Request.QueryString["id"].ToString();
@@ -73,7 +73,7 @@ public partial class CalendarManage_DiaryView : System.Web.UI.Page
                     {
                         if (myFile[i] != "")
                         {
-                            attContent = attContent + myFile[i].Substring(myFile[i].LastIndexOf(Path.DirectorySeparatorChar) + 1, myFile[i].Length - (myFile[i].LastIndexOf(Path.DirectorySeparatorChar) + 1)) + " <a href=\\upfiles\\diaryFiles\\" + username + "\\" + attBag + "\\" + myFile[i].Substring(myFile[i].LastIndexOf(Path.DirectorySeparatorChar) + 1, myFile[i].Length - (myFile[i].LastIndexOf(Path.DirectorySeparatorChar) + 1)) + " >下载</a> <br/>";
+                            attContent = attContent + HttpUtility.HtmlEncode(myFile[i].Substring(myFile[i].LastIndexOf(Path.DirectorySeparatorChar) + 1, myFile[i].Length - (myFile[i].LastIndexOf(Path.DirectorySeparatorChar) + 1))) + " <a href=\"\\upfiles\\diaryFiles\\" + username + "\\" + attBag + "\\" + Uri.EscapeDataString(myFile[i].Substring(myFile[i].LastIndexOf(Path.DirectorySeparatorChar) + 1, myFile[i].Length - (myFile[i].LastIndexOf(Path.DirectorySeparatorChar) + 1))) + "\" >下载</a> <br/>";
                         }
                     }
                 }

@@ -14,7 +14,7 @@ public partial class manager_alldiary : System.Web.UI.Page
         if (Session["UserName"] == null)
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
-            return;
+            Response.End();
         }
 
         string rolename = "manager";
@@ -71,7 +71,15 @@ public partial class manager_alldiary : System.Web.UI.Page
     protected void grdDiary_PageIndexChanging(object sender, GridViewPageEventArgs e)
     {
         grdDiary.PageIndex = e.NewPageIndex;
-        bind();
+        // After a date search the page changes within its results.
+        if (TextBox1.Text == "" && TextBox2.Text == "")
+        {
+            bind();
+        }
+        else
+        {
+            btnSel_Click(null, null);
+        }
     }
     /// <summary>
     /// CommandArgument carries the diary id for the reply page.
@@ -109,6 +117,11 @@ public partial class manager_alldiary : System.Web.UI.Page
         string username = Session["username"].ToString().Trim();
         Sqlselete selectEmp = new Sqlselete();
         DataSet ds = selectEmp.selectAllEmpInfoByRole(username);
+        // With no staff there is nothing to list, and cutting the last comma from an empty list would throw.
+        if (ds.Tables[0].Rows.Count == 0)
+        {
+            return;
+        }
 
         string allDeptEmp = "";
         for (int i = 0; i < ds.Tables[0].Rows.Count; i++)

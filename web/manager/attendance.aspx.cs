@@ -17,7 +17,7 @@ public partial class manager_attendance : System.Web.UI.Page
         if (Session["UserName"] == null)
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
-            return;
+            Response.End();
         }
 
         string rolename = "manager";
@@ -111,6 +111,11 @@ public partial class manager_attendance : System.Web.UI.Page
         string username = Session["username"].ToString().Trim();
         Sqlselete selectEmp = new Sqlselete();
         DataSet ds = selectEmp.selectAllEmpInfoByRole(username);
+        // With no staff there is nothing to list, and cutting the last comma from an empty list would throw.
+        if (ds.Tables[0].Rows.Count == 0)
+        {
+            return;
+        }
 
         string allDeptEmp = "";
         for (int i = 0; i < ds.Tables[0].Rows.Count; i++)

@@ -14,7 +14,7 @@ public partial class manager_checktimeset : System.Web.UI.Page
         if (Session["UserName"] == null)//记住跳转的标志
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
-            return;
+            Response.End();
         }
         string role = "manager";
         //判断权限

@@ -13,11 +13,11 @@ public partial class manager_employee : System.Web.UI.Page
 {
     protected void Page_Load(object sender, EventArgs e)
     {
-        // Returning stops the rest of the load from reading a missing session user.
+        // Ending the response stops the rest of the load and the event handlers from reading a missing session user.
         if (Session["UserName"] == null)
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
-            return;
+            Response.End();
         }
 
         string rolename = "manager";
