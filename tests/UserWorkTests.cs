@@ -281,4 +281,82 @@ public class UserWorkTests
         foreach (var page in new[] { "Bottom.aspx", "SendPost.aspx", "MailRead.aspx?sid=1", "MyGrouping.aspx", "Check.aspx", "PlanManage.aspx" })
             Assert.Contains("top.location.href='../Login.aspx'", site.Browser().Get("UserWork/" + page).Html);
     }
+
+    // Mail, plan and attendance pages: a missing session ends the page, drafts and mail open only for
+    // their owner, a draft without recipients opens, and a failed save is not reported as done.
+
+    [Fact]
+    public void PostbacksWithoutSessionRunNoHandler()
+    {
+        var u = As("uws1");
+        site.Exec("insert into [Plan] (addtime, content, topic, username, progress) values ('2026-01-02 10:00:00.000', '内容', 'uws计划', 'uws1', '0')");
+        long plan = (long)site.Scalar("select PlanId from [Plan] where username='uws1'");
+        Assert.DoesNotContain("uws计划", site.Browser().Get("UserWork/PlanInFo.aspx?planid=" + plan).Text);
+        u.Post(u.Get("UserWork/GroupPub.aspx"), new() { ["txName"] = "uws组" }, button: "bnSave");
+        string gid = site.Scalar("select groupingid from Grouping where username='uws1'").ToString();
+        u.Post(u.Get("UserWork/InfoPub.aspx"), new() { ["Name"] = "uws联系人", ["Consort"] = gid }, button: "Submit1");
+        var posts = new (string page, Dictionary<string, string> fields, string button)[] {
+            ("PlanInFo.aspx?planid=" + plan, new() { ["DropDownList1"] = "50" }, "btnSubmit"),
+            ("PlanManage.aspx", new() { ["TextBox1"] = Today, ["TextBox2"] = Tomorrow }, "bnQuery"),
+            ("OutgoRegister.aspx", new() { ["txContent"] = "外出办事" }, "bnSave"),
+            ("EvectionRegister.aspx", new() { ["txArea"] = "上海", ["txtStarttime"] = Today, ["txtEndtime"] = Tomorrow, ["txContent"] = "开会" }, "bnSave"),
+            ("Vindicate.aspx", new() { ["DropDownList1"] = gid, ["txName"] = "uws" }, "Button1"),
+        };
+        foreach (var (page, fields, button) in posts)
+        {
+            var p = site.Browser().Post(u.Get("UserWork/" + page), fields, button: button);
+            Assert.Equal((page, 200), (page, p.Status));
+            Assert.Contains("top.location.href='../Login.aspx'", p.Html);
+            Assert.DoesNotContain("uws联系人", p.Text);
+        }
+        Assert.Equal("0", site.Scalar("select progress from [Plan] where PlanId=@p0", plan));
+        Assert.Equal(0L, site.Scalar("select count(*) from [Check] where username is null or username=''"));
+    }
+
+    [Fact]
+    public void DraftsAndMailOpenOnlyForTheirOwner()
+    {
+        var a = As("uwo1");
+        var b = As("uwo2");
+        var p = a.Post(a.Get("UserWork/SendPost.aspx"), files: new() { ["FileUpload1"] = ("plan.txt", "内容"u8.ToArray()) }, button: "bnUpload");
+        Assert.Contains("保存成功！", a.Post(p, new() { ["txTitle"] = "无人草稿", ["txContent"] = "草稿正文" }, button: "bnSave").Alerts);
+        long draft = (long)site.Scalar("select DraftId from Draft where username='uwo1'");
+        var read = a.Get("UserWork/MailReadC.aspx?sid=" + draft);
+        Assert.Equal(200, read.Status);
+        Assert.Contains("无人草稿", read.Text);
+        var edit = a.Get("UserWork/SendPost.aspx?sid=" + draft + "&mt=21");
+        Assert.Equal("无人草稿", edit.Form()["txTitle"]);
+        Assert.Contains(">plan.txt<", edit.Html);
+        var other = b.Get("UserWork/MailReadC.aspx?sid=" + draft);
+        Assert.Contains("Info/remind.aspx?action=1", other.Url);
+        Assert.DoesNotContain("无人草稿", other.Text);
+        Assert.Equal("", b.Get("UserWork/SendPost.aspx?sid=" + draft + "&mt=21").Form()["txTitle"]);
+        Assert.Contains("Info/remind.aspx?action=1", a.Get("UserWork/MailReadC.aspx?sid=" + (draft + 1000)).Url);
+        site.Exec("insert into Email (title, type, content, sendname, meetname, pubdate, status, appurtenance) values ('uwo私信', '普通', '私信正文', 'admin', 'uwo1', '2026-01-02 10:00:00.000', '未读', '')");
+        long mail = (long)site.Scalar("select sid from Email where meetname='uwo1'");
+        Assert.Equal("Fw: uwo私信", a.Get("UserWork/SendPost.aspx?sid=" + mail + "&mt=31").Form()["txTitle"]);
+        foreach (var query in new[] { "sid=" + mail + "&mt=31", "un=admin;&n=管理员&sid=" + mail + "&mt=31" })
+        {
+            var form = b.Get("UserWork/SendPost.aspx?" + query);
+            Assert.Equal("", form.Form()["txTitle"]);
+            Assert.DoesNotContain("私信正文", form.Html);
+        }
+    }
+
+    [Fact]
+    public void FailedSavesAreNotReportedAsDone()
+    {
+        var u = As("uwf1");
+        var p = u.Post(u.Get("UserWork/EvectionRegister.aspx"), new() { ["txArea"] = "上海", ["txtStarttime"] = "下周一", ["txtEndtime"] = "下周三", ["txContent"] = "开会" }, button: "bnSave");
+        Assert.Equal(new[] { "出错啦！重试一下或联系管理员吧！" }, p.Alerts);
+        Assert.Equal(0L, site.Scalar("select count(*) from [Check] where username='uwf1'"));
+        site.Exec("create trigger uwf1_grouping before insert on Grouping when new.username='uwf1' begin select raise(abort, 'disk full'); end");
+        try
+        {
+            p = u.Post(u.Get("UserWork/GroupPub.aspx"), new() { ["txName"] = "同事" }, button: "bnSave");
+            Assert.Equal(new[] { "出错啦！重试一下或联系管理员吧！" }, p.Alerts);
+        }
+        finally { site.Exec("drop trigger uwf1_grouping"); }
+        Assert.Equal(0L, site.Scalar("select count(*) from Grouping where username='uwf1'"));
+    }
 }

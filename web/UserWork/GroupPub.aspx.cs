@@ -15,6 +15,7 @@ public partial class UserWork_GroupPub : System.Web.UI.Page
         if (Session["UserName"] == null)
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
+            Response.End();
         }
     }
     protected void bnSave_ServerClick(object sender, EventArgs e)
@@ -35,13 +36,13 @@ public partial class UserWork_GroupPub : System.Web.UI.Page
                 cmd.Parameters.AddWithValue("@name", txName.Value.Trim());
                 cmd.Parameters.AddWithValue("@username", username);
                 cmd.ExecuteNonQuery();
+                Response.Write("<script>alert('添加成功！！');window.location.href='MyGrouping.aspx';</script>");
             }
             catch
             {
                 ClientScript.RegisterStartupScript(GetType(), "fs", "<script>alert('出错啦！重试一下或联系管理员吧！')</script>");
             }
             Myconn.Close();
-            Response.Write("<script>alert('添加成功！！');window.location.href='MyGrouping.aspx';</script>");
         }
     }
 }

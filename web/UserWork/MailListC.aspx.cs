@@ -17,7 +17,7 @@ public partial class UserWork_MailListC : System.Web.UI.Page
         if (Session["UserName"] == null)
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
-            return;
+            Response.End();
         }
         if (!IsPostBack)
         {
@@ -52,6 +52,7 @@ public partial class UserWork_MailListC : System.Web.UI.Page
         SqlDataReader dr = cmd1.ExecuteReader();
         dr.Read();
         string att = dr["Appurtenance"].ToString();
+        mycon.Close();
         string username = Session["UserName"].ToString().ToLower();
         if (Directory.Exists(Server.MapPath("~/upfiles/mailFiles/" + username + "\\" + att + "")))
         {

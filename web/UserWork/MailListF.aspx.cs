@@ -17,7 +17,7 @@ public partial class UserWork_MailListF : System.Web.UI.Page
         if (Session["UserName"] == null)
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
-            return;
+            Response.End();
         }
         Bind();
     }
@@ -99,6 +99,7 @@ public partial class UserWork_MailListF : System.Web.UI.Page
         string sql = "delete from SendMail where sid=" + sid;
         SqlCommand cmd = new SqlCommand(sql, myconn);
         cmd.ExecuteNonQuery();
+        myconn.Close();
 
         Bind();
         Response.Write("<script>alert('删除成功!')</script>");

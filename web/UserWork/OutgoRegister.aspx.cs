@@ -17,6 +17,7 @@ public partial class UserWork_OutgoRegister : System.Web.UI.Page
         if (Session["UserName"] == null)
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
+            Response.End();
         }
     }
     protected void bnSave_ServerClick(object sender, EventArgs e)

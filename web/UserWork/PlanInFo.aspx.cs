@@ -20,6 +20,7 @@ public partial class UserWork_PlanInFo : System.Web.UI.Page
         if (Session["UserName"] == null)
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
+            Response.End();
         }
         if (!IsPostBack)
         {
@@ -63,6 +64,7 @@ public partial class UserWork_PlanInFo : System.Web.UI.Page
             mycommand.Parameters.AddWithValue("@progress", progress);
             mycommand.Parameters.AddWithValue("@progressContent", progressContent);
             int result = mycommand.ExecuteNonQuery();
+            myconn.Close();
             if (result == 1)
             {
                 ClientScript.RegisterStartupScript(GetType(), "fs", "<script>alert('提交成功！')</script>");

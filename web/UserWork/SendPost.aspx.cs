@@ -18,7 +18,7 @@ public partial class UserWork_SendPost : System.Web.UI.Page
         if (Session["UserName"] == null)
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
-            return;
+            Response.End();
         }
         
 
@@ -59,13 +59,14 @@ public partial class UserWork_SendPost : System.Web.UI.Page
            DataSet data = dbo.selectDraftMailWithSid(sendId);
            for(int i = 0; i < data.Tables[0].Rows.Count; i++)
            {
+              if(data.Tables[0].Rows[i]["username"].ToString().ToLower() != Employees) break;
               UserNames.Value = data.Tables[0].Rows[i]["Meetname"].ToString();
               txTitle.Value = data.Tables[0].Rows[i]["title"].ToString();
               DropDownList1.Text = data.Tables[0].Rows[i]["type"].ToString();
               appurtenance = data.Tables[0].Rows[i]["Appurtenance"].ToString();
               txContent.Text = data.Tables[0].Rows[i]["Content"].ToString();
            }
-           string tempUsername = UserNames.Value.Remove(UserNames.Value.Length-1).Replace(";","','");
+           string tempUsername = UserNames.Value.TrimEnd(';').Replace(";","','");
        
            DataSet receiveName = dbo.selectMeetName(tempUsername);
            string names = "";
@@ -102,7 +103,7 @@ public partial class UserWork_SendPost : System.Web.UI.Page
                Mycommand.Parameters.AddWithValue("@sid", sendId);
                SqlDataReader MyReader=Mycommand.ExecuteReader(); 
                 //设置reply标题和正文
-                if(MyReader.Read())
+                if(MyReader.Read() && Convert.ToString(MyReader["meetname"]).ToLower() == Employees)
                {
                    txTitle.Value = "Re:" + Convert.ToString(MyReader["Title"]);
                    txContent.Text = "<BR><BR><FONT Color=#999999>From:" + Convert.ToString(MyReader["sname"]) + "<BR>To:" + Convert.ToString(MyReader["mname"]) + "<BR>SendDate:" + Convert.ToString(MyReader["Pubdate"]) + "<BR>Content:<BR>" +
@@ -120,7 +121,7 @@ public partial class UserWork_SendPost : System.Web.UI.Page
                        SqlCommand Mycommand1=new SqlCommand(sql1,Myconn);
                        Mycommand1.Parameters.AddWithValue("@sid", sendId);
                        SqlDataReader MyReader1=Mycommand1.ExecuteReader(); 
-                      if(MyReader1.Read())
+                      if(MyReader1.Read() && Convert.ToString(MyReader1["meetname"]).ToLower() == Employees)
                       {
 
                      txTitle.Value = "Fw: " + Convert.ToString(MyReader1["Title"]);
@@ -143,7 +144,6 @@ public partial class UserWork_SendPost : System.Web.UI.Page
 
                    }               
              }
-             Myconn.Close();
 
          }
        }
@@ -151,6 +151,7 @@ public partial class UserWork_SendPost : System.Web.UI.Page
        {
            
        }
+       Myconn.Close();
       }//if (!IsPostBack)....
     }
  
@@ -246,7 +247,7 @@ public partial class UserWork_SendPost : System.Web.UI.Page
                  Mycommand.Parameters.AddWithValue("@appurtenance", datetime.ToString("yyyyMMddHHmmss"));
                  Mycommand.ExecuteNonQuery();
                 //中转目录下建立文件
-                if(Uarray[i].Trim().ToLower()!=Session["UserName"].ToString().Trim().ToLower())
+                if(Uarray[i].Trim().ToLower()!=Session["UserName"].ToString().Trim().ToLower() && Uarray[i].IndexOfAny(new char[] { '/', '\\' }) < 0 && Uarray[i].Trim('.') != "")
                 {              
                 if(!Directory.Exists(Server.MapPath("~/upfiles/mailFiles/"+Uarray[i].ToLower()+"")))
                 {
@@ -263,6 +264,7 @@ public partial class UserWork_SendPost : System.Web.UI.Page
                }
                 }
             }
+            Myconn.Close();
             SqlConnection Sendconn=new SqlConnection(ConfigurationManager.AppSettings["Connection"]);
             Sendconn.Open();
             string senddelete="insert into SendMail values(@title,@type,@content,@sendname,@meetname,@pubdate,@appurtenance)";
@@ -327,6 +329,7 @@ public partial class UserWork_SendPost : System.Web.UI.Page
         Mycommand.Parameters.AddWithValue("@appurtenance", datetime.ToString("yyyyMMddHHmmss"));
         Mycommand.Parameters.AddWithValue("@username", Session["UserName"].ToString());
         Mycommand.ExecuteNonQuery();
+        Myconn.Close();
         Response.Write("<script>alert('保存成功！');window.location.href='MailListC.aspx';</script>");
         }
     }

@@ -27,7 +27,7 @@ public class UserWork_Bottom : System.Web.UI.Page, System.Web.SessionState.IRequ
     protected void Page_Load(object sender, EventArgs e) {
         if (Session["UserName"] == null) {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
-            return;
+            Response.End();
         }
         if (!IsPostBack) {
             Bind();

@@ -29,6 +29,7 @@ public class UserWork_EvectionRegister : System.Web.UI.Page, System.Web.SessionS
     protected void Page_Load(object sender, EventArgs e) {
         if (Session["UserName"] == null) {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
+            Response.End();
         }
     }
 
@@ -57,10 +58,10 @@ public class UserWork_EvectionRegister : System.Web.UI.Page, System.Web.SessionS
             cmd.Parameters.AddWithValue("@offdutystate", type);
             cmd.Parameters.AddWithValue("@otherwhys", area);
             cmd.ExecuteNonQuery();
+            Response.Write("<script>alert('登记成功！！');window.location.href='Check.aspx';</script>");
         } catch {
             ClientScript.RegisterStartupScript(this.GetType(), "fs", "<script>alert('出错啦！重试一下或联系管理员吧！')</script>");
         }
-        Response.Write("<script>alert('登记成功！！');window.location.href='Check.aspx';</script>");
         conn.Close();
     }
 }

@@ -35,7 +35,7 @@ public class UserWork_MailReadC : System.Web.UI.Page
         if (Session["UserName"] == null)
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
-            return;
+            Response.End();
         }
         string name = Session["username"].ToString().ToLower();
         string sid = Request.QueryString["sid"].ToString();
@@ -56,7 +56,11 @@ public class UserWork_MailReadC : System.Web.UI.Page
         
 
         #endregion
-        Meetname = Meetname.Remove(Meetname.Length - 1).Replace(";", "','");
+        if (sendname == null || sendname.ToLower() != name)
+        {
+            Response.Redirect("../Info/remind.aspx?action=1");
+        }
+        Meetname = Meetname.TrimEnd(';').Replace(";", "','");
         DataSet datase3 = isqlse.selectMeetName(Meetname);
         for (int n = 0; n < datase3.Tables[0].Rows.Count; n++)
         {

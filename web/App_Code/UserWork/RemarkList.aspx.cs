@@ -27,6 +27,7 @@ public class UserWork_RemarkList : System.Web.UI.Page, System.Web.SessionState.I
     protected void Page_Load(object sender, EventArgs e) {
         if (Session["UserName"] == null) {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
+            Response.End();
         }
         if (!IsPostBack) {
             Bind();

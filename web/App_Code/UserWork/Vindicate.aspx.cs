@@ -33,7 +33,7 @@ public class UserWork_Vindicate : System.Web.UI.Page, System.Web.SessionState.IR
     protected void Page_Load(object sender, EventArgs e) {
         if (Session["UserName"] == null) {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
-            return;
+            Response.End();
         }
         if (!IsPostBack) {
             Bind();
@@ -84,6 +84,7 @@ public class UserWork_Vindicate : System.Web.UI.Page, System.Web.SessionState.IR
         cmd.Parameters.AddWithValue("@sid", sid);
         cmd.Parameters.AddWithValue("@username", Session["UserName"].ToString());
         cmd.ExecuteNonQuery();
+        conn.Close();
         Response.Write("<script>alert('删除成功!!')</script>");
         Bind();
     }
@@ -103,6 +104,7 @@ public class UserWork_Vindicate : System.Web.UI.Page, System.Web.SessionState.IR
         adapter.SelectCommand.Parameters.AddWithValue("@name", "%" + name + "%");
         DataSet ds = new DataSet();
         adapter.Fill(ds);
+        conn.Close();
         if (ds.Tables[0].Rows.Count == 0) {
             Response.Write("<script>alert('对不起,没有你查询的人！')</script>");
             return;
