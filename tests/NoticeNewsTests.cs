@@ -46,7 +46,7 @@ public class NoticeNewsTests
         var r = site.Browser();
         r.Login("nt_reader1", "123");
         p = r.Get("notice/viewnotice.aspx?noticeID=" + site.Scalar("select id from notice where title='通知甲001'"));
-        var href = Regex.Match(p.Html, @"href=(\S*keep\.txt) >下载").Groups[1].Value.Replace('\\', '/');
+        var href = Regex.Match(p.Html, @"href=""(\S*keep\.txt)"" >下载").Groups[1].Value.Replace('\\', '/');
         Assert.Equal("附件内容", Encoding.UTF8.GetString(r.Get(href.TrimStart('/')).Bytes));
     }
 
@@ -64,7 +64,7 @@ public class NoticeNewsTests
         Assert.Contains("viewnotice.aspx?noticeID=", p.Url);
         Assert.Contains("内容乙", p.Text);
         Assert.Contains("plan.txt", p.Text);
-        var href = Regex.Match(p.Html, @"href=(\S*plan\.txt)").Groups[1].Value.Replace('\\', '/');
+        var href = Regex.Match(p.Html, @"href=""(\S*plan\.txt)""").Groups[1].Value.Replace('\\', '/');
         Assert.Equal("附件乙", Encoding.UTF8.GetString(b.Get(href.TrimStart('/')).Bytes));
         b.Get(new Uri(p.Url).PathAndQuery.TrimStart('/'));
         Assert.Equal(2L, site.Scalar("select readCount from noticeRead where userName='nt_reader'"));
@@ -178,10 +178,14 @@ public class NoticeNewsTests
     [Fact]
     public async Task NewsInfoSearchNeedsBothDatesInTheBrowser()
     {
-        // The dates are checked by validators in the browser; Mono writes them for a browser it knows
-        // (the form renders for a visitor too, after the login script).
-        using var http = new HttpClient();
+        // The dates are checked by validators in the browser; Mono writes them for a browser it knows.
+        using var http = new HttpClient(new HttpClientHandler { CookieContainer = new System.Net.CookieContainer() });
         http.DefaultRequestHeaders.UserAgent.ParseAdd("Mozilla/5.0 Chrome/120.0");
+        var login = new Page(site.BaseUrl + "Login.aspx", 200, await http.GetStringAsync(site.BaseUrl + "Login.aspx"), null, null);
+        var form = login.Form();
+        form["txtUserName"] = form["txtPassword"] = "admin";
+        form["btnLogin"] = login.ButtonValue("btnLogin");
+        await http.PostAsync(new Uri(new Uri(login.Url), login.Action), new FormUrlEncodedContent(form));
         var html = await http.GetStringAsync(site.BaseUrl + "sysManage/NewsInfo.aspx");
         Assert.Contains("RequiredFieldValidator1.controltovalidate = \"TextBox1\"", html);
         Assert.Contains("RequiredFieldValidator2.controltovalidate = \"TextBox2\"", html);
@@ -198,5 +202,94 @@ public class NoticeNewsTests
         Assert.Contains("姓名nt_critic", text);
         Assert.Contains("匿名", text);
         Assert.Contains("共2条记录", text);
+    }
+
+    [Fact]
+    public void NoticePagesShowAndRunNothingWithoutASession()
+    {
+        site.Exec("insert into notice (username, addtime, title, content, att) values ('admin', '2100-03-01 09:00:00.000', '通知子010', '内容子', 'n010')");
+        var id = site.Scalar("select id from notice where title='通知子010'");
+        Assert.DoesNotContain("通知子010", site.Browser().Get("notice/allnotice.aspx").Text);
+        Assert.DoesNotContain("内容子", site.Browser().Get("notice/viewnotice.aspx?noticeID=" + id).Text);
+        var b = Admin();
+        var list = b.Get("notice/noticemanage.aspx");
+        var p = site.Browser().Post(list, target: InRow(list, "通知子010", "LinkButton2"));
+        Assert.Contains("top.location.href='../Login.aspx'", p.Html);
+        Assert.Equal(1L, site.Scalar("select count(*) from notice where title='通知子010'"));
+        p = site.Browser().Post(b.Get("note/addnote.aspx"), new() { ["txtTitle"] = "通知丑011" }, button: "btnSubmit");
+        Assert.Equal(200, p.Status);
+        Assert.Contains("top.location.href='../Login.aspx'", p.Html);
+        Assert.Equal(0L, site.Scalar("select count(*) from notice where title='通知丑011'"));
+    }
+
+    [Fact]
+    public void ViewNoticeShowsAnAttachmentNameAsTextAndLinksItWhole()
+    {
+        site.Exec("insert into notice (username, addtime, title, content, att) values ('admin', '2026-03-02 09:00:00.000', '通知寅012', '', 'n012')");
+        var dir = Directory.CreateDirectory(Path.Combine(site.Web, "upfiles", "ntsFiles", "admin", "n012")).FullName;
+        File.WriteAllText(Path.Combine(dir, "计划 <b>x.txt"), "附件寅");
+        var b = Admin();
+        var p = b.Get("notice/viewnotice.aspx?noticeID=" + site.Scalar("select id from notice where title='通知寅012'"));
+        Assert.DoesNotContain("<b>x", p.Html);
+        Assert.Contains("计划 <b>x.txt", p.Text);
+        var href = Regex.Match(p.Html, "href=\"([^\"]*)\" >下载").Groups[1].Value.Replace('\\', '/');
+        Assert.Equal("附件寅", Encoding.UTF8.GetString(b.Get(href.TrimStart('/')).Bytes));
+    }
+
+    [Fact]
+    public void AddNoteDeleteWithNoAttachmentChosenKeepsThePage()
+    {
+        var b = Admin();
+        var p = b.Post(b.Get("note/addnote.aspx"), button: "btnDel");
+        Assert.Equal(200, p.Status);
+        Assert.Contains("btnDel", p.Html);
+    }
+
+    [Fact]
+    public void NewsPagesRunNoHandlerWithoutASessionOrTheRight()
+    {
+        long id = NewsItem("新闻子013", "2200-01-01 00:00:00.000");
+        var b = Admin();
+        var list = b.Get("New/NewManage.aspx");
+        site.Browser().Post(list, new() { [InRow(list, "新闻子013", "chkDo")] = "on" }, button: "btnDel");
+        Assert.Equal(1L, site.Scalar("select count(*) from News where NewsID=@p0", id));
+        var edit = b.Get("New/NewsEdit.aspx?NewsID=" + id);
+        site.AddUser("nw_plain");
+        var plain = site.Browser();
+        plain.Login("nw_plain", "123");
+        Assert.Contains("Info/remind.aspx?action=1", plain.Get("New/NewsEdit.aspx?NewsID=" + id).Url);
+        foreach (var other in new[] { site.Browser(), plain })
+            other.Post(edit, new() { ["txtTitle"] = "新闻子013改" }, button: "btnSave");
+        Assert.Equal(0L, site.Scalar("select count(*) from News where Title='新闻子013改'"));
+        site.Browser().Post(b.Get("New/News.aspx"), new() { ["drpType"] = "1", ["txtTitle"] = "新闻丑014" }, button: "Submit1");
+        Assert.Equal(0L, site.Scalar("select count(*) from News where Title='新闻丑014'"));
+    }
+
+    [Fact]
+    public void NewManageListsAnItemWhoseAuthorIsGone()
+    {
+        site.AddUser("nw_gone");
+        site.Exec("insert into News (TypeId, Title, Content, AllowRemark, userid, pubdate) values (1, '新闻寅015', '正文', 1, " +
+            "(select Employeeid from Employee where username='nw_gone'), '2200-01-02 00:00:00.000')");
+        site.Exec("delete from Employee where username='nw_gone'");
+        var p = Admin().Get("New/NewManage.aspx");
+        Assert.Equal(200, p.Status);
+        Assert.Contains("新闻寅015", p.Text);
+    }
+
+    [Fact]
+    public void NewsInfoRefusesAWrongDateAndPagesItsSearchResults()
+    {
+        for (int i = 1; i <= 11; i++) NewsItem($"新闻卯{i:00}", $"2002-04-{i:00} 10:00:00.000");
+        var b = Admin();
+        var p = b.Get("sysManage/NewsInfo.aspx");
+        Assert.Contains("请输入正确的日期！", b.Post(p, new() { ["TextBox1"] = "明天", ["TextBox2"] = "2002-04-30" }, button: "btnSel").Alerts);
+        p = b.Post(p, new() { ["txtTitle"] = "新闻卯", ["TextBox1"] = "2002-04-01", ["TextBox2"] = "2002-04-30" }, button: "btnSel");
+        Assert.Contains("共11条", p.Text.Replace(" ", ""));
+        Assert.DoesNotContain("新闻卯11", p.Text);
+        p = b.Post(p, target: "AspNetPager1", argument: "2");
+        Assert.Contains("新闻卯11", p.Text);
+        Assert.Single(Regex.Matches(p.Html, "RemarkInfo.aspx\\?id="));
+        Assert.Contains("共11条", p.Text.Replace(" ", ""));
     }
 }

@@ -1968,7 +1968,7 @@ public class Sqlselete
         conn.Open();
         string sql = "select * from News where NewsID=" + newsID + " ";
         SqlCommand cmd = new SqlCommand(sql, conn);
-        SqlDataReader sdr = cmd.ExecuteReader();
+        SqlDataReader sdr = cmd.ExecuteReader(CommandBehavior.CloseConnection);
         return sdr;
     }
 

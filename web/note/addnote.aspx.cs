@@ -13,7 +13,7 @@ public partial class note_addnote : System.Web.UI.Page
         if (Session["UserName"] == null)
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
-            return;
+            Response.End();
         }
         string moduleValue = "noticeadd";
         string username = Session["username"].ToString();
@@ -122,7 +122,7 @@ public partial class note_addnote : System.Web.UI.Page
     protected void btnDel_Click(object sender, EventArgs e)
     {
 
-        if (System.IO.File.Exists(
+        if (lstAtt.SelectedItem != null && System.IO.File.Exists(
 
              Server.MapPath(@"~/upfiles/ntsFiles/" + Session["username"].ToString().ToLower() + @"\tempFiles\" +
 

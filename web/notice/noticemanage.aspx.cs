@@ -15,7 +15,7 @@ public partial class notice_noticemanage : System.Web.UI.Page
         if (Session["UserName"] == null)
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
-            return;
+            Response.End();
         }
         string moduleValue = "noticedel";
         string username = Session["username"].ToString();
@@ -57,6 +57,7 @@ public partial class notice_noticemanage : System.Web.UI.Page
             username = rd["username"].ToString().ToLower();
             att = rd["att"].ToString();
         }
+        rd.Close();
         if (System.IO.Directory.Exists(Server.MapPath(@"~/upfiles/ntsFiles/" + username + @"\" + att)))
         {
            

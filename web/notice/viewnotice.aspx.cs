@@ -23,6 +23,7 @@ public partial class notice_viewnotice : System.Web.UI.Page
         if (Session["UserName"] == null)
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
+            Response.End();
         }
         string noticeID = Request.QueryString["noticeID"].ToString();
         Sqlselete select = new Sqlselete();
@@ -59,10 +60,10 @@ public partial class notice_viewnotice : System.Web.UI.Page
                     }
                     else
                     {
-                        attContent += fileNames[i].Substring(fileNames[i].LastIndexOf(@"\") + 1, fileNames[i].Length - fileNames[i].LastIndexOf(@"\") - 1) + 
-                            " <a href=\\upfiles\\ntsFiles\\" +
-                            username.ToLower() +@"\" + attBag +@"\"+ fileNames[i].Substring(fileNames[i].LastIndexOf(@"\") + 1, fileNames[i].Length - fileNames[i].LastIndexOf(@"\") - 1) + 
-                            " >下载</a> <br/>";
+                        attContent += Server.HtmlEncode(fileNames[i].Substring(fileNames[i].LastIndexOf(@"\") + 1, fileNames[i].Length - fileNames[i].LastIndexOf(@"\") - 1)) + 
+                            " <a href=\"\\upfiles\\ntsFiles\\" +
+                            username.ToLower() +@"\" + attBag +@"\"+ Uri.EscapeDataString(fileNames[i].Substring(fileNames[i].LastIndexOf(@"\") + 1, fileNames[i].Length - fileNames[i].LastIndexOf(@"\") - 1)) + 
+                            "\" >下载</a> <br/>";
                     }
                 }
             }

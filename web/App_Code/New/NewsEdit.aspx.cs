@@ -15,7 +15,11 @@ public partial class New_NewsEdit : System.Web.UI.Page
         if (Session["UserName"] == null)
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
-            return;
+            Response.End();
+        }
+        if (!new Sqlselete().selectRolePowerForUser(Session["UserName"].ToString(), "newsdel"))
+        {
+            Response.Redirect("../Info/remind.aspx?action=1");
         }
         if (!IsPostBack)
         {
@@ -28,6 +32,7 @@ public partial class New_NewsEdit : System.Web.UI.Page
                 txtNewsContent.Text = dr["Content"].ToString();
                 allowRemark = dr["AllowRemark"].ToString();
             }
+            dr.Close();
             if (allowRemark == "0")
             {
                 drpRemark.SelectedValue = "0";

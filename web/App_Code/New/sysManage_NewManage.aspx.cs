@@ -14,7 +14,7 @@ public partial class sysManage_NewManage : System.Web.UI.Page
         if (Session["UserName"] == null)
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
-            return;
+            Response.End();
         }
         string operateID = "newsdel";
         string UserName = Session["username"].ToString();
@@ -135,7 +135,7 @@ public partial class sysManage_NewManage : System.Web.UI.Page
     public string getUser(string id)
     {
         DBoperate DB = new DBoperate();
-        string user = DB.ExecuteScalar("select Name from Employee where Employeeid=" + Convert.ToInt32(id)).ToString();
+        string user = Convert.ToString(DB.ExecuteScalar("select Name from Employee where Employeeid=" + Convert.ToInt32(id)));
         return user;
     }
     protected void btnNewsEdit_Command(object sender, CommandEventArgs e)

@@ -16,7 +16,7 @@ public partial class sysManage_News : System.Web.UI.Page
         if (Session["UserName"] == null)
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
-            return;
+            Response.End();
         }
         string operateID = "newsadd";
         string UserName = Session["username"].ToString();

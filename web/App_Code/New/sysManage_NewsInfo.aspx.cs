@@ -14,7 +14,7 @@ public partial class sysManage_NewsInfo : System.Web.UI.Page
         if (Session["UserName"] == null)
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
-            return;
+            Response.End();
         }
         string operateID = "newsadd";
         string UserName = Session["username"].ToString();
@@ -56,7 +56,7 @@ public partial class sysManage_NewsInfo : System.Web.UI.Page
     public void Bind()
     {
         DBoperate doSql = new DBoperate();
-        DataSet set1 = doSql.ExecuteQuery("select * from News order by pubdate desc", 0, 0, "news");
+        DataSet set1 = doSql.ExecuteQuery(ViewState["sql"] == null ? "select * from News order by pubdate desc" : ViewState["sql"].ToString(), 0, 0, "news");
         //为label赋值
         lblCount.Text = set1.Tables[0].Rows.Count.ToString();
         DataView dv = set1.Tables[0].DefaultView;
@@ -73,8 +73,12 @@ public partial class sysManage_NewsInfo : System.Web.UI.Page
     {
        
         string title = txtTitle.Text.Trim();
-        DateTime start = Convert.ToDateTime(TextBox1.Text);
-        DateTime end = Convert.ToDateTime(TextBox2.Text);
+        DateTime start, end;
+        if (!DateTime.TryParse(TextBox1.Text, out start) || !DateTime.TryParse(TextBox2.Text, out end))
+        {
+            ClientScript.RegisterStartupScript(this.GetType(), "fs", "<script>alert('请输入正确的日期！')</script>");
+            return;
+        }
         string sql = "select * from News where 1=1";
         string tpid = drpNewType.SelectedItem.Value.ToString();
         if (drpNewType.SelectedItem.Text == "全部")
@@ -94,11 +98,9 @@ public partial class sysManage_NewsInfo : System.Web.UI.Page
         }
         try
         {
-            DBoperate DB = new DBoperate();
-            DataSet set1 = DB.ExecuteQuery(sql, 0, 0, "tab1");
-            GridView1.DataSource = set1.Tables[0];
-            GridView1.DataBind();
-            lblCount.Text = set1.Tables[0].Rows.Count.ToString();
+            ViewState["sql"] = sql;
+            AspNetPager1.CurrentPageIndex = 1;
+            Bind();
         }
         catch
         {
