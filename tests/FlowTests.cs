@@ -138,4 +138,53 @@ public class FlowTests
         Assert.Contains("请选择下一流转人员！", h.Post(p, new() { ["txtAuthor"] = "t", ["txtNote"] = "n" }, button: "btnGo").Alerts);
         Assert.Equal(1L, site.Scalar("select count(*) from FlowStep where FlowID=@p0", id));
     }
+
+    [Fact]
+    public void PostsWithoutASessionChangeNothing()
+    {
+        var a = As("fl6a"); var h = As("fl6b"); As("fl6c"); var m = As("fl6m", "moflow");
+        long id = Start(a, "流程己6", "fl6b");
+        var anon = site.Browser();
+        var p = anon.Post(Author(h, id), new() { ["lstEmployee"] = "fl6c", ["txtAuthor"] = "同意己6", ["txtNote"] = "转" }, button: "btnGo");
+        Assert.Contains("请先登录!", p.Alerts);
+        p = m.Post(m.Get($"Flow/moflowdetails.aspx?flowid={id}"), new() { ["lstBranch"] = "03" }, target: "lstBranch");
+        Assert.Contains("请先登录!", anon.Post(p, new() { ["lstEmployee"] = "fl6c" }, button: "btnReset").Alerts);
+        Assert.Equal("fl6b", site.Scalar("select group_concat(username) from FlowStep where FlowID=@p0", id));
+        p = a.Post(a.Get("Flow/newflow.aspx"), new() { ["lstBranch"] = "03" }, target: "lstBranch");
+        Assert.Contains("请先登录!", anon.Post(p, new() { ["txtTitle"] = "流程己6b", ["lstEmployee"] = "fl6b" }, button: "btnSubmit").Alerts);
+        p = h.Get("Flow/huiqianDetail.aspx?hqid=0&sr=x");
+        Assert.Contains("请先登录!", anon.Post(p, new() { ["txtHqTitle"] = "t", ["txtHqContent"] = "c" }, button: "btnSave").Alerts);
+        Assert.Contains("请先登录!", anon.Get("Flow/HqedList.aspx").Alerts);
+        Assert.Equal(0L, site.Scalar("select count(*) from FlowDoc where Title='流程己6b'"));
+    }
+
+    [Fact]
+    public void OnlyTheHandlerActsAndOnlyTheFlowsPeopleSeeIt()
+    {
+        var a = As("fl7a"); var h = As("fl7b"); var x = As("fl7x");
+        long id = Start(a, "流程庚7", "fl7b");
+        var p = Author(x, id);
+        Assert.EndsWith("/Info/remind.aspx?action=1", x.Post(p, new() { ["lstEmployee"] = "fl7x", ["txtAuthor"] = "同意", ["txtNote"] = "转" }, button: "btnGo").Url);
+        Assert.Equal(1L, site.Scalar("select count(*) from FlowStep where FlowID=@p0", id));
+        Assert.EndsWith("/Info/remind.aspx?action=1", x.Post(p, new() { ["txtAuthor"] = "不同意", ["txtNote"] = "退" }, button: "btnBack").Url);
+        Assert.Equal(1L, site.Scalar("select count(*) from FlowStep where FlowID=@p0", id));
+        Assert.EndsWith("/Info/remind.aspx?action=1", x.Get($"Flow/flowdetails.aspx?flowid={id}").Url);
+        Assert.Contains("流程庚7正文", h.Get($"Flow/flowdetails.aspx?flowid={id}").Text);
+    }
+
+    [Fact]
+    public void StoredApprovalTextIsShownAsText()
+    {
+        var a = As("fl8a"); var h = As("fl8b"); var m = As("fl8m", "moflow");
+        long id = Start(a, "流程辛8", "fl8b");
+        site.Exec("update FlowStep set result='<b>x</b>', content='<b>x</b>', status='1', hqStepRelation='hq8' where FlowID=@p0", id);
+        site.Exec("insert into FlowStep (FlowID, FlowTitle, username, name, branch, status, hqStepRelation, hqType) values (@p0, '流程辛8', 'fl8b', '姓名fl8b', '技术部', '2', 'hq8', '0')", id);
+        site.Exec("insert into flowHq (stepRelation, userName, branch, hqTitle, hqContent) values ('hq8', 'fl8a', '技术部', '<b>x</b>', '<b>x</b>')");
+        site.Exec("update FlowDoc set backReason='<b>x</b>' where FlowID=@p0", id);
+        foreach (var p in new[] { h.Get($"Flow/flowauthor.aspx?flowid={id}"), a.Get($"Flow/flowdetails.aspx?flowid={id}"), m.Get($"Flow/moflowdetails.aspx?flowid={id}") })
+        {
+            Assert.DoesNotContain("<b>x</b>", p.Html);
+            Assert.Contains("&lt;b&gt;x&lt;/b&gt;", p.Html);
+        }
+    }
 }

@@ -14,7 +14,7 @@ public partial class Flow_FlowHqList : System.Web.UI.Page
         if (Session["UserName"] == null)
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
-            return;
+            Response.End();
         }
         BindFlow();
     }

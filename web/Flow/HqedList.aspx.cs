@@ -11,6 +11,11 @@ public partial class Flow_HqedList : System.Web.UI.Page
 {
     protected void Page_Load(object sender, EventArgs e)
     {
+        if (Session["UserName"] == null)
+        {
+            Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
+            Response.End();
+        }
         BindHqedList();     
     }
     /// <summary>

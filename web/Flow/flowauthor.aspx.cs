@@ -23,12 +23,14 @@ public partial class Flow_flowauthor : System.Web.UI.Page
     public string typedesc="";
     private string flowid="";
     private string id="";
+    private string approver = "";
 
     protected void Page_Load(object sender, EventArgs e)
     {
         if (Session["UserName"] == null)
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
+            Response.End();
         }
         if (!this.Page.IsPostBack)
         {
@@ -143,8 +145,8 @@ public partial class Flow_flowauthor : System.Web.UI.Page
                 {
                     hqState = hqState + "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;会签人：" + HqList.Tables[0].Rows[j]["branch"].ToString()+" "+HqList.Tables[0].Rows[j]["name"].ToString() + "<br />";
                     hqState = hqState + "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;会签时间：" + HqList.Tables[0].Rows[j]["hqTime"].ToString() + "<br />";
-                    hqState = hqState + "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;会签标题：" + HqList.Tables[0].Rows[j]["hqTitle"].ToString() + "<br />";
-                    hqState = hqState + "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;会签内容：" + HqList.Tables[0].Rows[j]["hqContent"].ToString() + "<br />";
+                    hqState = hqState + "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;会签标题：" + HttpUtility.HtmlEncode(HqList.Tables[0].Rows[j]["hqTitle"].ToString()) + "<br />";
+                    hqState = hqState + "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;会签内容：" + HttpUtility.HtmlEncode(HqList.Tables[0].Rows[j]["hqContent"].ToString()) + "<br />";
                     hqState = hqState + " <hr style='border:1px dashed Gray; height:1px'>";
                 }
             }
@@ -158,16 +160,17 @@ public partial class Flow_flowauthor : System.Web.UI.Page
                 {
                     if (authorList.Tables[0].Rows[i]["status"].ToString().Trim() == "2")
                     {
-                        authorInfo = authorInfo + "<span style='color:red'>申请被驳回！驳回原因:<br />" + selete.selectBackReason(flowid) + "</span>";
+                        authorInfo = authorInfo + "<span style='color:red'>申请被驳回！驳回原因:<br />" + HttpUtility.HtmlEncode(selete.selectBackReason(flowid)) + "</span>";
                     }
                     id = authorList.Tables[0].Rows[i]["id"].ToString();
+                    approver = authorList.Tables[0].Rows[i]["username"].ToString().Trim();
                 }
                 else
                 {
                     authorInfo = authorInfo + "审批人：" + authorList.Tables[0].Rows[i]["branch"].ToString()+" "+authorList.Tables[0].Rows[i]["name"].ToString() + "<br />";
                     authorInfo = authorInfo + "审批时间：" + authorList.Tables[0].Rows[i]["time"].ToString() + "<br />";
-                    authorInfo = authorInfo + "审批结果：" + authorList.Tables[0].Rows[i]["result"].ToString() + "<br />";
-                    authorInfo = authorInfo + "审批内容：" + authorList.Tables[0].Rows[i]["content"].ToString() + "<br /><br />";
+                    authorInfo = authorInfo + "审批结果：" + HttpUtility.HtmlEncode(authorList.Tables[0].Rows[i]["result"].ToString()) + "<br />";
+                    authorInfo = authorInfo + "审批内容：" + HttpUtility.HtmlEncode(authorList.Tables[0].Rows[i]["content"].ToString()) + "<br /><br />";
                     //处理会签
                     hq = authorList.Tables[0].Rows[i]["hqStepRelation"].ToString();
                     if (hq != "")
@@ -178,8 +181,8 @@ public partial class Flow_flowauthor : System.Web.UI.Page
                         {
                             authorInfo = authorInfo + "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;会签人：" + HqList.Tables[0].Rows[j]["branch"].ToString()+" "+HqList.Tables[0].Rows[j]["name"].ToString() + "<br />";
                             authorInfo = authorInfo + "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;会签时间：" + HqList.Tables[0].Rows[j]["hqTime"].ToString() + "<br />";
-                            authorInfo = authorInfo + "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;会签标题：" + HqList.Tables[0].Rows[j]["hqTitle"].ToString() + "<br />";
-                            authorInfo = authorInfo + "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;会签内容：" + HqList.Tables[0].Rows[j]["hqContent"].ToString() + "<br />";
+                            authorInfo = authorInfo + "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;会签标题：" + HttpUtility.HtmlEncode(HqList.Tables[0].Rows[j]["hqTitle"].ToString()) + "<br />";
+                            authorInfo = authorInfo + "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;会签内容：" + HttpUtility.HtmlEncode(HqList.Tables[0].Rows[j]["hqContent"].ToString()) + "<br />";
                             authorInfo = authorInfo + " <hr style='border:1px dashed Gray; height:1px'>";
                         }
                     }
@@ -239,6 +242,10 @@ public partial class Flow_flowauthor : System.Web.UI.Page
 
     protected void btnGo_Click(object sender, EventArgs e)//提交
     {
+        if (approver != Session["UserName"].ToString())
+        {
+            Response.Redirect("../Info/remind.aspx?action=1");
+        }
         if ((txtAuthor.Text.Trim() == "") || (txtNote.Text.Trim() == ""))
         {
             ClientScript.RegisterStartupScript(this.GetType(), "", "<script>alert('审批标题和审批意见都需填写！')</script>");
@@ -329,6 +336,10 @@ public partial class Flow_flowauthor : System.Web.UI.Page
     }
     protected void btnBack_Click(object sender, EventArgs e)//驳回
     {
+        if (approver != Session["UserName"].ToString())
+        {
+            Response.Redirect("../Info/remind.aspx?action=1");
+        }
         if ((txtAuthor.Text.Trim() == "") || (txtNote.Text.Trim() == ""))
         {
             ClientScript.RegisterStartupScript(this.GetType(), "", "<script>alert('审批标题和审批意见都需填写！')</script>");

@@ -104,6 +104,7 @@ public partial class Flow_flowdetails : System.Web.UI.Page
             this.content = reader_detail["content"].ToString();
         }
         reader_detail.Close();
+        bool allowed = this.sendname.Trim() == username;
 
         #region 加入流程步骤信息
 
@@ -114,10 +115,11 @@ public partial class Flow_flowdetails : System.Web.UI.Page
             {
                 for (int m = 0; m < ds_step.Tables[0].Rows.Count; m++)
                 {
+                    allowed = allowed || ds_step.Tables[0].Rows[m]["username"].ToString().Trim() == username;
                     this.authorInfo = this.authorInfo + "审批人：" + ds_step.Tables[0].Rows[m]["branch"].ToString() + " " + ds_step.Tables[0].Rows[m]["name"] + "<br />";
                     this.authorInfo = this.authorInfo + "审批时间：" + ds_step.Tables[0].Rows[m]["time"].ToString() + "<br />";
-                    this.authorInfo = this.authorInfo + "审批结果：" + ds_step.Tables[0].Rows[m]["result"].ToString() + "<br />";
-                    this.authorInfo = this.authorInfo + "审批内容：" + ds_step.Tables[0].Rows[m]["content"].ToString() + "<br /><br />";
+                    this.authorInfo = this.authorInfo + "审批结果：" + HttpUtility.HtmlEncode(ds_step.Tables[0].Rows[m]["result"].ToString()) + "<br />";
+                    this.authorInfo = this.authorInfo + "审批内容：" + HttpUtility.HtmlEncode(ds_step.Tables[0].Rows[m]["content"].ToString()) + "<br /><br />";
                     string hqStepRelation = System.Convert.ToString(ds_step.Tables[0].Rows[m]["hqStepRelation"]);
                     if (hqStepRelation != "")
                     {
@@ -125,10 +127,11 @@ public partial class Flow_flowdetails : System.Web.UI.Page
                         DataSet dsHuiqianCotent = selectDocDetail.selectHuiqianCotent(hqStepRelation);
                         for (int k = 0; k < dsHuiqianCotent.Tables[0].Rows.Count; k++)
                         {
+                            allowed = allowed || dsHuiqianCotent.Tables[0].Rows[k]["userName"].ToString().Trim() == username;
                             this.authorInfo = this.authorInfo + "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;会签人：" + dsHuiqianCotent.Tables[0].Rows[k]["branch"].ToString() + " " + dsHuiqianCotent.Tables[0].Rows[k]["name"] + "<br />";
                             this.authorInfo = this.authorInfo + "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;会签时间：" + dsHuiqianCotent.Tables[0].Rows[k]["hqTime"].ToString() + "<br />";
-                            this.authorInfo = this.authorInfo + "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;会签标题：" + dsHuiqianCotent.Tables[0].Rows[k]["hqTitle"].ToString() + "<br />";
-                            this.authorInfo = this.authorInfo + "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;会签内容：" + dsHuiqianCotent.Tables[0].Rows[k]["hqContent"].ToString() + "<br />";
+                            this.authorInfo = this.authorInfo + "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;会签标题：" + HttpUtility.HtmlEncode(dsHuiqianCotent.Tables[0].Rows[k]["hqTitle"].ToString()) + "<br />";
+                            this.authorInfo = this.authorInfo + "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;会签内容：" + HttpUtility.HtmlEncode(dsHuiqianCotent.Tables[0].Rows[k]["hqContent"].ToString()) + "<br />";
                             authorInfo += " <hr style='border:1px dashed Gray; height:1px'>"; 
                         }
                     }
@@ -137,10 +140,14 @@ public partial class Flow_flowdetails : System.Web.UI.Page
             }
             else
             { string backReason = selectDocDetail.selectBackReason(flowid);
-            authorInfo = "<span style='color:red'>"+"申请被驳回！驳回原因:"+backReason+"</span>";
+            authorInfo = "<span style='color:red'>"+"申请被驳回！驳回原因:"+HttpUtility.HtmlEncode(backReason)+"</span>";
              }
         }
         #endregion
+        if (!allowed)
+        {
+            Response.Redirect("../Info/remind.aspx?action=1");
+        }
     }
     public string BindTypeDesc(string typeID)
     {

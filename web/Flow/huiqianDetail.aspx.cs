@@ -18,7 +18,7 @@ public partial class Flow_huiqianDetail : System.Web.UI.Page
         if (Session["UserName"] == null)
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
-            return;
+            Response.End();
         }
         Sqlselete selete = new Sqlselete();
         DataSet ds = selete.selectHuiqianList(Session["username"].ToString());

@@ -25,7 +25,7 @@ public partial class Flow_moflowdetails : System.Web.UI.Page
         if (Session["UserName"] == null)
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
-            return;
+            Response.End();
         }
         string ModuleCode="moflow";
         string UserName = Session["username"].ToString();
@@ -148,8 +148,8 @@ public partial class Flow_moflowdetails : System.Web.UI.Page
             
             authorInfo = authorInfo + "审批人：" + authorList.Tables[0].Rows[i]["branch"].ToString()+" "+authorList.Tables[0].Rows[i]["name"].ToString() + "<br />";
             authorInfo = authorInfo + "审批时间：" + authorList.Tables[0].Rows[i]["time"].ToString()+"<br />";
-            authorInfo = authorInfo + "审批结果：" + authorList.Tables[0].Rows[i]["result"].ToString() + "<br />";
-            authorInfo = authorInfo + "审批内容：" + authorList.Tables[0].Rows[i]["content"].ToString() + "<br />";
+            authorInfo = authorInfo + "审批结果：" + HttpUtility.HtmlEncode(authorList.Tables[0].Rows[i]["result"].ToString()) + "<br />";
+            authorInfo = authorInfo + "审批内容：" + HttpUtility.HtmlEncode(authorList.Tables[0].Rows[i]["content"].ToString()) + "<br />";
             //处理会签
             string hq = Convert.ToString(authorList.Tables[0].Rows[i]["hqStepRelation"]);
             if (hq != "")
@@ -160,8 +160,8 @@ public partial class Flow_moflowdetails : System.Web.UI.Page
                 {
                     authorInfo = authorInfo + "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;会签人：" + HqList.Tables[0].Rows[j]["branch"].ToString()+" "+HqList.Tables[0].Rows[j]["name"].ToString() + "<br />";
                     authorInfo = authorInfo + "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;会签时间：" + HqList.Tables[0].Rows[j]["hqTime"].ToString() + "<br />";
-                    authorInfo = authorInfo + "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;会签标题：" + HqList.Tables[0].Rows[j]["hqTitle"].ToString() + "<br />";
-                    authorInfo = authorInfo + "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;会签内容：" + HqList.Tables[0].Rows[j]["hqContent"].ToString() + "<br />";
+                    authorInfo = authorInfo + "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;会签标题：" + HttpUtility.HtmlEncode(HqList.Tables[0].Rows[j]["hqTitle"].ToString()) + "<br />";
+                    authorInfo = authorInfo + "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;会签内容：" + HttpUtility.HtmlEncode(HqList.Tables[0].Rows[j]["hqContent"].ToString()) + "<br />";
                     authorInfo = authorInfo + " <hr style='border:1px dashed Gray; height:1px'>";
                 }
             }
@@ -170,7 +170,7 @@ public partial class Flow_moflowdetails : System.Web.UI.Page
         }else
         {
             string reason = selete.selectBackReason(flowid);
-                authorInfo = "<span style='color:red'>申请被驳回！驳回原因:" + reason + "</span>";
+                authorInfo = "<span style='color:red'>申请被驳回！驳回原因:" + HttpUtility.HtmlEncode(reason) + "</span>";
         }
         }
 
@@ -221,6 +221,7 @@ public partial class Flow_moflowdetails : System.Web.UI.Page
             {
                 state = IsHuiqian["isend"].ToString();
             }
+            IsHuiqian.Close();
             if (state == "0")
             {
                 SqlUpdate sqlUpdate = new SqlUpdate();

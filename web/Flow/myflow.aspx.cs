@@ -58,6 +58,7 @@ public partial class Flow_myflow : System.Web.UI.Page
         {
             dirpath = Server.MapPath("~/upfiles\\flowFiles\\" + username + "\\" + reader["Attachment"].ToString());
         }
+        reader.Close();
         if (System.IO.Directory.Exists(dirpath))
         {
             string[] files = System.IO.Directory.GetFiles(dirpath);
