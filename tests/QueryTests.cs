@@ -86,4 +86,20 @@ public class QueryTests
         Assert.Contains("qt多开会", p.Html);
         Assert.Contains("qt张三", File.ReadAllText(Path.Combine(site.Web, "suggest.xml")));
     }
+
+    [Fact]
+    public void PostsWithoutASessionChangeNothing()
+    {
+        string kept = Path.Combine(site.Web, "upfiles/slrQuery/2026年3月.xls");
+        File.WriteAllBytes(kept, Sheet);
+        var b = Admin();
+        var anon = site.Browser();
+        var p = b.Get("query/upsalary.aspx");
+        Assert.Contains("请先登录!", anon.Post(p, new() { ["listFilename"] = "2026年3月.xls" }, button: "btnDel").Alerts);
+        Assert.True(File.Exists(kept));
+        anon.Post(p, new() { ["listYear"] = "2026年", ["listMonth"] = "4月" }, button: "btnUp", files: new() { ["FileUpload"] = ("a.xls", Sheet) });
+        Assert.False(File.Exists(Path.Combine(site.Web, "upfiles/slrQuery/2026年4月.xls")));
+        foreach (var (page, button) in new[] { ("salary", "btnQuery"), ("others", "Button1") })
+            Assert.Contains("请先登录!", anon.Post(b.Get("query/" + page + ".aspx"), button: button).Alerts);
+    }
 }

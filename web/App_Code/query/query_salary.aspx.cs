@@ -22,6 +22,7 @@ public class query_salary : System.Web.UI.Page
         if (Session["UserName"] == null)
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
+            Response.End();
         }
 
         #endregion
