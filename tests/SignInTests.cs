@@ -100,4 +100,15 @@ public class SignInTests
         Assert.EndsWith("/Login.aspx", b.Get("Main/logout.aspx?Action=2").Url);
         Assert.EndsWith("/Login.aspx", b.Get("Default.aspx").Url);
     }
+
+    [Fact]
+    public void MenuFramesWithoutSessionSendToLogin()
+    {
+        foreach (var frame in new[] { "Main/left.aspx", "Main/top.aspx" })
+        {
+            var page = site.Browser().Get(frame);
+            Assert.Equal(200, page.Status);
+            Assert.Contains("top.location.href='../Login.aspx'", page.Html);
+        }
+    }
 }

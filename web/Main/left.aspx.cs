@@ -11,6 +11,11 @@ public partial class Left : System.Web.UI.Page
 {
     protected void Page_Load(object sender, EventArgs e)
     {
+        if (Session["UserName"] == null)
+        {
+            Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
+            Response.End();
+        }
         String role = "manager";
         String username = Session["username"].ToString();
         Sqlselete Obj = new Sqlselete();

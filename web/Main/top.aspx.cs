@@ -18,6 +18,11 @@ public partial class top : System.Web.UI.Page
         // on the first load.
         if (!IsPostBack)
         {
+            if (Session["UserName"] == null)
+            {
+                Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
+                Response.End();
+            }
             shwoSysTitle();
             getName();
         }
