@@ -144,8 +144,10 @@ public class PowerInfoTests
         var p = b.Get("Info/AddRest.aspx");
         Assert.Contains("添加员工", p.Text);
         p = b.Post(p, new() { ["username"] = "new4", ["name"] = "新员工四", ["sex"] = "女", ["Marry"] = "已婚", ["Branch"] = "02", ["cardtype"] = "护照" }, button: "Button1");
-        Assert.Contains("添加成功！", p.Alerts);
-        Assert.Equal("新员工四|女|已婚|行政部|02|护照|123456|1", site.Scalar("select name||'|'||sex||'|'||Marry||'|'||branch||'|'||BranchCodeid||'|'||cardtype||'|'||password||'|'||status from Employee where username='new4'"));
+        string pwd = (string)site.Scalar("select password from Employee where username='new4'");
+        Assert.Contains("添加成功！初始密码为" + pwd, p.Alerts);
+        Assert.NotEqual("123456", pwd);
+        Assert.Equal("新员工四|女|已婚|行政部|02|护照|1", site.Scalar("select name||'|'||sex||'|'||Marry||'|'||branch||'|'||BranchCodeid||'|'||cardtype||'|'||status from Employee where username='new4'"));
         p = b.Get("Info/AddRest.aspx?Employeeid=" + EmpId("new4"));
         Assert.Contains("修改员工信息", p.Text);
         Assert.Equal("已婚", p.Form()["Marry"]);
@@ -173,8 +175,10 @@ public class PowerInfoTests
         var p = b.Get("Info/AllInfo.aspx?Employeeid=" + EmpId("show4"));
         Assert.Contains("姓名show4", p.Text);
         Assert.Contains("1101show4", p.Text);
-        Assert.Contains("初始化登陆密码成功，初始化密码为123456！", b.Post(p, button: "btnClearPwd").Alerts);
-        Assert.Equal("123456", site.Scalar("select password from Employee where username='show4'"));
+        var alerts = b.Post(p, button: "btnClearPwd").Alerts;
+        string pwd = (string)site.Scalar("select password from Employee where username='show4'");
+        Assert.Contains("初始化登陆密码成功，初始化密码为" + pwd + "！", alerts);
+        Assert.DoesNotContain(pwd, new[] { "123", "123456" });
     }
 
     [Fact]
@@ -216,5 +220,107 @@ public class PowerInfoTests
         b.Login("plain4", "123");
         foreach (var page in new[] { "power/role.aspx", "power/assign.aspx", "Info/RestBranch.aspx", "Info/AddRest.aspx", "Info/importRest.aspx", "Info/attendence.aspx" })
             Assert.EndsWith("Info/remind.aspx?action=1", b.Get(page).Url);
+    }
+
+    [Fact]
+    public void PostbacksWithoutASessionChangeNothing()
+    {
+        site.AddUser("nos4");
+        site.Exec("insert into power (role, scope) values ('无会话4', '1')");
+        long role = RoleId("无会话4");
+        var b = Admin();
+        var anon = site.Browser();
+        anon.Post(b.Post(b.Get("Info/RestBranch.aspx"), new() { ["TextBox1"] = "姓名nos4" }, button: "Button1"), target: "GridView1", argument: "Delete$0");
+        anon.Post(b.Get("Info/AddRest.aspx"), new() { ["username"] = "nos4b", ["name"] = "无会话" }, button: "Button1");
+        var import = anon.Post(b.Get("Info/importRest.aspx"), button: "btnImport", files: new() { ["FileUpload1"] = ("nos4.xls", new byte[] { 1 }) });
+        anon.Post(b.Get("power/role.aspx"), new() { ["txtPowerName"] = "无会话4b" }, button: "btnAdd");
+        site.Exec("insert into [Check] (ondutytime, type, checkdate, username, ondutystate) values ('2025-02-03 08:50:00.000', '上班', '2025年02月03日', 'nos4', '无会话到岗')");
+        Assert.DoesNotContain("无会话到岗", anon.Post(b.Get("Info/attendence.aspx"), button: "Button1").Text);
+        anon.Post(b.Get("power/powlist.aspx?roleID=" + role), new() { ["chkEmployee"] = "on" }, button: "btnSave");
+        anon.Post(b.Get("power/scopelist.aspx?roleID=" + role + "&roleName=x"), new() { ["chkMyDept"] = "on" }, button: "btnSave");
+        var link = b.Get("power/linkRole.aspx?unid=nos4");
+        anon.Post(link, new() { [In(link, "无会话4", "chkIsHave")] = "on" }, button: "btnSave");
+        Assert.Equal(1L, site.Scalar("select status from Employee where username='nos4'"));
+        Assert.Equal(0L, site.Scalar("select count(*) from Employee where username='nos4b'"));
+        Assert.DoesNotContain(import.Alerts, a => a != "请先登录!");
+        Assert.False(File.Exists(Path.Combine(site.Web, "Info", "nos4.xls")));
+        Assert.Equal(0L, site.Scalar("select count(*) from power where role='无会话4b'"));
+        Assert.Equal("1||", site.Scalar("select scope || '|' || ifnull(employee, '') || '|' from power where id=@p0", role));
+        Assert.Equal(RoleId("role_nos4") + ";", site.Scalar("select roleBound from Employee where username='nos4'"));
+    }
+
+    [Fact]
+    public void UserWithoutThePowerRightIsSentToRemindFromRoleDetailsAndMayViewButNotResetAStaffRecord()
+    {
+        site.AddUser("plain4b", "noticeadd");
+        site.AddUser("reset4");
+        var b = site.Browser();
+        b.Login("plain4b", "123");
+        foreach (var page in new[] { "power/linkRole.aspx?unid=reset4", "power/powlist.aspx?roleID=1", "power/scopelist.aspx?roleID=1&roleName=x" })
+            Assert.EndsWith("Info/remind.aspx?action=1", b.Get(page).Url);
+        var p = b.Get("Info/AllInfo.aspx?Employeeid=" + EmpId("reset4"));
+        Assert.Contains("姓名reset4", p.Text);
+        Assert.EndsWith("Info/remind.aspx?action=1", b.Post(p, button: "btnClearPwd").Url);
+        Assert.Equal("123", site.Scalar("select password from Employee where username='reset4'"));
+    }
+
+    [Fact]
+    public void SuperAdminRightsAreNotSaved()
+    {
+        long id = RoleId("超级管理员");
+        site.Exec("update power set noteCheck='0' where id=@p0", id);
+        try
+        {
+            var b = Admin();
+            var p = b.Post(b.Get("power/powlist.aspx?roleID=" + id), new() { ["chkNoteCheck"] = "on" }, button: "btnSave");
+            Assert.Contains("无法更改超级管理员角色！", p.Alerts);
+            Assert.Equal("0", site.Scalar("select noteCheck from power where id=@p0", id));
+        }
+        finally { site.Exec("update power set noteCheck='1' where id=@p0", id); }
+    }
+
+    [Fact]
+    public void MarkupInNamesIsShownAsTextAndARoleNameReachesItsScopePageWhole()
+    {
+        site.AddUser("mark4");
+        site.Exec("update Employee set name='<b>名四</b>', branch='<b>部四</b>' where username='mark4'");
+        site.Exec("insert into power (role, scope) values ('甲&乙4', '1')");
+        var b = Admin();
+        foreach (var page in new[] { "power/linkRole.aspx?unid=mark4", "Info/AllInfo.aspx?Employeeid=" + EmpId("mark4") })
+        {
+            var html = b.Get(page).Html;
+            Assert.DoesNotContain("<b>", html);
+            Assert.Contains("&lt;b&gt;名四", html);
+        }
+        var p = b.Get("power/role.aspx");
+        var scope = b.Post(p, target: In(p, "甲&amp;乙4", "btnScope")).Html;
+        Assert.Contains("甲&amp;乙4", scope);
+        Assert.DoesNotContain("甲&乙4", scope);
+    }
+
+    [Fact]
+    public void ScopeOfANewRoleAsksForABranchBeforeSaving()
+    {
+        site.Exec("insert into power (role) values ('范空4')");
+        var b = Admin();
+        var p = b.Get("power/scopelist.aspx?roleID=" + RoleId("范空4") + "&roleName=x");
+        Assert.Contains("请选择管辖范围！", b.Post(p, button: "btnSave").Alerts);
+        Assert.Null(site.Scalar("select scope from power where role='范空4'") as string);
+    }
+
+    [Fact]
+    public void AttendancePagesThroughTheMonthFirstShown()
+    {
+        site.AddUser("pg4");
+        string month = DateTime.Now.ToString("yyyy-MM-01 00:"), day = DateTime.Now.ToString("yyyy年MM月01日");
+        for (int i = 10; i < 21; i++)
+        {
+            site.Exec("insert into [Check] (ondutytime, type, checkdate, username, ondutystate) values (@p0, '上班', @p1, 'pg4', '本月翻页')", month + i + ":00.000", day);
+            site.Exec("insert into [Check] (ondutytime, type, checkdate, username, ondutystate) values (@p0, '上班', '2099年01月01日', 'pg4', '远月翻页')", "2099-01-01 00:" + i + ":00.000");
+        }
+        var b = Admin();
+        var p = b.Post(b.Get("Info/attendence.aspx"), target: "grdAttend", argument: "Page$2");
+        Assert.Contains("本月翻页", p.Text);
+        Assert.DoesNotContain("远月翻页", p.Text);
     }
 }

@@ -318,13 +318,14 @@ public class SqlUpdate
         return changed;
     }
 
-    //重置员工密码
-    public bool updateClearPwd(int empID)
+    //重置员工密码为调用方生成的初始密码
+    public bool updateClearPwd(int empID, string password)
     {
         SqlConnection con = new SqlConnection(ConfigurationManager.AppSettings["Connection"]);
         con.Open();
-        string sqlstr = "update employee set password='123456' where username =( select username from employee where EmployeeID=" + empID + ")";
+        string sqlstr = "update employee set password=@password where username =( select username from employee where EmployeeID=" + empID + ")";
         SqlCommand com = new SqlCommand(sqlstr, con);
+        AddParam(com, "@password", password);
         try
         {
             com.ExecuteNonQuery();

@@ -24,12 +24,12 @@ public partial class Info_AddRest : System.Web.UI.Page
 
     protected void Page_Load(object sender, EventArgs e)
     {
-        // Returning ends only Page_Load. The script written here sends the whole window, not just
-        // this frame, to the login page.
+        // Ending the response stops the button handlers too. The script written here sends the
+        // whole window, not just this frame, to the login page.
         if (Session["username"] == null) //检测用户是否登录
         {
             Response.Write("<script>alert('请先登录!');" + "top.location.href='../Login.aspx'</script>");
-            return;
+            Response.End();
         }
 
         string pageName = "employee";
@@ -152,7 +152,7 @@ public partial class Info_AddRest : System.Web.UI.Page
 
     protected void Button1_Click(object sender, EventArgs e)//添加按钮
     {
-       
+        SqlConnection conn = new SqlConnection(ConfigurationManager.AppSettings["Connection"]);//打开数据库连接
         try
         {
 
@@ -177,11 +177,10 @@ public partial class Info_AddRest : System.Web.UI.Page
                     return;
                 }
 
-                SqlConnection conn = new SqlConnection(ConfigurationManager.AppSettings["Connection"]);//打开数据库连接
                 conn.Open();
                
                 // If the department list is empty, SelectedItem is null and the exception is
-                // caught below as a database error.
+                // caught below as a database error, which closes the connection.
                 string branch = Branch.SelectedItem.Text;
                 string branchCodeid = Branch.SelectedItem.Value;
                 string sex1 = sex.SelectedItem.Text;
@@ -208,15 +207,17 @@ public partial class Info_AddRest : System.Web.UI.Page
                 string qq1 = qq.Text.Trim();
                 string msn1 = msn.Text.Trim();
                 string ifEdit = lstIfEdit.SelectedValue;   
+                string password1 = Guid.NewGuid().ToString("N").Substring(0, 8);
                 
-                
-                // Every new row gets the fixed password '123456' and status '1'. That status is
-                // what the duplicate-username check above filters on.
-                string sql = "insert into Employee (username,password,branch,branchCodeid,src,name,sex,marry,birthday,stature,avoirdupois,cardtype,cardid,speciality,addtime,workphone,movephone,homephone,xiaolingtong,homeaddress,post,url,email,qq,msn,status,ReviseFlag) values(@username,'123456',@branch,@branchCodeid,@src,@name,@sex," +
+                // Every new row gets its own random initial password, shown once in the message
+                // below, and status '1'. That status is what the duplicate-username check above
+                // filters on.
+                string sql = "insert into Employee (username,password,branch,branchCodeid,src,name,sex,marry,birthday,stature,avoirdupois,cardtype,cardid,speciality,addtime,workphone,movephone,homephone,xiaolingtong,homeaddress,post,url,email,qq,msn,status,ReviseFlag) values(@username,@password,@branch,@branchCodeid,@src,@name,@sex," +
                     "@marry,@birthday,@stature,@avoirdupois,@cardtype,@cardid,@speciality,@addtime,@workphone," +
                     "@movephone,@homephone,@xiaolingtong,@homeaddress,@post,@url,@email,@qq,@msn,'1',@reviseFlag)";
                 SqlCommand cmd = new SqlCommand(sql, conn);
                 cmd.Parameters.AddWithValue("@username", username.Text.Trim());
+                cmd.Parameters.AddWithValue("@password", password1);
                 cmd.Parameters.AddWithValue("@branch", branch);
                 cmd.Parameters.AddWithValue("@branchCodeid", branchCodeid);
                 cmd.Parameters.AddWithValue("@src", src ?? "");
@@ -243,13 +244,14 @@ public partial class Info_AddRest : System.Web.UI.Page
                 cmd.Parameters.AddWithValue("@reviseFlag", ifEdit);
 
                 cmd.ExecuteNonQuery();
-                Response.Write("<script>alert('添加成功！');window.location.href='RestBranch.aspx';</script>");
+                Response.Write("<script>alert('添加成功！初始密码为" + password1 + "');window.location.href='RestBranch.aspx';</script>");
                 conn.Close();
             }
           
         }
         catch
         {
+            conn.Close();
             Response.Write("<script>alert('数据库错误！！')</script>");
         }
     }
@@ -329,9 +331,8 @@ public partial class Info_AddRest : System.Web.UI.Page
         
 
         SqlConnection conn = new SqlConnection(ConfigurationManager.AppSettings["Connection"]);//打开数据库连接
-        conn.Open();
         // Edit mode depends on Employeeid staying in the query string, which the postback to the
-        // same URL carries along.
+        // same URL carries along. The connection opens only after the id converts.
         int employeeid = Convert.ToInt32(Request["Employeeid"].ToString());
 
         // Username, password, src, addtime and status are not in the SET list, so editing leaves
@@ -364,6 +365,7 @@ public partial class Info_AddRest : System.Web.UI.Page
         cmd.Parameters.AddWithValue("@msn", msn1);
         cmd.Parameters.AddWithValue("@reviseFlag", ifEdit);
                                                   
+        conn.Open();
         try
         {
             cmd.ExecuteNonQuery();
@@ -372,6 +374,7 @@ public partial class Info_AddRest : System.Web.UI.Page
         }
         catch
         {
+            conn.Close();
             ClientScript.RegisterStartupScript(this.GetType(), "fs", "<script>alert('出错啦！重试一下或联系管理员吧！')</script>");
         }
     }

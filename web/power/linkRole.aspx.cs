@@ -11,6 +11,23 @@ public partial class power_linkRole : System.Web.UI.Page
 {
     protected void Page_Load(object sender, EventArgs e)
     {
+        if (Session["UserName"] == null)
+        {
+            Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
+            Response.End();
+        }
+        //验证使用者是否有权限管理的角色，同role.aspx
+        try
+        {
+            if (!new Sqlselete().selectRolePowerForUser(Session["UserName"].ToString(), "power"))
+            {
+                Response.Redirect("../Info/remind.aspx?action=1");
+            }
+        }
+        catch
+        {
+            Response.Redirect("../Info/remind.aspx?action=1");  //跳转至警告页面
+        }
         if (!IsPostBack)
         {
             Bind();
@@ -26,7 +43,7 @@ public partial class power_linkRole : System.Web.UI.Page
         Sqlselete sels = new Sqlselete();
         DataSet dsname = sels.SelectEmp("username='" + username.Replace("'", "''") + "'");
         //显示姓名说明
-        Label1.Text = dsname.Tables[0].Rows[0]["Branch"].ToString() + "&nbsp" + dsname.Tables[0].Rows[0]["name"].ToString() + "&nbsp绑定的角色";
+        Label1.Text = Server.HtmlEncode(dsname.Tables[0].Rows[0]["Branch"].ToString()) + "&nbsp" + Server.HtmlEncode(dsname.Tables[0].Rows[0]["name"].ToString()) + "&nbsp绑定的角色";
         //查询系统所有角色的信息
         DataSet ds = sels.selectRolePower();
 

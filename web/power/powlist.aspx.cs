@@ -11,6 +11,23 @@ public partial class power_powlist : System.Web.UI.Page
 {
     protected void Page_Load(object sender, EventArgs e)
     {
+        if (Session["UserName"] == null)
+        {
+            Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
+            Response.End();
+        }
+        //验证使用者是否有权限管理的角色，同role.aspx
+        try
+        {
+            if (!new Sqlselete().selectRolePowerForUser(Session["UserName"].ToString(), "power"))
+            {
+                Response.Redirect("../Info/remind.aspx?action=1");
+            }
+        }
+        catch
+        {
+            Response.Redirect("../Info/remind.aspx?action=1");  //跳转至警告页面
+        }
         if (!IsPostBack)
         {
             Bind();
@@ -182,6 +199,12 @@ public partial class power_powlist : System.Web.UI.Page
     protected void btnSave_Click(object sender, EventArgs e)
     {
         int roleID = Convert.ToInt32(Request.QueryString["roleID"]);
+        //超级管理员角色不能修改，同role.aspx
+        if (new Sqlselete().selectRolePowerByRoleID(roleID).Tables[0].Select("role='超级管理员'").Length != 0)
+        {
+            ClientScript.RegisterStartupScript(this.GetType(), "", "<script>alert('无法更改超级管理员角色！')</script>");
+            return;
+        }
         //获取所有更改后的信息，
         string noticeadd = "0";
         string noticedel = "0";

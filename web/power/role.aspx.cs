@@ -14,6 +14,7 @@ public partial class power_role : System.Web.UI.Page
         if (Session["UserName"] == null)
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
+            Response.End();
         }
         else
         {
@@ -164,7 +165,7 @@ public partial class power_role : System.Web.UI.Page
     {
         string roleName = e.CommandName;
         string roleID = e.CommandArgument.ToString();
-        Response.Redirect("scopelist.aspx?roleID=" + roleID+"&roleName="+roleName);
+        Response.Redirect("scopelist.aspx?roleID=" + roleID+"&roleName="+Server.UrlEncode(roleName));
     }
    
 }

@@ -15,12 +15,29 @@ public partial class power_scopelist : System.Web.UI.Page
 {
     protected void Page_Load(object sender, EventArgs e)
     {
+        if (Session["UserName"] == null)
+        {
+            Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
+            Response.End();
+        }
+        //验证使用者是否有权限管理的角色，同role.aspx
+        try
+        {
+            if (!new Sqlselete().selectRolePowerForUser(Session["UserName"].ToString(), "power"))
+            {
+                Response.Redirect("../Info/remind.aspx?action=1");
+            }
+        }
+        catch
+        {
+            Response.Redirect("../Info/remind.aspx?action=1");  //跳转至警告页面
+        }
         if (!IsPostBack)
         {
             treeViewBind();
             int roleID = Convert.ToInt32(Request.QueryString["roleID"]);
             string roleName = Request.QueryString["roleName"];
-            lblRole.Text = roleName;
+            lblRole.Text = Server.HtmlEncode(roleName);
             btnSave.ToolTip = roleID.ToString();
             //绑定已选择的范围选项
             roleScopeBind(roleID);
@@ -133,6 +150,12 @@ public partial class power_scopelist : System.Web.UI.Page
         SqlUpdate update = new SqlUpdate();
         if (chkMyDept.Checked == false)
         {
+            //新角色的范围为空，树中没有选中的节点
+            if (lstBranch.SelectedNode == null)
+            {
+                ClientScript.RegisterStartupScript(this.GetType(), "", "<script>alert('请选择管辖范围！')</script>");
+                return;
+            }
             string str = lstBranch.SelectedNode.Value;
             Boolean bl = update.updateRoleScope(roleID, str);
             if (bl == true)

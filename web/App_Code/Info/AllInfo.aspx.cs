@@ -86,11 +86,24 @@ public class Info_AllInfo : System.Web.UI.Page
     }
     protected void btnClearPwd_Click(object sender, EventArgs e)
     {
-        int employeeid = Convert.ToInt32(Request["Employeeid"]);
-        SqlUpdate staffupdate = new SqlUpdate();
-        if (staffupdate.updateClearPwd(employeeid))
+        //查看对登录用户开放（通讯录也链接到此），初始化密码须有员工管理权限
+        try
         {
-            this.ClientScript.RegisterStartupScript(this.GetType(), "fs", "<script>alert('初始化登陆密码成功，初始化密码为123456！')</script>");
+            if (!new Sqlselete().selectRolePowerForUser(Session["UserName"].ToString(), "employee"))
+            {
+                Response.Redirect("../Info/remind.aspx?action=1");
+            }
+        }
+        catch
+        {
+            Response.Redirect("../Info/remind.aspx?action=1");
+        }
+        int employeeid = Convert.ToInt32(Request["Employeeid"]);
+        string password = Guid.NewGuid().ToString("N").Substring(0, 8);//随机初始密码
+        SqlUpdate staffupdate = new SqlUpdate();
+        if (staffupdate.updateClearPwd(employeeid, password))
+        {
+            this.ClientScript.RegisterStartupScript(this.GetType(), "fs", "<script>alert('初始化登陆密码成功，初始化密码为" + password + "！')</script>");
         }
         else
         {

@@ -25,6 +25,7 @@ public class Info_RestBranch : System.Web.UI.Page
         if (Session["UserName"] == null)
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
+            Response.End();
         }
         else
         {
@@ -107,6 +108,7 @@ public class Info_RestBranch : System.Web.UI.Page
                 {
                     if (myDataSet.Tables[0].Rows.Count == 0)
                     {
+                        myConnection.Close();
                         Response.Write("<script>alert('对不起,没有你查找的员工！')</script>");
                         return;
                     }

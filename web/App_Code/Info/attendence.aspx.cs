@@ -27,7 +27,7 @@ public class Info_attendence : System.Web.UI.Page
         if (Session["UserName"] == null)
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
-            return;
+            Response.End();
         }
         //权限验证
         string thiskey = "attendence";
@@ -62,6 +62,9 @@ public class Info_attendence : System.Web.UI.Page
     }
     public void Bind(string month, string branch)
     {
+        //记下所列的条件，翻页时沿用
+        ViewState["month"] = month;
+        ViewState["branch"] = branch;
         Sqlselete Selete = new Sqlselete();
         try
         {
@@ -129,8 +132,8 @@ public class Info_attendence : System.Web.UI.Page
     protected void grdAttendence_PageIndexChanging(object sender, GridViewPageEventArgs e)
     {
         grdAttend.PageIndex = e.NewPageIndex;
-        string xqxq = lstMonth.SelectedValue;
-        string branch = lstBranch.SelectedValue;
+        string xqxq = (string)ViewState["month"];
+        string branch = (string)ViewState["branch"];
         Bind(xqxq, branch);
     }
 

@@ -22,7 +22,7 @@ public class Info_importRest : System.Web.UI.Page
         if (Session["username"] == null)
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
-            return;
+            Response.End();
         }
         //权限验证
         string thiskey = "employee";
@@ -69,13 +69,13 @@ public class Info_importRest : System.Web.UI.Page
                     Response.Write("<script>alert('请检查数据格式！')</script>");
                     return;
                 }
+                //链接数据库把数据读到库里
+                SqlConnection myConnection = new SqlConnection(ConfigurationManager.AppSettings["Connection"]);
                 try
                 {
                     string[] arr ={"username","password","branch","branchcodeid","src","name","sex","marry","birthday",
                                   "stature","avoirdupois","cardtype","cardid","speciality","addtime","workphone","movephone","homephone",
                                   "xiaolingtong","homeaddress","post","url","email","qq","msn","status" };
-                    //链接数据库把数据读到库里
-                    SqlConnection myConnection = new SqlConnection(ConfigurationManager.AppSettings["Connection"]);
                     SqlCommand myCommand = new SqlCommand("", myConnection);
                     //把EXCEL表里导入过来                
 
@@ -86,6 +86,8 @@ public class Info_importRest : System.Web.UI.Page
                         myCommand.Parameters.Add("@" + p, SqlDbType.NVarChar);
                     }
                     myConnection.Open();
+                    //整张表在一个事务中导入，中途失败则一行也不留
+                    myCommand.Transaction = myConnection.BeginTransaction();
                     string addtime = DateTime.Now.ToString("yyyy-MM-dd");
                     foreach (DataRow dr in ds.Tables[0].Rows)
                     {
@@ -117,12 +119,15 @@ public class Info_importRest : System.Web.UI.Page
                         myCommand.Parameters["@status"].Value = 1;
                         myCommand.ExecuteNonQuery();
                     }
+                    myCommand.Transaction.Commit();
+                    myConnection.Close();
                     myCommand.Parameters.Clear();
                     File.Delete(url);
                     this.ClientScript.RegisterStartupScript(this.GetType(), "", "<script>alert('导入成功！');</script>");
                 }
                 catch
                 {
+                    myConnection.Close();//关闭即回滚未提交的导入
                     this.ClientScript.RegisterStartupScript(this.GetType(), "", "<script>alert('导入失败，请检查文件格式！');</script>");
                 }
             }
