@@ -435,16 +435,14 @@ CREATE TABLE WorkLog (
     WorkInfo nvarchar(500)
 )
 GO
--- The forum's data classes return 1 when an insert yields no id, and its pages read an id of 1
--- as a failure: forum ids start at 2.
 CREATE TABLE bbsCatalog (
-    id int IDENTITY(2,1) PRIMARY KEY,
+    id int IDENTITY(1,1) PRIMARY KEY,
     name nvarchar(50),
     depict nvarchar(200)
 )
 GO
 CREATE TABLE bbsSection (
-    id int IDENTITY(2,1) PRIMARY KEY,
+    id int IDENTITY(1,1) PRIMARY KEY,
     name nvarchar(50),
     clickCount int DEFAULT 0,
     topicCount int DEFAULT 0,
@@ -453,13 +451,13 @@ CREATE TABLE bbsSection (
 )
 GO
 CREATE TABLE bbsSecMaster (
-    id int IDENTITY(2,1) PRIMARY KEY,
+    id int IDENTITY(1,1) PRIMARY KEY,
     userId int,
     secId int
 )
 GO
 CREATE TABLE bbsTopic (
-    id int IDENTITY(2,1) PRIMARY KEY,
+    id int IDENTITY(1,1) PRIMARY KEY,
     userId int,
     secId int,
     title nvarchar(200),
@@ -486,7 +484,7 @@ UPDATE bbsSection SET clickCount = clickCount + 1
 WHERE id IN (SELECT inserted.secId FROM inserted JOIN deleted ON inserted.id = deleted.id WHERE inserted.clickCount > deleted.clickCount)
 GO
 CREATE TABLE bbsReply (
-    id int IDENTITY(2,1) PRIMARY KEY,
+    id int IDENTITY(1,1) PRIMARY KEY,
     tpcId int,
     userId int,
     title nvarchar(200),
@@ -495,13 +493,13 @@ CREATE TABLE bbsReply (
 )
 GO
 CREATE TABLE bbsTAttachment (
-    id int IDENTITY(2,1) PRIMARY KEY,
+    id int IDENTITY(1,1) PRIMARY KEY,
     tpcId int,
     fileUrl nvarchar(200)
 )
 GO
 CREATE TABLE bbsRAttachment (
-    id int IDENTITY(2,1) PRIMARY KEY,
+    id int IDENTITY(1,1) PRIMARY KEY,
     rpyId int,
     fileUrl nvarchar(200)
 )

@@ -198,4 +198,97 @@ public class ForumTests
         }
         Assert.Contains("remind.aspx", n.Get("Communicate/BBSCatList.aspx").Url);
     }
+
+    [Fact]
+    public void FormsPostedWithoutASessionChangeNothing()
+    {
+        long c = Cat("类癸11"), s = Sec("版癸11", c);
+        site.AddUser("bbsm11");
+        site.Exec("insert into bbsTopic (userId, secId, title, content, sendTime) values (1, @p0, '题癸11', 'c', '2026-01-01 00:00:00.000')", s);
+        long t = (long)site.Scalar("select max(id) from bbsTopic");
+        var b = As("admin");
+        var f = site.Browser();
+        f.Post(b.Get("Communicate/BBSCatMangr.aspx"), Img("imbSave", new() { ["txtName"] = "类无11" }));
+        var mst = b.Get("Communicate/BBSSecAddMst.aspx?secId=" + s);
+        f.Get("Communicate/BBSSecAddMst.aspx?secId=" + s);
+        f.Post(mst, Img("ImageButton1", new() { ["txtOtherMan"] = "姓名bbsm11" }));
+        b.Get("Communicate/BBSListView.aspx?secId=" + s);
+        f.Post(b.Get("Communicate/TopicView.aspx?topId=" + t), target: "btnDelTopic");
+        var list = b.Get("Communicate/BBSCatList.aspx");
+        f.Post(list, target: "GridView1", argument: Row(list, "类癸11", "Delete"));
+        list = b.Get("Communicate/BBSSecList.aspx");
+        f.Post(list, target: "GridView1", argument: Row(list, "版癸11", "Delete"));
+        Assert.Equal(0L, site.Scalar("select count(*) from bbsCatalog where name='类无11'"));
+        Assert.Equal(0L, site.Scalar("select count(*) from bbsSecMaster where secId=@p0", s));
+        Assert.Equal(1L, site.Scalar("select count(*) from bbsTopic where id=@p0", t));
+        Assert.Equal(1L, site.Scalar("select count(*) from bbsCatalog where id=@p0", c));
+        Assert.Equal(1L, site.Scalar("select count(*) from bbsSection where id=@p0", s));
+    }
+
+    [Fact]
+    public void TopicAndReplyTitlesShowAsText()
+    {
+        long s = Sec("版子12", Cat("类子12"));
+        var u = As("bbst12");
+        var list = Cross(u, u.Get("Communicate/BBSIndex.aspx"), "BBSListView.aspx?secId=" + s);
+        Assert.Contains("保存成功", u.Post(u.Post(list, Img("imbAddTop")), new() { ["txTitle"] = "<b>题12</b>", ["WebEditor1"] = "体" }, button: "Submit1").Alerts);
+        var v = u.Get("Communicate/TopicView.aspx?topId=" + site.Scalar("select id from bbsTopic where title='<b>题12</b>'"));
+        v = u.Post(v, new() { ["txTitle"] = "<b>回12</b>", ["WebEditor1"] = "回体12" }, button: "Submit1");
+        foreach (var p in new[] { v, u.Get("Communicate/BBSListView.aspx"), u.Get("Communicate/BBSIndex.aspx") })
+        {
+            Assert.DoesNotContain("<b>题12</b>", p.Html);
+            Assert.Contains("<b>题12</b>", p.Text);
+        }
+        Assert.DoesNotContain("<b>回12</b>", v.Html);
+        Assert.Contains("<b>回12</b>", v.Text);
+    }
+
+    [Fact]
+    public void ModeratorKeepsReplyDeleteLinksAfterPostingTheFirstReplyAndSeesItSaved()
+    {
+        long s = Sec("版丑13", Cat("类丑13"));
+        site.Exec("insert into bbsTopic (userId, secId, title, content, sendTime) values (1, @p0, '题丑13', 'c', '2026-01-01 00:00:00.000')", s);
+        long t = (long)site.Scalar("select max(id) from bbsTopic");
+        var u = As("bbsu13");
+        site.Exec("insert into bbsSecMaster (userId, secId) select Employeeid, @p0 from Employee where username='bbsu13'", s);
+        site.Exec("delete from bbsReply");
+        site.Exec("delete from sqlite_sequence where name='bbsReply'");
+        u.Get("Communicate/BBSListView.aspx?secId=" + s);
+        var v = u.Post(u.Get("Communicate/TopicView.aspx?topId=" + t), new() { ["txTitle"] = "回丑13", ["WebEditor1"] = "体丑13" }, button: "Submit1");
+        Assert.Equal(1L, site.Scalar("select max(id) from bbsReply"));
+        Assert.Contains("保存成功", v.Alerts);
+        Assert.Matches(@"GridView2\$ctl\d+\$btnDelReply", v.Html);
+    }
+
+    [Fact]
+    public void ModeratorsAreSavedOnceEachUnknownNamesSkippedAndTheFirstIdCountsAsSaved()
+    {
+        long s = Sec("版寅14", Cat("类寅14"));
+        site.AddUser("bbsm14");
+        site.AddUser("bbsn14");
+        site.Exec("delete from bbsSecMaster");
+        site.Exec("delete from sqlite_sequence where name='bbsSecMaster'");
+        var b = As("admin");
+        var p = b.Get("Communicate/BBSSecAddMst.aspx?secId=" + s);
+        Assert.Contains("保存成功", b.Post(p, Img("ImageButton1", new() { ["txtOtherMan"] = "无名14;姓名bbsm14;无名14;姓名bbsn14" })).Alerts);
+        Assert.Equal(2L, site.Scalar("select count(*) from bbsSecMaster where secId=@p0", s));
+        Assert.Equal(2L, site.Scalar("select count(distinct userId) from bbsSecMaster m join Employee e on e.Employeeid=m.userId where secId=@p0", s));
+    }
+
+    [Fact]
+    public void OnlyTheAuthorOrAForumAdminEditsATopic()
+    {
+        long s = Sec("版卯15", Cat("类卯15"));
+        var a = As("bbsa15");
+        var o = As("bbso15");
+        site.Exec("insert into bbsTopic (userId, secId, title, content, sendTime) select Employeeid, @p0, '题卯15', 'c', '2026-01-01 00:00:00.000' from Employee where username='bbsa15'", s);
+        long t = (long)site.Scalar("select max(id) from bbsTopic");
+        foreach (var x in new[] { a, o }) x.Get("Communicate/BBSListView.aspx?secId=" + s);
+        var p = a.Get("Communicate/BBSAddTopic.aspx?topId=" + t);
+        Assert.Contains("remind.aspx", o.Get("Communicate/BBSAddTopic.aspx?topId=" + t).Url);
+        o.Post(p, new() { ["txTitle"] = "他改15" }, button: "Button1");
+        Assert.Equal("题卯15", site.Scalar("select title from bbsTopic where id=@p0", t));
+        Assert.Contains("修改成功", a.Post(p, new() { ["txTitle"] = "自改15" }, button: "Button1").Alerts);
+        Assert.Equal("自改15", site.Scalar("select title from bbsTopic where id=@p0", t));
+    }
 }

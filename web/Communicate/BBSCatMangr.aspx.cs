@@ -16,6 +16,7 @@ public partial class Communicate_BBSAddCata : System.Web.UI.Page
         if (Session["UserName"] == null)
            {
                Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>"); 
+               Response.End();
            }
         if (!IsPostBack)
         {

@@ -16,6 +16,7 @@ public partial class Communicate_bbs : System.Web.UI.Page
         if (Session["UserName"] == null)
            {
                Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>"); 
+               Response.End();
            }
 
         GridView1.DataKeyNames = new string[] { "id" };
@@ -51,7 +52,7 @@ public partial class Communicate_bbs : System.Web.UI.Page
                 if (topicTable.Rows.Count > 0)
                 {
                     ((Label)innerGV.Rows[x].FindControl("lblAuthor")).Text = topicTable.Rows[0]["name"].ToString();//作者
-                    ((Label)innerGV.Rows[x].FindControl("lblTitle")).Text = topicTable.Rows[0]["title"].ToString();//标题
+                    ((Label)innerGV.Rows[x].FindControl("lblTitle")).Text = HttpUtility.HtmlEncode(topicTable.Rows[0]["title"].ToString());//标题
                     ((Label)innerGV.Rows[x].FindControl("lblDate")).Text = topicTable.Rows[0]["sendTime"].ToString();//发表时间
                 }
             }

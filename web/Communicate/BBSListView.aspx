@@ -11,7 +11,7 @@
     OnRowEditing="GridView1_RowEditing" OnRowDeleting="GridView1_RowDeleting">
 <Columns>
 <asp:TemplateField><ItemTemplate><asp:Image ID="imgFlag" runat="server" /></ItemTemplate></asp:TemplateField>
-<asp:HyperLinkField HeaderText="主题" DataTextField="title" DataNavigateUrlFields="id" DataNavigateUrlFormatString="TopicView.aspx?topId={0}" />
+<asp:TemplateField HeaderText="主题"><ItemTemplate><asp:HyperLink ID="lnkTitle" runat="server" NavigateUrl='<%# "TopicView.aspx?topId=" + Eval("id") %>' Text='<%# HttpUtility.HtmlEncode(Eval("title").ToString()) %>' /></ItemTemplate></asp:TemplateField>
 <asp:BoundField DataField="name" HeaderText="作者" />
 <asp:TemplateField HeaderText="回复/点击"><ItemTemplate><asp:Label ID="lblRate" runat="server" /></ItemTemplate></asp:TemplateField>
 <asp:BoundField DataField="sendTime" HeaderText="发表时间" />

@@ -16,6 +16,7 @@ public partial class Communicate_BBSSecAddMst : System.Web.UI.Page
         if (Session["UserName"] == null)
           {
                Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>"); 
+               Response.End();
            }
 
         if (!IsPostBack)
@@ -92,10 +93,14 @@ public partial class Communicate_BBSSecAddMst : System.Web.UI.Page
                     {
                         userId = int.Parse(id);
                     }
+                    else
+                    {
+                        continue;
+                    }
                     //版主插入数据库中
                     bsm.secId = int.Parse(secId);
                     bsm.userId = userId;
-                    if (cs.Add(bsm) <= 1)
+                    if (cs.Add(bsm) <= 0)
                     {
                         IsSucce = false;
                     }

@@ -16,7 +16,7 @@ public partial class Communicate_BBSSecMangr : System.Web.UI.Page
         if (Session["UserName"] == null)
            {
                Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>"); 
-               return;
+               Response.End();
            }
 
         /*******************权限****************/

@@ -17,7 +17,7 @@ public partial class Communicate_TopicView : System.Web.UI.Page
         if (Session["UserName"] == null)
            {
                Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>"); 
-               return;
+               Response.End();
            }
 
         if (!IsPostBack)
@@ -64,11 +64,11 @@ public partial class Communicate_TopicView : System.Web.UI.Page
             {
                 lblFloor.Text = "楼主";
                 lblUser.Text = dtable.Rows[0]["name"].ToString();
-                lblTitle.Text = dtable.Rows[0]["title"].ToString();
+                lblTitle.Text = HttpUtility.HtmlEncode(dtable.Rows[0]["title"].ToString());
                 lblSendT.Text = dtable.Rows[0]["sendTime"].ToString();
                 lblCC.Text = dtable.Rows[0]["clickCount"].ToString();
                 lblRC.Text = dtable.Rows[0]["replyCount"].ToString();
-                lblContent.Text += dtable.Rows[0]["content"].ToString();
+                lblContent.Text = dtable.Rows[0]["content"].ToString();
 
                 btnDelTopic.CommandName = dtable.Rows[0]["id"].ToString();
                 btnDelTopic.CommandArgument = dtable.Rows[0]["secId"].ToString();
@@ -82,12 +82,13 @@ public partial class Communicate_TopicView : System.Web.UI.Page
             for (int i = 0; i < dtable2.Rows.Count; i++)
             {
                 ((Label)GridView2.Rows[i].FindControl("lblFloor")).Text = Convert.ToString(i + 1) + "楼";
-                ((Label)GridView2.Rows[i].FindControl("lblTitle")).Text = dtable2.Rows[i]["title"].ToString();
+                ((Label)GridView2.Rows[i].FindControl("lblTitle")).Text = HttpUtility.HtmlEncode(dtable2.Rows[i]["title"].ToString());
                 ((Label)GridView2.Rows[i].FindControl("lblUser")).Text = dtable2.Rows[i]["name"].ToString();
                 ((Label)GridView2.Rows[i].FindControl("lblContent")).Text += dtable2.Rows[i]["content"].ToString();
                 ((Label)GridView2.Rows[i].FindControl("lblSendT")).Text = dtable2.Rows[i]["replyTime"].ToString();
                 ((LinkButton)GridView2.Rows[i].FindControl("btnDelReply")).CommandName = dtable2.Rows[i]["id"].ToString();
                 ((LinkButton)GridView2.Rows[i].FindControl("btnDelReply")).CommandArgument = dtable2.Rows[i]["tpcId"].ToString();
+                ((LinkButton)GridView2.Rows[i].FindControl("btnDelReply")).Visible = btnDelTopic.Visible;
             }
         }
     }
@@ -117,7 +118,7 @@ public partial class Communicate_TopicView : System.Web.UI.Page
 
             int n = cli.Add(mcli);
 
-            if (n > 1)
+            if (n > 0)
             {
                 WriteScript.Mesg(Response, "保存成功");
             }

@@ -24,7 +24,8 @@ public class Communicate_BBSAddTopic : System.Web.UI.Page
 	protected HtmlForm form1;
 	
 	public static string src="";
-	public static System.Collections.ArrayList files=new System.Collections.ArrayList();
+	//附件列表按会话分开保存，各用户互不相干
+	public System.Collections.ArrayList files{get{if(Session["bbsFiles"]==null)Session["bbsFiles"]=new System.Collections.ArrayList();return (System.Collections.ArrayList)Session["bbsFiles"];}}
 
 	protected void Page_Load(object sender, System.EventArgs e)
 	{
@@ -32,6 +33,14 @@ public class Communicate_BBSAddTopic : System.Web.UI.Page
 		{
 			Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
 			Response.End();
+		}
+		//只有作者或论坛管理员可以修改帖子
+		if(Request["topId"]!=null)
+		{
+			Model.bbsTopic own = new DAL.bbsTopic().GetModel(int.Parse(Request["topId"].ToString().Trim()));
+			Sqlselete chk = new Sqlselete();
+			if(own!=null&&own.userId.ToString()!=chk.SelectEmpByUserName(Session["UserName"].ToString())&&chk.selectPower(Session["UserName"].ToString(),"bbs")!="1")
+				Response.Redirect("../Info/remind.aspx?action=1");
 		}
 
 		if(!IsPostBack)
@@ -92,12 +101,12 @@ public class Communicate_BBSAddTopic : System.Web.UI.Page
 			DAL.bbsTAttachment dalAtt = new DAL.bbsTAttachment();
 			Model.bbsTAttachment modAtt = new Model.bbsTAttachment();
 			modAtt.tpcId = tpcId;
-			bool DoSuccesful = true;
+			bool DoSuccesful = tpcId>0;
 			for(int i=0; i<files.Count;i++)
 			{
 				modAtt.fileUrl = files[i].ToString();
 				int result = dalAtt.Add(modAtt);
-				if(tpcId<=1&&result <=1)
+				if(result <=0)
 					DoSuccesful = false;
 			}
 			if(DoSuccesful)
@@ -131,12 +140,12 @@ public class Communicate_BBSAddTopic : System.Web.UI.Page
 			DAL.bbsTAttachment dalAtt = new DAL.bbsTAttachment();
 			Model.bbsTAttachment modAtt = new Model.bbsTAttachment();
 			modAtt.tpcId = tpcId;
-			bool DoSuccesful = true;
+			bool DoSuccesful = updateResult>0;
 			for(int i=0; i<files.Count;i++)
 			{
 				modAtt.fileUrl = files[i].ToString();
 				int result = dalAtt.Add(modAtt);
-				if(updateResult<=0&&result <=1 )
+				if(result <=0 )
 					DoSuccesful = false;
 			}
 			if(DoSuccesful)

@@ -29,7 +29,7 @@ public class Communicate_Images_BBSListView : System.Web.UI.Page, System.Web.Ses
         if (Session["UserName"] == null)
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
-            return;
+            Response.End();
         }
         // Set on every request, before postback events run, so that DataKeys holds each row's id
         // when RowEditing and RowDeleting read it.

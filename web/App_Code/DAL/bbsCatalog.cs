@@ -59,7 +59,7 @@ namespace DAL
 			object obj = DBUtility.DBAccess.GetSingle(strSql.ToString());
 			if (obj == null)
 			{
-				return 1;
+				return 0;
 			}
 			else
 			{

@@ -41,7 +41,7 @@ namespace DAL
 				object obj = cmd.ExecuteScalar();
 				if (obj == null || obj == DBNull.Value)
 				{
-					return 1;
+					return 0;
 				}
 				else
 				{

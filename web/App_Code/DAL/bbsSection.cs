@@ -71,7 +71,7 @@ namespace DAL
             object obj = DBAccess.GetSingle(s.ToString());
 			if (obj == null) 
 			{
-				return 1;
+				return 0;
 			}
 			else 
 			{

@@ -64,7 +64,7 @@ namespace DAL
             object obj = DBAccess.GetSingle(s.ToString());
 			if (obj == null) 
 			{
-				return 1;
+				return 0;
 			}
 			else 
 			{
@@ -98,7 +98,7 @@ namespace DAL
             object obj = DBAccess.GetSingle(s.ToString());
 			if (obj == null) 
 			{
-				return 1;
+				return 0;
 			}
 			else 
 			{
