@@ -70,6 +70,7 @@ public class CarMeetingTests
         Assert.Contains("对不起，开始时间必须小于结束时间，请修改时间！", Apply(u, k, id, 1, "10:00", 1, "9:00", "r").Alerts);
         Assert.Contains("对不起，申请时间限制为一天，如果申请两天以上，请分多次申请！", Apply(u, k, id, 1, "9:00", 2, "9:00", "r").Alerts);
         Assert.Contains("对不起，您申请的时间段内车辆已经借出，请修改时间！", Apply(u, k, id, 2, "15:00", 2, "17:00", "r").Alerts);
+        Assert.Contains("对不起，您申请的时间段内车辆已经借出，请修改时间！", Apply(u, k, id, 2, "13:00", 2, "17:00", "r").Alerts);
         Assert.Equal(0L, site.Scalar($"select count(*) from {K(k).use} where username=@p0", k + "u2"));
     }
 
@@ -114,5 +115,36 @@ public class CarMeetingTests
     public void ManageNeedsTheRight()
     {
         Assert.EndsWith("/Info/remind.aspx?action=1", As("cmnoright").Get("car/grant.aspx").Url);
+    }
+
+    [Theory, InlineData("car"), InlineData("meetingRoom")]
+    public void GrantActsOnTheRowOfTheFilteredList(string k)
+    {
+        long id = Add(k, k + "戊");
+        foreach (var (r, s) in new[] { ("前已批", "1"), ("待拒绝", "0"), ("后已批", "1") })
+            Book(k, "admin", id, DateTime.Today.AddDays(5), k + r, s);
+        var a = As("admin");
+        var g = a.Post(a.Get(k + "/grant.aspx"), new() { ["listStatus"] = "0" }, target: "listStatus");
+        Assert.Contains("拒绝成功！", a.Post(g, target: Link(g, k + "待拒绝", "LinkButton3")).Alerts);
+        Assert.Equal("1 2 1", site.Scalar($"select group_concat(status, ' ') from (select status from {K(k).use} where {K(k).which}=@p0 order by id)", id));
+    }
+
+    [Theory, InlineData("car"), InlineData("meetingRoom")]
+    public void PostbacksWithoutASessionChangeNothing(string k)
+    {
+        long id = Add(k, k + "己");
+        var u = As(k + "u4");
+        Book(k, k + "u4", id, DateTime.Today.AddDays(6), k + "无会话", "0");
+        var a = As("admin");
+        static string First(Page p) => Regex.Match(p.Html, @"__doPostBack\((?:'|&#39;)([^'&]*\$LinkButton1)").Groups[1].Value;
+        string counts = $"{site.Scalar($"select count(*) from {K(k).use}")} {site.Scalar($"select count(*) from {K(k).table}")}";
+        foreach (var p in new[] { a.Get(k + "/grant.aspx"), a.Get(k + "/manage.aspx"), u.Get(k + "/allapply.aspx") })
+        {
+            var r = site.Browser().Post(p, target: First(p));
+            Assert.Equal(200, r.Status);
+            Assert.Contains("top.location.href='../Login.aspx'", r.Html);
+        }
+        Assert.Equal(200, site.Browser().Post(u.Get(k + "/apply.aspx"), new() { ["txtReason"] = "r" }, button: "btnSubmit").Status);
+        Assert.Equal(counts, $"{site.Scalar($"select count(*) from {K(k).use}")} {site.Scalar($"select count(*) from {K(k).table}")}");
     }
 }

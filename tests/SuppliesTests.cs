@@ -257,4 +257,36 @@ public class SuppliesTests
         foreach (var page in new[] { "ofidetail", "oficater", "ofibrosta", "ofiunrecagr", "ofiunrecsta", "ofiunrecCheck", "ofiunrectake" })
             Assert.Matches(@"<title>\s*\S", a.Get($"supplies/{page}.aspx").Html);
     }
+
+    [Fact]
+    public void ApprovalPostbackWithoutASessionChangesNothing()
+    {
+        var (cate, _) = Cate("文具无会话");
+        site.AddUser("supnos");
+        long id = Use(cate, "无会话用", 0, "supnos");
+        var p = As("admin").Get("supplies/ofiuseagr.aspx");
+        var r = site.Browser().Post(p, target: Link(p, "无会话用", "LinkButton1"));
+        Assert.Equal(200, r.Status);
+        Assert.Contains("top.location.href='../Login.aspx'", r.Html);
+        Assert.Equal(0L, Col("ofiUse", "agrState", "useid", id));
+    }
+
+    [Fact]
+    public void EmptyReturnAndStopDatesAreAskedForAgain()
+    {
+        var (cate, item) = Cate("文具空");
+        long use = Use(cate, "空日期用", 1), broItem = BroItem("空日期借"), bro = Bro(broItem, "借空日期", "同意", DateTime.Today.AddDays(1));
+        site.Exec("update ofiUse set takeState='1', ofiid=@p0 where useid=@p1", item, use);
+        site.Exec("update ofiBro set takeState='已发放' where broid=@p0", bro);
+        var a = As("admin");
+        Assert.Contains("请检查归还时间格式！", a.Post(a.Get($"supplies/ofiuseTakeSet.aspx?useid={use}"), new() { ["txtReturnTime"] = "" }, button: "btnReturn").Alerts);
+        Assert.Contains("请检查归还时间格式！", a.Post(a.Get($"supplies/ofibrotakeSet.aspx?broid={bro}"), new() { ["txtActualEndTime"] = "" }, button: "btnReturn").Alerts);
+        var p = a.Post(a.Post(a.Get("supplies/ofiusesta.aspx"), new() { ["lstofiCate"] = cate.ToString() }, target: "lstofiCate"), new() { ["lstofi"] = "1" }, target: "lstofi");
+        p = a.Post(p, target: Link(p, "文具空品", "btnStop"));
+        Assert.Contains("请检查日期格式！", a.Post(p, new() { ["txtStopTime"] = "" }, button: "btnofiStop").Alerts);
+        p = a.Post(a.Get("supplies/ofibroList.aspx"), new() { ["lstofi"] = "1" }, target: "lstofi");
+        p = a.Post(p, target: Link(p, "空日期借", "btnStop"));
+        Assert.Contains("请检查日期格式！", a.Post(p, new() { ["txtStopTime"] = "" }, button: "btnofiStop").Alerts);
+        Assert.Equal("1 已发放 1 1", $"{Col("ofiUse", "takeState", "useid", use)} {Col("ofiBro", "takeState", "broid", bro)} {Col("ofiDetail", "ofiStatus", "ofiid", item)} {Col("ofiDetail", "ofiStatus", "ofiid", broItem)}");
+    }
 }

@@ -1,3 +1,4 @@
+using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -118,5 +119,48 @@ public class SysManageTests
         Assert.Equal("123", site.Scalar("select password from Employee where username='sm_pwd'"));
         Assert.Contains("修改成功！", b.Post(p, new() { ["txtOldPwd"] = "123", ["txtNewPwd"] = "456", ["txtAffirm"] = "456" }, button: "Button1").Alerts);
         Assert.Equal("456", site.Scalar("select password from Employee where username='sm_pwd'"));
+    }
+
+    [Fact]
+    public void LogExportsHoldEveryRowInGb2312()
+    {
+        for (int i = 1; i <= 25; i++)
+        {
+            site.Exec("insert into LoginInfo (UserName, LoginTime, IP, State) values (@p0, '2020-01-01 08:00:00.000', '1.2.3.4', '登录成功')", $"smx{i:00}");
+            site.Exec("insert into WorkLog (UserName, WorkTime, WorkInfo) values ('sm_x', '2020-01-01 08:00:00.000', @p0)", $"导出操作{i:00}");
+        }
+        var gb = CodePagesEncodingProvider.Instance.GetEncoding("gb2312");
+        var b = As("admin");
+        foreach (var (page, row) in new[] { ("LoginLog", "smx{0:00}"), ("OperationLog", "导出操作{0:00}") })
+        {
+            var p = b.Get($"sysManage/{page}.aspx");
+            Assert.DoesNotContain(string.Format(row, page == "LoginLog" ? 1 : 25), p.Text);
+            string t = Regex.Replace(gb.GetString(b.Post(p, button: "btnExcel").Bytes), "<[^>]*>", " ");
+            Assert.Contains("用户名", t);
+            for (int i = 1; i <= 25; i++) Assert.Contains(string.Format(row, i), t);
+        }
+    }
+
+    [Fact]
+    public void PostbacksWithoutASessionChangeNothing()
+    {
+        site.Exec("update para set version='3.0'");
+        site.Exec("insert into WorkLog (UserName, WorkTime, WorkInfo) values ('sm_keep', '2026-01-02 08:00:00.000', 'smkeep')");
+        var a = As("admin");
+        static Dictionary<string, string> Box(Page p) => new() { [Regex.Match(p.Html, "name=\"([^\"]*chkDo)\"").Groups[1].Value] = "on" };
+        var log = a.Get("sysManage/LoginLog.aspx");
+        var op = a.Get("sysManage/OperationLog.aspx");
+        string before = (string)site.Scalar("select (select count(*) from LoginInfo)||' '||(select count(*) from WorkLog)||' '||sysTitle||' '||version from para");
+        foreach (var r in new[] { site.Browser().Post(log, Box(log), button: "btnDel"), site.Browser().Post(op, Box(op), button: "btnDel"),
+            site.Browser().Post(a.Get("sysManage/sysTitleChange.aspx"), new() { ["TextBox1"] = "sm无会话" }, button: "btnSave"),
+            site.Browser().Post(a.Get("sysManage/dbversion.aspx"), button: "btnUpgrade"), site.Browser().Post(a.Get("sysManage/checkonline.aspx"), button: "btnFresh"),
+            site.Browser().Post(a.Get("sysManage/UpdatePwd.aspx"), new() { ["txtOldPwd"] = "bad", ["txtNewPwd"] = "x", ["txtAffirm"] = "x" }, button: "Button1") })
+        {
+            Assert.Equal(200, r.Status);
+            Assert.DoesNotContain("人在线", r.Text);
+        }
+        string after = (string)site.Scalar("select (select count(*) from LoginInfo)||' '||(select count(*) from WorkLog)||' '||sysTitle||' '||version from para");
+        site.Exec("update para set version='4.1'");
+        Assert.Equal(before, after);
     }
 }

@@ -14,6 +14,7 @@ public partial class car_apply : System.Web.UI.Page
         if (Session["UserName"] == null)
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
+            Response.End();
         }
         if (!IsPostBack)
         {
@@ -68,7 +69,7 @@ public partial class car_apply : System.Web.UI.Page
             {
                 DateTime time1 = Convert.ToDateTime(taskList.Tables[0].Rows[i]["startTime"]);
                 DateTime time2 = Convert.ToDateTime(taskList.Tables[0].Rows[i]["endTime"]);
-                if (startTime >= time1 && startTime <= time2 || endTime >= time1 && endTime <= time2)
+                if (startTime >= time1 && startTime <= time2 || endTime >= time1 && endTime <= time2 || startTime <= time1 && endTime >= time2)
                 {
                     ClientScript.RegisterStartupScript(this.GetType(), "fs", "<script>alert('对不起，您申请的时间段内车辆已经借出，请修改时间！')</script>");
                     return;

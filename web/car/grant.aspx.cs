@@ -15,7 +15,7 @@ public partial class car_grant : System.Web.UI.Page
         if (Session["UserName"] == null)
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
-            return;
+            Response.End();
         }
 
         string whichName = "car";
@@ -34,7 +34,10 @@ public partial class car_grant : System.Web.UI.Page
             Response.Redirect("../Info/remind.aspx?action=1");
         }
 
-        bind("0','1','2");
+        if (!IsPostBack)
+        {
+            bind("0','1','2");
+        }
     }
      public void bind(string status)
     {

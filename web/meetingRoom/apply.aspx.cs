@@ -14,6 +14,7 @@ public partial class meetingRoom_apply : System.Web.UI.Page
         if (Session["UserName"] == null)
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
+            Response.End();
         }
 
         if (!this.Page.IsPostBack)
@@ -78,7 +79,7 @@ public partial class meetingRoom_apply : System.Web.UI.Page
                     DateTime dt2 = Convert.ToDateTime(ds1.Tables[0].Rows[i]["endTime"]);
 
 
-                    if ((start >= dt1 && start <= dt2) || (end >= dt1 && end <= dt2))
+                    if ((start >= dt1 && start <= dt2) || (end >= dt1 && end <= dt2) || (start <= dt1 && end >= dt2))
                     {
 
                         ClientScript.RegisterStartupScript(GetType(), "fs", "<script>alert('对不起，您申请的时间段内车辆已经借出，请修改时间！')</script>");

@@ -15,6 +15,7 @@ public partial class meetingRoom_grant : System.Web.UI.Page
         if (Session["UserName"] == null)
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
+            Response.End();
         }
         string roleCode = "meetingroom";
         string username = Session["username"].ToString();
@@ -32,7 +33,10 @@ public partial class meetingRoom_grant : System.Web.UI.Page
         {
             Response.Redirect("../Info/remind.aspx?action=1");
         }
-        bind("0','1','2");
+        if (!IsPostBack)
+        {
+            bind("0','1','2");
+        }
     }
 
     public void bind(string status)

@@ -14,6 +14,7 @@ public partial class meetingRoom_manage : System.Web.UI.Page
         if (Session["UserName"] == null)
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
+            Response.End();
         }
         string roleCode = "meetingroom";
         string username = Session["username"].ToString();

@@ -34,7 +34,16 @@ public partial class supplies_ofibroList : System.Web.UI.Page
     protected void btnofiStop_Click(object sender, EventArgs e)
     {
         string userName = Session["username"].ToString();
-        DateTime stopTime = Convert.ToDateTime(txtStopTime.Text);
+        DateTime stopTime;
+        try
+        {
+            stopTime = Convert.ToDateTime(txtStopTime.Text);
+        }
+        catch
+        {
+            ClientScript.RegisterStartupScript(this.GetType(), "fs", "<script>alert('请检查日期格式！')</script>");
+            return;
+        }
         string stopReason = txtStopReason.Text;
         string ofiid = HiddenOfiid.Value.ToString();
         SqlUpdate sqlUpdate = new SqlUpdate();

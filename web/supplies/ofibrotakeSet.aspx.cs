@@ -160,7 +160,17 @@ public partial class supplies_ofibrotakeSet : System.Web.UI.Page
     {
         SqlUpdate sqlUpdate = new SqlUpdate();
         string ofiBroid = Request.QueryString["broid"].ToString();
-        bool flag = sqlUpdate.updateOfiBroReturn(ofiBroid,Convert.ToDateTime( txtActualEndTime.Text), "已归还");
+        DateTime actualEndTime;
+        try
+        {
+            actualEndTime = Convert.ToDateTime(txtActualEndTime.Text);
+        }
+        catch
+        {
+            ClientScript.RegisterStartupScript(this.GetType(), "fs", "<script>alert('请检查归还时间格式！')</script>");
+            return;
+        }
+        bool flag = sqlUpdate.updateOfiBroReturn(ofiBroid, actualEndTime, "已归还");
         if (flag == true)
         {
             ClientScript.RegisterStartupScript(this.GetType(), "fs", "<script>alert('归还成功！')</script>");

@@ -221,7 +221,16 @@ public partial class supplies_ofiuseTakeSet : System.Web.UI.Page
         SqlUpdate sqlupdate = new SqlUpdate();
         string useid = Request.QueryString["useid"].ToString();
         string ofiid = lblTakeOfiName.ToolTip;
-        DateTime returnTime = Convert.ToDateTime(txtReturnTime.Text);
+        DateTime returnTime;
+        try
+        {
+            returnTime = Convert.ToDateTime(txtReturnTime.Text);
+        }
+        catch
+        {
+            this.ClientScript.RegisterStartupScript(this.GetType(), "fs", "<script>alert('请检查归还时间格式！')</script>");
+            return;
+        }
         string returnReason = txtReturnReason.Text.Trim();
         bool flg = sqlupdate.updateOfiUseReturn(useid, ofiid, returnTime, returnReason, "9");
         if (flg)

@@ -14,7 +14,7 @@ public partial class supplies_ofiuseagr : System.Web.UI.Page
         if (Session["UserName"] == null)
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
-            return;
+            Response.End();
         }
         ofiUseBind();
     }

@@ -4,7 +4,7 @@
 <head runat="server"><title>登录日志</title></head>
 <body>
 <form id="form1" runat="server">
-<asp:GridView ID="GridView1" runat="server" AutoGenerateColumns="false" DataKeyNames="LoginID">
+<asp:GridView ID="GridView1" runat="server" AutoGenerateColumns="false" DataKeyNames="LoginID" AllowPaging="true" PageSize="20">
 <Columns>
 <asp:TemplateField><ItemTemplate><asp:CheckBox ID="chkDo" runat="server" /></ItemTemplate></asp:TemplateField>
 <asp:BoundField DataField="number" HeaderText="序号" />

@@ -19,7 +19,7 @@ public partial class sysManage_LoginLog : System.Web.UI.Page
         if (Session["UserName"] == null)
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
-            return;
+            Response.End();
         }
 
         string action = "login";
@@ -68,7 +68,7 @@ public partial class sysManage_LoginLog : System.Web.UI.Page
         PagedDataSource objPds1 = new PagedDataSource();
         AspNetPager1.RecordCount = dr.Count;
         objPds1.DataSource = dr;
-        objPds1.AllowPaging = true;
+        objPds1.AllowPaging = GridView1.AllowPaging;
         objPds1.CurrentPageIndex = AspNetPager1.CurrentPageIndex - 1;
         objPds1.PageSize = AspNetPager1.PageSize;
         GridView1.DataSource = objPds1;
@@ -141,7 +141,7 @@ public partial class sysManage_LoginLog : System.Web.UI.Page
     public static void ToExcel(System.Web.UI.Control ctl, string FileName)
     {
         HttpContext.Current.Response.Charset = "gb2312";
-        HttpContext.Current.Response.ContentEncoding = System.Text.Encoding.UTF7;
+        HttpContext.Current.Response.ContentEncoding = System.Text.Encoding.GetEncoding("gb2312");
         //The following two lines determine excel.The first line allows you to select save or open when the clicked
         HttpContext.Current.Response.ContentType = "application/ms-excel";//设置输出文件类型为excel文件。 
         HttpContext.Current.Response.AppendHeader("Content-Disposition", "attachment;filename=" + FileName + ".xls");

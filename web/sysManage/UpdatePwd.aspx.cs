@@ -13,6 +13,7 @@ public partial class sysManage_UpdatePwd : System.Web.UI.Page
         if (Session["UserName"] == null)
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
+            Response.End();
         }
     }
     protected void Button1_Click(object sender, EventArgs e)

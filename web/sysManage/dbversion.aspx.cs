@@ -13,7 +13,7 @@ public partial class sysManage_dbversion : System.Web.UI.Page
         if (Session["UserName"] == null)
         {
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
-            return;
+            Response.End();
         }
         string sUserName = Session["username"].ToString().ToLower();
         if (sUserName != "admin")
