@@ -20,12 +20,12 @@ public partial class query_upsalary : System.Web.UI.Page
             Response.End();
         }
 
-        string bookType = "salary";
+        string powerStr = "salary";
         string logName = Session["username"].ToString();
         Sqlselete sqlselect = new Sqlselete();
         try
         {
-            bool selectRolePower = sqlselect.selectRolePowerForUser(logName, bookType);
+            bool selectRolePower = sqlselect.selectRolePowerForUser(logName, powerStr);
             if (selectRolePower == false)
             {
                 
@@ -74,14 +74,14 @@ public partial class query_upsalary : System.Web.UI.Page
 
         // Name is year text then month text plus ".xls", so each month has a single stored file; a
         // second upload is refused until that file is deleted.
-        string time = Server.MapPath("..\\upfiles\\slrQuery\\" + year + month + ".xls");
-        if (File.Exists(time))
+        string path = Server.MapPath("..\\upfiles\\slrQuery\\" + year + month + ".xls");
+        if (File.Exists(path))
         {
             Response.Write("<script>alert('已经存在该月数据，请删除后上传')</script>");
             return;
         }
 
-        FileUpload.SaveAs(time);
+        FileUpload.SaveAs(path);
         Response.Write("<script>alert('上传成功!')</script>");
         // filenameBind only appends, so clearing first keeps entries from being listed twice.
         listFilename.Items.Clear();
@@ -125,8 +125,8 @@ public partial class query_upsalary : System.Web.UI.Page
             {
                 // Keeps only the part after the last separator, so the list holds bare names that
                 // btnDel maps back into the same folder.
-                string[] filenames1 = filename.Split('\\', '/');
-                listFilename.Items.Add(filenames1[filenames1.Length - 1]);
+                string[] pathParts = filename.Split('\\', '/');
+                listFilename.Items.Add(pathParts[pathParts.Length - 1]);
             }
         }
         catch 
