@@ -70,8 +70,6 @@ public class Communicate_BBSAddTopic : System.Web.UI.Page
 	#region "添加帖子"
 	protected void Submit1_ServerClick(object sender, System.EventArgs e)
 	{
-		string strUserName=Session["UserName"].ToString();
-
 		if(Session["secId"]!=null&&Session["UserName"]!=null)
 		{
 			if(txTitle.Value.Trim()==""||WebEditor1.Text.Trim()=="")
@@ -126,7 +124,6 @@ public class Communicate_BBSAddTopic : System.Web.UI.Page
 	{
 		if(Session["secId"]!=null&&Request["topId"]!=null)
 		{
-			string secId = Session["secId"].ToString();
 			DAL.bbsTopic dal = new DAL.bbsTopic();
 			//得到帖子id
 			int tpcId = int.Parse(Request["topId"].ToString().Trim());
