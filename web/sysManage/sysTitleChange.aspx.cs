@@ -85,8 +85,8 @@ public partial class sysManage_sysTitleChange : System.Web.UI.Page
         int i = Convert.ToInt32(newsR.SelectedValue);
         int j = Convert.ToInt32(ntsR.SelectedValue);
         int k = Convert.ToInt32(lstOfibro.SelectedValue);
-        int l = Convert.ToInt32(lstOfiuse.SelectedIndex);
-        int m = Convert.ToInt32(lstOfiunrec.SelectedIndex);
+        int l = lstOfiuse.SelectedIndex;
+        int m = lstOfiunrec.SelectedIndex;
         SqlUpdate s = new SqlUpdate();
         bool b = s.updatePara(text, i, j, k, l, m);
         if (b)
