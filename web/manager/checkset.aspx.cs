@@ -125,22 +125,22 @@ public partial class manager_checkset : System.Web.UI.Page
     {
         string chktimeid = lstChecktime.SelectedValue;
 
-        List<string> username = new List<string>();
+        List<string> usernames = new List<string>();
 
         for (int i = 0; i < lstPeople.Items.Count; i++)
         {
             if (lstPeople.Items[i].Selected == true)
             {
-                username.Add(lstPeople.Items[i].Value);
+                usernames.Add(lstPeople.Items[i].Value);
             }
         }
 
-        for (int i = 0; i < username.Count; i++)
+        for (int i = 0; i < usernames.Count; i++)
         {
-            string usernames = username[i];
+            string username = usernames[i];
 
             SqlUpdate updatePeopleTime = new SqlUpdate();
-            bool ch = updatePeopleTime.updateAttendence(usernames, chktimeid);
+            bool ch = updatePeopleTime.updateAttendence(username, chktimeid);
             if (ch == true)
             {
                 ClientScript.RegisterStartupScript(this.GetType(), "", "<script>alert('更新成功！')</script>");
