@@ -48,7 +48,7 @@ public partial class manager_allplan : System.Web.UI.Page
         Sqlselete selectUsername = new Sqlselete();
 
         // Lowercased, so any casing of admin gets the full employee list.
-        if (username.ToLower().ToString() != "admin")
+        if (username.ToLower() != "admin")
         {
             //获取自己员工的username
             DataSet ds2 = selectUsername.selectAllEmpInfoByRole(username);
