@@ -4,7 +4,7 @@
 <body>
 <form id="form1" runat="server">
 <asp:GridView ID="grdOfiBroAgr" runat="server" AutoGenerateColumns="False" AllowPaging="True"
- OnPageIndexChanging="grdOfiUseAgr_PageIndexChanging">
+ OnPageIndexChanging="grdOfiBroAgr_PageIndexChanging">
 <Columns>
 <asp:BoundField DataField="name" HeaderText="申请人" />
 <asp:BoundField DataField="Branch" HeaderText="部门" />

@@ -24,7 +24,7 @@ public partial class supplies_ofibroagr : System.Web.UI.Page
             grdOfiBroAgr.DataBind();
         }
     }
-    protected void grdOfiUseAgr_PageIndexChanging(object sender, GridViewPageEventArgs e)
+    protected void grdOfiBroAgr_PageIndexChanging(object sender, GridViewPageEventArgs e)
     {
         grdOfiBroAgr.PageIndex = e.NewPageIndex;
         ofiBroBind();
