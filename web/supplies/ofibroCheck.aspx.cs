@@ -47,7 +47,7 @@ public partial class supplies_ofibroCheck : System.Web.UI.Page
 
     protected void LinkButton1_Command(object sender, CommandEventArgs e)
     {
-        string useid = e.CommandArgument.ToString().Trim();
+        string broid = e.CommandArgument.ToString().Trim();
         string status = e.CommandName.Trim();
         if (status == "同意")
         {
@@ -58,7 +58,7 @@ public partial class supplies_ofibroCheck : System.Web.UI.Page
         SqlDelete sqldelete = new SqlDelete();
         try
         {
-            bool result = sqldelete.deleteOfiBro(useid);
+            bool result = sqldelete.deleteOfiBro(broid);
             if (result)
             {
 
