@@ -67,7 +67,6 @@ public partial class note_addnote : System.Web.UI.Page
         }
         DateTime dtn = System.DateTime.Now;
         string path = Server.MapPath(@"~/upfiles/ntsFiles/" + Session["username"].ToString().ToLower() + @"\" + dtn.ToString("yyyyMMddHHmmss"));
-        string path1 = Session["username"].ToString().ToLower() + @"\" + dtn.ToString("yyyyMMddHHmmss");
         System.IO.Directory.CreateDirectory(path);
 
         string[] fileNames1 = System.IO.Directory.GetFiles(Server.MapPath(@"~/upfiles/ntsFiles/" + Session["username"].ToString().ToLower() + @"\tempFiles"));

@@ -41,7 +41,6 @@ public partial class notice_viewnotice : System.Web.UI.Page
             Label1.Visible = true;
         }
         rd.Close();
-        Server.MapPath(@"..\upfiles\ntsFiles\" + username.ToLower() + @"\" + attBag); 
         if (System.IO.Directory.Exists(Server.MapPath(@"..\upfiles\ntsFiles\" + username.ToLower() + @"\" + attBag)))
         {
             string[] fileNames = System.IO.Directory.GetFiles(Server.MapPath(@"..\upfiles\ntsFiles\" + username.ToLower() + @"\" + attBag));
