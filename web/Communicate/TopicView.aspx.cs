@@ -128,8 +128,8 @@ public partial class Communicate_TopicView : System.Web.UI.Page
     }
     protected void btnDelTopic_Click(object sender, EventArgs e)
     {
-        bbsTopic _user = new bbsTopic();
-        int n = _user.Delete(Convert.ToInt32(btnDelTopic.CommandName));
+        bbsTopic myTopic = new bbsTopic();
+        int n = myTopic.Delete(Convert.ToInt32(btnDelTopic.CommandName));
         if (n != 0)
         {
             ClientScript.RegisterStartupScript(GetType(), "fs", "<script>alert('删除成功！');self.location.href='BBSListView.aspx?secId=" + btnDelTopic.CommandArgument + "'</script>");
@@ -142,8 +142,8 @@ public partial class Communicate_TopicView : System.Web.UI.Page
     }
     protected void btnDelReply_Command(object sender, CommandEventArgs e)
     {
-        bbsTopic _user = new bbsTopic();
-        int n = _user.DeleteReply(Convert.ToInt32(e.CommandName));
+        bbsTopic myTopic = new bbsTopic();
+        int n = myTopic.DeleteReply(Convert.ToInt32(e.CommandName));
         if (n == 1)
         {
             ClientScript.RegisterStartupScript(GetType(), "fs", "<script>alert('删除成功！');</script>");
