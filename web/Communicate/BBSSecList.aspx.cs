@@ -59,10 +59,8 @@ public partial class Communicate_BBSSecMangr : System.Web.UI.Page
                 ((LinkButton)e.Row.Cells[4].Controls[0]).Attributes.Add("onClick", str);
                 // Mono fills DataKeys only after RowCreated while binding: read the key from the data item then.
                 string id = (e.Row.DataItem != null ? DataBinder.Eval(e.Row.DataItem, "id") : GridView1.DataKeys[e.Row.RowIndex].Value).ToString();
-                string mst = getSecMst(id);
-                ((Label)e.Row.Cells[3].FindControl("lblSecMst")).Text = mst;
-                string url = "BBSSecAddMst.aspx?secId=" + id;
-                ((ImageButton)e.Row.Cells[3].FindControl("imbEditMst")).PostBackUrl = url;
+                ((Label)e.Row.Cells[3].FindControl("lblSecMst")).Text = getSecMst(id);
+                ((ImageButton)e.Row.Cells[3].FindControl("imbEditMst")).PostBackUrl = "BBSSecAddMst.aspx?secId=" + id;
             }
         }
     }
