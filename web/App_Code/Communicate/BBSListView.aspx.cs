@@ -51,8 +51,7 @@ public class Communicate_Images_BBSListView : System.Web.UI.Page, System.Web.Ses
             try
             {
                 string p = csel.selectPower(username, power);
-                if (p.Trim()
-                    .Equals("1"))
+                if (p.Trim().Equals("1"))
                 {
 
                     // Edit and delete columns show only when selectPower returns "1". Any
@@ -97,8 +96,7 @@ public class Communicate_Images_BBSListView : System.Web.UI.Page, System.Web.Ses
             DataTable secDT = mySec.GetList("id=" + secId).Tables[0];
             if (secDT.Rows.Count > 0)
             {
-                string lbl = "当前版块『" + secDT.Rows[0]["name"].ToString().ToString() + "』";
-                lblSec.Text = lbl;
+                lblSec.Text = "当前版块『" + secDT.Rows[0]["name"].ToString() + "』";
 
 
             }
@@ -107,8 +105,7 @@ public class Communicate_Images_BBSListView : System.Web.UI.Page, System.Web.Ses
             lblTopCount.Text = "共" + topicDT.Rows.Count.ToString() + "条主题";
             lblTip.Text = "版主:";
             //取版主
-            string mst = getSecMst(secId);
-            lblSecMst.Text = mst;
+            lblSecMst.Text = getSecMst(secId);
             #endregion
             // Reads grid row i for table row i, so this relies on every table row being rendered
             // as a grid row in the same order.
