@@ -267,16 +267,16 @@ public partial class UserWork_SendPost : System.Web.UI.Page
             Myconn.Close();
             SqlConnection Sendconn=new SqlConnection(ConfigurationManager.AppSettings["Connection"]);
             Sendconn.Open();
-            string senddelete="insert into SendMail values(@title,@type,@content,@sendname,@meetname,@pubdate,@appurtenance)";
-            SqlCommand delcommand=new SqlCommand(senddelete,Sendconn);
-            delcommand.Parameters.AddWithValue("@title", title);
-            delcommand.Parameters.AddWithValue("@type", type);
-            delcommand.Parameters.AddWithValue("@content", Content);
-            delcommand.Parameters.AddWithValue("@sendname", sendname);
-            delcommand.Parameters.AddWithValue("@meetname", Meetname);
-            delcommand.Parameters.AddWithValue("@pubdate", now.ToString());
-            delcommand.Parameters.AddWithValue("@appurtenance", datetime.ToString("yyyyMMddHHmmss"));
-            delcommand.ExecuteNonQuery();
+            string sendSql="insert into SendMail values(@title,@type,@content,@sendname,@meetname,@pubdate,@appurtenance)";
+            SqlCommand sendCommand=new SqlCommand(sendSql,Sendconn);
+            sendCommand.Parameters.AddWithValue("@title", title);
+            sendCommand.Parameters.AddWithValue("@type", type);
+            sendCommand.Parameters.AddWithValue("@content", Content);
+            sendCommand.Parameters.AddWithValue("@sendname", sendname);
+            sendCommand.Parameters.AddWithValue("@meetname", Meetname);
+            sendCommand.Parameters.AddWithValue("@pubdate", now.ToString());
+            sendCommand.Parameters.AddWithValue("@appurtenance", datetime.ToString("yyyyMMddHHmmss"));
+            sendCommand.ExecuteNonQuery();
             Sendconn.Close();            
             Response.Write("<script>alert('发送成功！');window.location.href='Bottom.aspx';</script>");
         }
