@@ -92,8 +92,7 @@ public class UserWork_Bottom : System.Web.UI.Page, System.Web.SessionState.IRequ
             }
         }
         SqlDelete delete = new SqlDelete();
-        bool deleted = delete.deleteMailWithSid(sid);
-        if (deleted) {
+        if (delete.deleteMailWithSid(sid)) {
             ClientScript.RegisterStartupScript(this.GetType(), "", "<script>alert('删除成功！')</script>");
             Bind();
             return;
