@@ -214,14 +214,14 @@ public partial class Flow_moflowdetails : System.Web.UI.Page
         else
         {
             string flowid = Request.QueryString["flowid"].ToString();
-            Sqlselete sqlSvaleuIsHuiqian = new Sqlselete();
-            SqlDataReader IsHuiqian = sqlSvaleuIsHuiqian.selectFlowDocDetailWithID(flowid);
+            Sqlselete selete = new Sqlselete();
+            SqlDataReader reader = selete.selectFlowDocDetailWithID(flowid);
             string state = "";
-            while (IsHuiqian.Read())
+            while (reader.Read())
             {
-                state = IsHuiqian["isend"].ToString();
+                state = reader["isend"].ToString();
             }
-            IsHuiqian.Close();
+            reader.Close();
             if (state == "0")
             {
                 SqlUpdate sqlUpdate = new SqlUpdate();
