@@ -228,9 +228,9 @@ public partial class Flow_flowauthor : System.Web.UI.Page
     protected void lstBranch_SelectedIndexChanged(object sender, EventArgs e)
     {
         lstEmployee.Items.Clear();
-        string modeID = lstBranch.SelectedItem.Value;
+        string branchID = lstBranch.SelectedItem.Value;
         Sqlselete MyResult = new Sqlselete();
-        DataSet Name = MyResult.selectName(modeID);
+        DataSet Name = MyResult.selectName(branchID);
         if (Name.Tables.Count != 0)
         {
             lstEmployee.DataSource = Name.Tables[0];
@@ -395,9 +395,9 @@ public partial class Flow_flowauthor : System.Web.UI.Page
     {
         lstEmployeeHq.Items.Clear();
         lstEmployeeHq.Items.Clear();
-        string modeID = lstBranchHq.SelectedItem.Value;
+        string branchID = lstBranchHq.SelectedItem.Value;
         Sqlselete MyResult = new Sqlselete();
-        DataSet Name = MyResult.selectName(modeID);
+        DataSet Name = MyResult.selectName(branchID);
         if (Name.Tables.Count != 0)
         {
 
@@ -414,9 +414,9 @@ public partial class Flow_flowauthor : System.Web.UI.Page
     protected void lstBranchHq_SelectedIndexChanged(object sender, EventArgs e)
     {
         lstEmployeeHq.Items.Clear();
-        string modeID = lstBranchHq.SelectedItem.Value;
+        string branchID = lstBranchHq.SelectedItem.Value;
         Sqlselete MyResult = new Sqlselete();
-        DataSet Name = MyResult.selectName(modeID);
+        DataSet Name = MyResult.selectName(branchID);
         if (Name.Tables.Count != 0)
         {
             lstEmployeeHq.DataSource = Name.Tables[0];

@@ -194,9 +194,9 @@ public partial class Flow_moflowdetails : System.Web.UI.Page
     protected void lstBranch_SelectedIndexChanged(object sender, EventArgs e)
     {
         lstEmployee.Items.Clear();
-        string modeID = lstBranch.SelectedItem.Value;
+        string branchID = lstBranch.SelectedItem.Value;
         Sqlselete MyResult = new Sqlselete();
-        DataSet Name = MyResult.selectName(modeID);
+        DataSet Name = MyResult.selectName(branchID);
         if (Name.Tables.Count != 0)
         {
             lstEmployee.DataSource = Name.Tables[0];
