@@ -299,8 +299,8 @@ public partial class Flow_flowauthor : System.Web.UI.Page
 
 
                 //保存审批信息，推进至下一步骤
-                bool isNo = insert.insertFlowNext(id, thisauthorInfo, thispassState, flowid, title, thisauthorTime, newusername, newname, newbranchname,hqrelation,hqType);
-                if (isNo)
+                bool isok = insert.insertFlowNext(id, thisauthorInfo, thispassState, flowid, title, thisauthorTime, newusername, newname, newbranchname,hqrelation,hqType);
+                if (isok)
                 {
                     ClientScript.RegisterStartupScript(this.GetType(), "", "<script>alert('提交成功！');self.location.href='authored.aspx'</script>");
                 }
