@@ -194,9 +194,9 @@ public partial class Flow_moflowdetails : System.Web.UI.Page
     protected void lstBranch_SelectedIndexChanged(object sender, EventArgs e)
     {
         lstEmployee.Items.Clear();
-        string modeID = lstBranch.SelectedItem.Value;
+        string branchID = lstBranch.SelectedItem.Value;
         Sqlselete MyResult = new Sqlselete();
-        DataSet Name = MyResult.selectName(modeID);
+        DataSet Name = MyResult.selectName(branchID);
         if (Name.Tables.Count != 0)
         {
             lstEmployee.DataSource = Name.Tables[0];
@@ -214,14 +214,14 @@ public partial class Flow_moflowdetails : System.Web.UI.Page
         else
         {
             string flowid = Request.QueryString["flowid"].ToString();
-            Sqlselete sqlSvaleuIsHuiqian = new Sqlselete();
-            SqlDataReader IsHuiqian = sqlSvaleuIsHuiqian.selectFlowDocDetailWithID(flowid);
+            Sqlselete selete = new Sqlselete();
+            SqlDataReader reader = selete.selectFlowDocDetailWithID(flowid);
             string state = "";
-            while (IsHuiqian.Read())
+            while (reader.Read())
             {
-                state = IsHuiqian["isend"].ToString();
+                state = reader["isend"].ToString();
             }
-            IsHuiqian.Close();
+            reader.Close();
             if (state == "0")
             {
                 SqlUpdate sqlUpdate = new SqlUpdate();
