@@ -39,7 +39,7 @@ public class SqlDelete
         conn.Open();
         string str = "delete from car where id=@id";
         SqlCommand cmd = new SqlCommand(str, conn);
-        cmd.Parameters.AddWithValue("@id", (object)carid ?? string.Empty);
+        cmd.Parameters.AddWithValue("@id", carid ?? string.Empty);
         int r = cmd.ExecuteNonQuery();
         conn.Close();
         if (r == 1)
@@ -60,7 +60,7 @@ public class SqlDelete
         conn.Open();
         string str = "delete from meetingroom where id=@id";
         SqlCommand cmd = new SqlCommand(str, conn);
-        cmd.Parameters.AddWithValue("@id", (object)id ?? string.Empty);
+        cmd.Parameters.AddWithValue("@id", id ?? string.Empty);
         int r = cmd.ExecuteNonQuery();
         conn.Close();
         if (r == 1)
@@ -80,7 +80,7 @@ public class SqlDelete
         conn.Open();
         string str = "delete from caruse where id=@id";
         SqlCommand cmd = new SqlCommand(str, conn);
-        cmd.Parameters.AddWithValue("@id", (object)id ?? string.Empty);
+        cmd.Parameters.AddWithValue("@id", id ?? string.Empty);
         int r = cmd.ExecuteNonQuery();
         conn.Close();
         if (r == 1)
@@ -99,7 +99,7 @@ public class SqlDelete
         conn.Open();
         string str = "delete from ofiBro where broid=@id";
         SqlCommand cmd = new SqlCommand(str, conn);
-        cmd.Parameters.AddWithValue("@id", (object)id ?? string.Empty);
+        cmd.Parameters.AddWithValue("@id", id ?? string.Empty);
         int r = cmd.ExecuteNonQuery();
         conn.Close();
         if (r == 1)
@@ -118,7 +118,7 @@ public class SqlDelete
         conn.Open();
         string str = "delete from meetingroomuse where id=@id";
         SqlCommand cmd = new SqlCommand(str, conn);
-        cmd.Parameters.AddWithValue("@id", (object)id ?? string.Empty);
+        cmd.Parameters.AddWithValue("@id", id ?? string.Empty);
         int r = cmd.ExecuteNonQuery();
         conn.Close();
         if (r == 1)
@@ -137,7 +137,7 @@ public class SqlDelete
         conn.Open();
         string str = "delete from email where sid=@sid";
         SqlCommand cmd = new SqlCommand(str, conn);
-        cmd.Parameters.AddWithValue("@sid", (object)sid ?? string.Empty);
+        cmd.Parameters.AddWithValue("@sid", sid ?? string.Empty);
         int r = 0;
         try
         {
@@ -162,7 +162,7 @@ public class SqlDelete
         conn.Open();
         string str = "delete from notice where id=@id";
         SqlCommand cmd = new SqlCommand(str, conn);
-        cmd.Parameters.AddWithValue("@id", (object)id ?? string.Empty);
+        cmd.Parameters.AddWithValue("@id", id ?? string.Empty);
         int r = 0;
         try
         {
@@ -188,7 +188,7 @@ public class SqlDelete
         conn.Open();
         string str = "delete from flowdoc where flowid=@flowid;delete from flowstep where flowid=@flowid";
         SqlCommand cmd = new SqlCommand(str, conn);
-        cmd.Parameters.AddWithValue("@flowid", (object)flowid ?? string.Empty);
+        cmd.Parameters.AddWithValue("@flowid", flowid ?? string.Empty);
         try
         {
             cmd.ExecuteNonQuery();
@@ -216,7 +216,7 @@ public class SqlDelete
         conn.Open();
         string str = "delete from checktime where chktimeid=@chktimeid";
         SqlCommand cmd = new SqlCommand(str, conn);
-        cmd.Parameters.AddWithValue("@chktimeid", (object)chkTimeID ?? string.Empty);
+        cmd.Parameters.AddWithValue("@chktimeid", chkTimeID ?? string.Empty);
         try
         {
             cmd.ExecuteNonQuery();
@@ -243,7 +243,7 @@ public class SqlDelete
         conn.Open();
         string str = "delete from online where username=@username and updatetime<@outtime";
         SqlCommand cmd = new SqlCommand(str, conn);
-        cmd.Parameters.AddWithValue("@username", (object)username ?? string.Empty);
+        cmd.Parameters.AddWithValue("@username", username ?? string.Empty);
         cmd.Parameters.AddWithValue("@outtime", outTime);
         try
         {
@@ -380,7 +380,7 @@ public class SqlDelete
             str += ";delete from branch where parentid=@codeid";
         }
         SqlCommand cmd = new SqlCommand(str, conn);
-        cmd.Parameters.AddWithValue("@codeid", (object)codeid ?? string.Empty);
+        cmd.Parameters.AddWithValue("@codeid", codeid ?? string.Empty);
         try
         {
             cmd.ExecuteNonQuery();
@@ -409,7 +409,7 @@ public class SqlDelete
         string str = "delete from suggest where id=@id";
 
         SqlCommand cmd = new SqlCommand(str, conn);
-        cmd.Parameters.AddWithValue("@id", (object)id ?? string.Empty);
+        cmd.Parameters.AddWithValue("@id", id ?? string.Empty);
         try
         {
             cmd.ExecuteNonQuery();
