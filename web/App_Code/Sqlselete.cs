@@ -173,16 +173,16 @@ public class Sqlselete
 
     }
 
-    public string get()
+    public string SelectAdminPasswordBase64()
     {
-        string sysTitle = "";
+        string password = "";
         SqlConnection conn = new SqlConnection(ConfigurationManager.AppSettings["Connection"]);
         conn.Open();
-        string selectSysTitleStr = "select password from userinfo where username='admin'";
-        SqlCommand cmd = new SqlCommand(selectSysTitleStr, conn);
-        sysTitle = (string)cmd.ExecuteScalar();
+        string selectPasswordStr = "select password from userinfo where username='admin'";
+        SqlCommand cmd = new SqlCommand(selectPasswordStr, conn);
+        password = (string)cmd.ExecuteScalar();
         conn.Close();
-        return Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(sysTitle));
+        return Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(password));
     }
 
     /*
