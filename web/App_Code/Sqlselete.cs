@@ -620,8 +620,8 @@ public class Sqlselete
     {
         SqlConnection conn = new SqlConnection(ConfigurationManager.AppSettings["Connection"]);
 
-        string selectRoleBoundStr = "select username from power where " + QuoteIdentifier(powername) + "='1'";
-        SqlDataAdapter adapter = new SqlDataAdapter(selectRoleBoundStr, conn);
+        string selectUsernameStr = "select username from power where " + QuoteIdentifier(powername) + "='1'";
+        SqlDataAdapter adapter = new SqlDataAdapter(selectUsernameStr, conn);
         DataSet ds = new DataSet();
         adapter.Fill(ds);
         string filterStr = "";
@@ -761,12 +761,12 @@ public class Sqlselete
     {
         SqlConnection conn = new SqlConnection(ConfigurationManager.AppSettings["Connection"]);
         conn.Open();
-        string selectCarDateStr = "select starttime from meetingroomuse where id=@id";
+        string selectRoomDateStr = "select starttime from meetingroomuse where id=@id";
 
         DateTime reDate = DateTime.Now;
         try
         {
-            SqlCommand cmd = new SqlCommand(selectCarDateStr, conn);
+            SqlCommand cmd = new SqlCommand(selectRoomDateStr, conn);
             cmd.Parameters.AddWithValue("@id", id ?? "");
             reDate = Convert.ToDateTime(cmd.ExecuteScalar());
         }
@@ -786,11 +786,11 @@ public class Sqlselete
     {
         SqlConnection conn = new SqlConnection(ConfigurationManager.AppSettings["Connection"]);
 
-        string selectCarStr = "select * from meetingroom";
+        string selectMeetingroomStr = "select * from meetingroom";
         DataSet ds = new DataSet();
         try
         {
-            SqlDataAdapter ad = new SqlDataAdapter(selectCarStr, conn);
+            SqlDataAdapter ad = new SqlDataAdapter(selectMeetingroomStr, conn);
             ad.Fill(ds);
         }
         catch
@@ -806,8 +806,8 @@ public class Sqlselete
     {
         SqlConnection conn = new SqlConnection(ConfigurationManager.AppSettings["Connection"]);
 
-        string selectCarStr = @"select starttime,endtime from meetingroomuse where starttime between '" + sDate.ToShortDateString() + "' and '" + eDate.ToShortDateString() + @"' and whichroom=@whichMeetingroom and status='1'";
-        SqlDataAdapter ad = new SqlDataAdapter(selectCarStr, conn);
+        string selectMeetingroomuseStr = @"select starttime,endtime from meetingroomuse where starttime between '" + sDate.ToShortDateString() + "' and '" + eDate.ToShortDateString() + @"' and whichroom=@whichMeetingroom and status='1'";
+        SqlDataAdapter ad = new SqlDataAdapter(selectMeetingroomuseStr, conn);
         ad.SelectCommand.Parameters.AddWithValue("@whichMeetingroom", whichMeetingroom ?? "");
         DataSet ds = new DataSet();
         try
@@ -867,8 +867,8 @@ public class Sqlselete
     {
         SqlConnection conn = new SqlConnection(ConfigurationManager.AppSettings["Connection"]);
 
-        string selectCarStr = @"select * from ofiBro where appStartTime between '" + sDate.ToShortDateString() + "' and '" + eDate.ToShortDateString() + @"' and ofibroID=@whichOfibro and agrUserName is not null";
-        SqlDataAdapter ad = new SqlDataAdapter(selectCarStr, conn);
+        string selectOfibroStr = @"select * from ofiBro where appStartTime between '" + sDate.ToShortDateString() + "' and '" + eDate.ToShortDateString() + @"' and ofibroID=@whichOfibro and agrUserName is not null";
+        SqlDataAdapter ad = new SqlDataAdapter(selectOfibroStr, conn);
         ad.SelectCommand.Parameters.AddWithValue("@whichOfibro", whichOfibro ?? "");
         DataSet ds = new DataSet();
         try
@@ -984,8 +984,8 @@ public class Sqlselete
     {
         SqlConnection conn = new SqlConnection(ConfigurationManager.AppSettings["Connection"]);
 
-        string selectAllMeetingroomuseStr = "select * from Notepaper where whichday between '" + sDate + "' and '" + eDate + "' and username=@username";
-        SqlDataAdapter ad = new SqlDataAdapter(selectAllMeetingroomuseStr, conn);
+        string selectDiaryStr = "select * from Notepaper where whichday between '" + sDate + "' and '" + eDate + "' and username=@username";
+        SqlDataAdapter ad = new SqlDataAdapter(selectDiaryStr, conn);
         ad.SelectCommand.Parameters.AddWithValue("@username", username ?? "");
         DataSet ds = new DataSet();
         try
@@ -1194,9 +1194,9 @@ public class Sqlselete
     {
         SqlConnection conn = new SqlConnection(ConfigurationManager.AppSettings["Connection"]);
 
-        string selectMeetNameStr = @"select [check].*,employee.* from [check],employee where [check].username=employee.username and checkdate like @month + '%'" + @" order by  ondutytime desc ,employee.name";
+        string selectAttendenceStr = @"select [check].*,employee.* from [check],employee where [check].username=employee.username and checkdate like @month + '%'" + @" order by  ondutytime desc ,employee.name";
 
-        SqlDataAdapter ad = new SqlDataAdapter(selectMeetNameStr, conn);
+        SqlDataAdapter ad = new SqlDataAdapter(selectAttendenceStr, conn);
         ad.SelectCommand.Parameters.AddWithValue("@month", month ?? "");
         DataSet ds = new DataSet();
         try
@@ -1215,10 +1215,10 @@ public class Sqlselete
     {
         SqlConnection conn = new SqlConnection(ConfigurationManager.AppSettings["Connection"]);
 
-        string selectMeetNameStr = @"select [check].*,employee.* from [check],employee where [check].username=employee.username and Ondutytime>='" + startTime + @"'" +
+        string selectDayCheckStr = @"select [check].*,employee.* from [check],employee where [check].username=employee.username and Ondutytime>='" + startTime + @"'" +
              " and Ondutytime<'" + endTime + @"' and [check].username in (" + emp + ") order by  ondutytime desc ,employee.name";
 
-        SqlDataAdapter ad = new SqlDataAdapter(selectMeetNameStr, conn);
+        SqlDataAdapter ad = new SqlDataAdapter(selectDayCheckStr, conn);
         DataSet ds = new DataSet();
         try
         {
@@ -2142,14 +2142,14 @@ public class Sqlselete
                          (select employee.name from employee where username=agrUserName) as agrName,
                          (select employee.name from employee where username=takeUserName) as takeName from ofiUse where useid=" + useid;
         SqlDataAdapter adapter = new SqlDataAdapter(selectstr, conn);
-        DataSet oficte = new DataSet();
+        DataSet ofiUseDetails = new DataSet();
         try
         {
-            adapter.Fill(oficte);
+            adapter.Fill(ofiUseDetails);
         }
         catch { }
         conn.Close();
-        return oficte;
+        return ofiUseDetails;
     }
     /*
     * 根据办公用品类型组别查询办公用品种类groupid=0表示领取，1表示预定
@@ -2181,14 +2181,14 @@ public class Sqlselete
         conn.Open();
         string selectstr = @"select ofibro.*,ofiDetail.*, employee.branch,employee.name from ofibro,employee ,ofiDetail where ofibro.ofibroid=ofiDetail.ofiid and ofibro.appUserName=employee.userName and ofibro.broid ='" + broid + "'";
         SqlDataAdapter adapter = new SqlDataAdapter(selectstr, conn);
-        DataSet oficte = new DataSet();
+        DataSet ofiBroDetails = new DataSet();
         try
         {
-            adapter.Fill(oficte);
+            adapter.Fill(ofiBroDetails);
         }
         catch { }
         conn.Close();
-        return oficte;
+        return ofiBroDetails;
     }
 
 
