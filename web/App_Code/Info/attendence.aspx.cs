@@ -50,12 +50,12 @@ public class Info_attendence : System.Web.UI.Page
         //权限验证
         if (!IsPostBack)
         {
-            string xqxq;
+            string month;
             DateTime d = DateTime.Now;
             int year = d.Year;
-           xqxq  = year.ToString() + "年" + DateTime.Now.Month.ToString("00") + "月";
+           month  = year.ToString() + "年" + DateTime.Now.Month.ToString("00") + "月";
            string branch = "%";
-            Bind(xqxq, branch);
+            Bind(month, branch);
             lstAttendenceBind();
             lstBranchBind();
         }
@@ -132,15 +132,15 @@ public class Info_attendence : System.Web.UI.Page
     protected void grdAttendence_PageIndexChanging(object sender, GridViewPageEventArgs e)
     {
         grdAttend.PageIndex = e.NewPageIndex;
-        string xqxq = (string)ViewState["month"];
+        string month = (string)ViewState["month"];
         string branch = (string)ViewState["branch"];
-        Bind(xqxq, branch);
+        Bind(month, branch);
     }
 
     protected void Button1_Click(object sender, EventArgs e)
     {
         string branch = "";
-        string xqxq = "";
+        string month = "";
         if (chkBranch.Checked)
         {
             branch = lstBranch.SelectedValue.Trim();
@@ -151,13 +151,13 @@ public class Info_attendence : System.Web.UI.Page
         }
         if (chkMonth.Checked)
         {
-            xqxq = lstMonth.SelectedValue.Trim(); ;
+            month = lstMonth.SelectedValue.Trim(); ;
         }
         else
         {
-            xqxq = "%";
+            month = "%";
         }
-        Bind(xqxq, branch);
+        Bind(month, branch);
     }
     protected void btnExcel_Click(object sender, EventArgs e)
     {
