@@ -306,7 +306,7 @@ public partial class Info_AddRest : System.Web.UI.Page
     {
         string name1 = name.Text;
         string branch = Branch.SelectedItem.Text;
-        string branch1 = Branch.SelectedItem.Value;
+        string branchCodeid = Branch.SelectedItem.Value;
         string sex1 = sex.SelectedItem.Text;
         string marry1 = Marry.SelectedItem.Text;
         string birthday1 = Birthday.Text.Trim();
@@ -348,7 +348,7 @@ public partial class Info_AddRest : System.Web.UI.Page
         cmd.Parameters.AddWithValue("@birthday", birthday1);
         cmd.Parameters.AddWithValue("@stature", stature1);
         cmd.Parameters.AddWithValue("@branch", branch);
-        cmd.Parameters.AddWithValue("@branchCodeid", branch1);
+        cmd.Parameters.AddWithValue("@branchCodeid", branchCodeid);
         cmd.Parameters.AddWithValue("@avoirdupois", avoirdupois1);
         cmd.Parameters.AddWithValue("@cardtype", carttype1);
         cmd.Parameters.AddWithValue("@cardid", cardid1);
