@@ -51,9 +51,7 @@ public class Info_attendence : System.Web.UI.Page
         if (!IsPostBack)
         {
             string month;
-            DateTime d = DateTime.Now;
-            int year = d.Year;
-           month  = year.ToString() + "年" + DateTime.Now.Month.ToString("00") + "月";
+           month  = DateTime.Now.Year.ToString() + "年" + DateTime.Now.Month.ToString("00") + "月";
            string branch = "%";
             Bind(month, branch);
             lstAttendenceBind();
@@ -93,8 +91,7 @@ public class Info_attendence : System.Web.UI.Page
             {
                 DateTime checktime = Convert.ToDateTime(objDS.Tables[0].Rows[i]["checkdate"]);
                 string checkdate;
-                int year = checktime.Year;
-                checkdate = year.ToString() + "年" + checktime.Month.ToString("00") + "月";
+                checkdate = checktime.Year.ToString() + "年" + checktime.Month.ToString("00") + "月";
                 //检查是否存在这个月份，月份不重复
                 int sames = 0;
                 for (int j = 0; j < this.lstMonth.Items.Count; j++)
