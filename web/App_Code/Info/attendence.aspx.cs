@@ -50,12 +50,10 @@ public class Info_attendence : System.Web.UI.Page
         //权限验证
         if (!IsPostBack)
         {
-            string xqxq;
-            DateTime d = DateTime.Now;
-            int year = d.Year;
-           xqxq  = year.ToString() + "年" + DateTime.Now.Month.ToString("00") + "月";
+            string month;
+           month  = DateTime.Now.Year.ToString() + "年" + DateTime.Now.Month.ToString("00") + "月";
            string branch = "%";
-            Bind(xqxq, branch);
+            Bind(month, branch);
             lstAttendenceBind();
             lstBranchBind();
         }
@@ -93,8 +91,7 @@ public class Info_attendence : System.Web.UI.Page
             {
                 DateTime checktime = Convert.ToDateTime(objDS.Tables[0].Rows[i]["checkdate"]);
                 string checkdate;
-                int year = checktime.Year;
-                checkdate = year.ToString() + "年" + checktime.Month.ToString("00") + "月";
+                checkdate = checktime.Year.ToString() + "年" + checktime.Month.ToString("00") + "月";
                 //检查是否存在这个月份，月份不重复
                 int sames = 0;
                 for (int j = 0; j < this.lstMonth.Items.Count; j++)
@@ -132,15 +129,15 @@ public class Info_attendence : System.Web.UI.Page
     protected void grdAttendence_PageIndexChanging(object sender, GridViewPageEventArgs e)
     {
         grdAttend.PageIndex = e.NewPageIndex;
-        string xqxq = (string)ViewState["month"];
+        string month = (string)ViewState["month"];
         string branch = (string)ViewState["branch"];
-        Bind(xqxq, branch);
+        Bind(month, branch);
     }
 
     protected void Button1_Click(object sender, EventArgs e)
     {
         string branch = "";
-        string xqxq = "";
+        string month = "";
         if (chkBranch.Checked)
         {
             branch = lstBranch.SelectedValue.Trim();
@@ -151,13 +148,13 @@ public class Info_attendence : System.Web.UI.Page
         }
         if (chkMonth.Checked)
         {
-            xqxq = lstMonth.SelectedValue.Trim(); ;
+            month = lstMonth.SelectedValue.Trim(); ;
         }
         else
         {
-            xqxq = "%";
+            month = "%";
         }
-        Bind(xqxq, branch);
+        Bind(month, branch);
     }
     protected void btnExcel_Click(object sender, EventArgs e)
     {
