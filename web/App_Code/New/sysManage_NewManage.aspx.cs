@@ -95,7 +95,6 @@ public partial class sysManage_NewManage : System.Web.UI.Page
     {
         try
         {
-            sysDelete sDel = new sysDelete();
             bool flag = false;
             int count = GridView1.Rows.Count;
             for (int i = 0; i < count; i++)
