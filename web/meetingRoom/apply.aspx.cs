@@ -52,7 +52,7 @@ public partial class meetingRoom_apply : System.Web.UI.Page
     protected void btnSubmit_Click(object sender, EventArgs e)
     {
         string username = Session["username"].ToString();
-        string meetingroomname = listMeetingroom.SelectedItem.Value;
+        string meetingroomid = listMeetingroom.SelectedItem.Value;
         string bUusername = "bor";
         DateTime start = Convert.ToDateTime(listSdate.SelectedValue + " " + listStime.SelectedValue + ":00");
         DateTime end = Convert.ToDateTime(listEdate.SelectedValue + " " + listEtime.SelectedValue + ":00");
@@ -89,7 +89,7 @@ public partial class meetingRoom_apply : System.Web.UI.Page
             }
 
             SqlInsert si = new SqlInsert();
-            bool b = si.InsertMeetingroomApplyFor(username, meetingroomname, bUusername, start.ToString(), end.ToString(), reason, status);
+            bool b = si.InsertMeetingroomApplyFor(username, meetingroomid, bUusername, start.ToString(), end.ToString(), reason, status);
 
             if (b == true)
             {
