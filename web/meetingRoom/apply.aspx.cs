@@ -53,7 +53,7 @@ public partial class meetingRoom_apply : System.Web.UI.Page
     {
         string username = Session["username"].ToString();
         string meetingroomid = listMeetingroom.SelectedItem.Value;
-        string bUusername = "bor";
+        string type = "bor";
         DateTime start = Convert.ToDateTime(listSdate.SelectedValue + " " + listStime.SelectedValue + ":00");
         DateTime end = Convert.ToDateTime(listEdate.SelectedValue + " " + listEtime.SelectedValue + ":00");
         string reason = txtReason.Text.Trim();
@@ -89,7 +89,7 @@ public partial class meetingRoom_apply : System.Web.UI.Page
             }
 
             SqlInsert si = new SqlInsert();
-            bool b = si.InsertMeetingroomApplyFor(username, meetingroomid, bUusername, start.ToString(), end.ToString(), reason, status);
+            bool b = si.InsertMeetingroomApplyFor(username, meetingroomid, type, start.ToString(), end.ToString(), reason, status);
 
             if (b == true)
             {
