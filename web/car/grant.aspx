@@ -10,7 +10,7 @@
 <asp:ListItem Value="2">已驳回</asp:ListItem>
 </asp:DropDownList>
 <asp:Button ID="btnExcel" runat="server" Text="导出Excel" OnClick="btnExcel_Click" />
-<asp:GridView ID="grdCar" runat="server" AutoGenerateColumns="false" AllowPaging="true" OnPageIndexChanging="grdMeetingroom_PageIndexChanging" OnRowDataBound="grdCar_RowDataBound">
+<asp:GridView ID="grdCar" runat="server" AutoGenerateColumns="false" AllowPaging="true" OnPageIndexChanging="grdCar_PageIndexChanging" OnRowDataBound="grdCar_RowDataBound">
 <Columns>
 <asp:BoundField DataField="branch" HeaderText="部门" />
 <asp:BoundField DataField="name" HeaderText="申请人" />

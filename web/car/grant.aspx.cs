@@ -52,7 +52,7 @@ public partial class car_grant : System.Web.UI.Page
         {
         }
     }
-    protected void grdMeetingroom_PageIndexChanging(object sender, GridViewPageEventArgs e)
+    protected void grdCar_PageIndexChanging(object sender, GridViewPageEventArgs e)
     {
         grdCar.PageIndex = e.NewPageIndex;
         string whichStatus = listStatus.SelectedValue;
