@@ -26,9 +26,9 @@ public partial class car_allapply : System.Web.UI.Page
         Sqlselete findData = new Sqlselete();
         try
         {
-            DataSet g_company = findData.selectOneAllCarUse(username);
+            DataSet ds = findData.selectOneAllCarUse(username);
 
-            grdCar.DataSource = g_company.Tables[0];
+            grdCar.DataSource = ds.Tables[0];
             grdCar.DataBind();
         }
         catch

@@ -19,13 +19,13 @@ public partial class car_apply : System.Web.UI.Page
         if (!IsPostBack)
         {
             Sqlselete findCar = new Sqlselete();
-            DataSet g_company = findCar.selectAllCar();
+            DataSet ds = findCar.selectAllCar();
             listCar.Items.Clear();
-            for (int i = 0; i < g_company.Tables[0].Rows.Count; i++)
+            for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
             {
                 ListItem item = new ListItem();
-                item.Text = g_company.Tables[0].Rows[i]["carname"].ToString();
-                item.Value = g_company.Tables[0].Rows[i]["id"].ToString();
+                item.Text = ds.Tables[0].Rows[i]["carname"].ToString();
+                item.Value = ds.Tables[0].Rows[i]["id"].ToString();
                 listCar.Items.Add(item);
             }
 

@@ -44,8 +44,8 @@ public partial class car_grant : System.Web.UI.Page
         try
         {
             Sqlselete findItems = new Sqlselete();
-            DataSet g_company = findItems.selectAllCaruseItems(status);
-            grdCar.DataSource = g_company.Tables[0];
+            DataSet ds = findItems.selectAllCaruseItems(status);
+            grdCar.DataSource = ds.Tables[0];
             grdCar.DataBind();
         }
         catch

@@ -41,9 +41,9 @@ public partial class car_manage : System.Web.UI.Page
         Sqlselete findData = new Sqlselete();
         try
         {
-            DataSet g_company = findData.selectAllCar();
+            DataSet ds = findData.selectAllCar();
 
-            grdCar.DataSource = g_company.Tables[0];
+            grdCar.DataSource = ds.Tables[0];
             grdCar.DataBind();
         }
         catch
