@@ -44,15 +44,15 @@ public partial class car_grant : System.Web.UI.Page
         try
         {
             Sqlselete findItems = new Sqlselete();
-            DataSet g_company = findItems.selectAllCaruseItems(status);
-            grdCar.DataSource = g_company.Tables[0];
+            DataSet ds = findItems.selectAllCaruseItems(status);
+            grdCar.DataSource = ds.Tables[0];
             grdCar.DataBind();
         }
         catch
         {
         }
     }
-    protected void grdMeetingroom_PageIndexChanging(object sender, GridViewPageEventArgs e)
+    protected void grdCar_PageIndexChanging(object sender, GridViewPageEventArgs e)
     {
         grdCar.PageIndex = e.NewPageIndex;
         string whichStatus = listStatus.SelectedValue;
