@@ -112,14 +112,14 @@ public partial class UserWork_Address : System.Web.UI.Page
         {
              if (this.TextBox1.Text.Trim() == "")
             {
-                string sda = this.DropDownList1.SelectedItem.Text.Trim();
+                string branch = this.DropDownList1.SelectedItem.Text.Trim();
                 SqlConnection myconn = new SqlConnection(ConfigurationManager.AppSettings["Connection"]);
                 myconn.Open();
                 string strsql = "select * from Employee where  branch=@branch";
                 try
                 {
                     SqlDataAdapter myda = new SqlDataAdapter(strsql, myconn);
-                    myda.SelectCommand.Parameters.AddWithValue("@branch", sda);
+                    myda.SelectCommand.Parameters.AddWithValue("@branch", branch);
                     DataSet myds = new DataSet();
                     myda.Fill(myds);
                     if (myds.Tables[0].Rows.Count == 0)
@@ -139,7 +139,7 @@ public partial class UserWork_Address : System.Web.UI.Page
                 return;
 
              }
-             string da = this.DropDownList1.SelectedItem.Text.Trim();
+             string branch1 = this.DropDownList1.SelectedItem.Text.Trim();
              SqlConnection myconn1 = new SqlConnection(ConfigurationManager.AppSettings["Connection"]);
              myconn1.Open();
              string name = this.TextBox1.Text.Trim();
@@ -148,7 +148,7 @@ public partial class UserWork_Address : System.Web.UI.Page
              {
                  SqlDataAdapter myda1 = new SqlDataAdapter(Strsql,myconn1);
                  myda1.SelectCommand.Parameters.AddWithValue("@name", name);
-                 myda1.SelectCommand.Parameters.AddWithValue("@branch", da);
+                 myda1.SelectCommand.Parameters.AddWithValue("@branch", branch1);
                  DataSet myds1 = new DataSet();
                  myda1.Fill(myds1);
                  if (myds1.Tables[0].Rows.Count == 0)
