@@ -24,24 +24,24 @@ public partial class UserWork_MailRead : System.Web.UI.Page
             Response.Write("<script>alert('请先登录!');top.location.href='../Login.aspx'</script>");
             Response.End();
         }
-        string AssistantName = Session["UserName"].ToString().ToLower();
+        string userName = Session["UserName"].ToString().ToLower();
         string sid = Request.QueryString["sid"].ToString();
         Sqlselete name1 = new Sqlselete();   //使用SQL语句实例化类
-        DataSet danwei = name1.selectMailDetailWithSid(sid);//调用类里的函数赋值给DataSet
+        DataSet mailDetail = name1.selectMailDetailWithSid(sid);//调用类里的函数赋值给DataSet
 
-        for (int ik = 0; ik < danwei.Tables[0].Rows.Count; ik++)
+        for (int ik = 0; ik < mailDetail.Tables[0].Rows.Count; ik++)
         {
-            title = danwei.Tables[0].Rows[ik]["title"].ToString();
-            sendname = danwei.Tables[0].Rows[ik]["sendname"].ToString();
-            sendnameReply = danwei.Tables[0].Rows[ik]["name"].ToString();
-            meetName = danwei.Tables[0].Rows[ik]["Meetname"].ToString().ToLower();
-            pubdate = danwei.Tables[0].Rows[ik]["pubdate"].ToString();
-            type = danwei.Tables[0].Rows[ik]["type"].ToString();
-            att = danwei.Tables[0].Rows[ik]["Appurtenance"].ToString();
-            Contents = danwei.Tables[0].Rows[ik]["Content"].ToString();
+            title = mailDetail.Tables[0].Rows[ik]["title"].ToString();
+            sendname = mailDetail.Tables[0].Rows[ik]["sendname"].ToString();
+            sendnameReply = mailDetail.Tables[0].Rows[ik]["name"].ToString();
+            meetName = mailDetail.Tables[0].Rows[ik]["Meetname"].ToString().ToLower();
+            pubdate = mailDetail.Tables[0].Rows[ik]["pubdate"].ToString();
+            type = mailDetail.Tables[0].Rows[ik]["type"].ToString();
+            att = mailDetail.Tables[0].Rows[ik]["Appurtenance"].ToString();
+            Contents = mailDetail.Tables[0].Rows[ik]["Content"].ToString();
 
         }
-        if (meetName != AssistantName)
+        if (meetName != userName)
         {
             Response.Redirect("../Info/remind.aspx?action=1");
         }
