@@ -161,8 +161,8 @@ public partial class UserWork_Check : System.Web.UI.Page
         else //迟到
         {
             int shang = 1, xia = 0;
-            DateTime dtEnd = DateTime.Now;
-            string checkdate = dtEnd.ToString("yyyy年MM月dd日");
+            DateTime dtCheck = DateTime.Now;
+            string checkdate = dtCheck.ToString("yyyy年MM月dd日");
             string ondutystate = "迟到";
             string type = "正常";
             string whys = TextBox1.Text;
