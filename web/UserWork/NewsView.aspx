@@ -5,7 +5,7 @@
 <form id="form1" runat="server">
 <table>
 <tr><td>标题</td><td><%= Titles %></td></tr>
-<tr><td>类别</td><td><%= TypeId %></td></tr>
+<tr><td>类别</td><td><%= NewsTypeName %></td></tr>
 <tr><td>发布人</td><td><%= names %></td></tr>
 <tr><td>时间</td><td><%= Pubdate %></td></tr>
 <tr><td>内容</td><td><%= Contents %></td></tr>

@@ -21,7 +21,7 @@ public partial class UserWork_NewsView : System.Web.UI.Page
         if (!IsPostBack)
         {
             names = useram();
-            TypeId = TypeName();
+            NewsTypeName = TypeName();
             int NewsID = Convert.ToInt32(Request["id"].ToString()); 
             string strCon = ConfigurationManager.AppSettings["Connection"];
             SqlConnection scon = new SqlConnection(strCon);
@@ -126,7 +126,7 @@ public partial class UserWork_NewsView : System.Web.UI.Page
         return a;
     }
     private string allowRemark = "0";
-    public string Titles,TypeId,Contents,names,Pubdate;
+    public string Titles,NewsTypeName,Contents,names,Pubdate;
     protected void LinkButton1_Click(object sender, EventArgs e)
     {
         int NewsID = Convert.ToInt32(Request["id"].ToString()); 
