@@ -20,7 +20,7 @@ public partial class UserWork_NewsView : System.Web.UI.Page
         }
         if (!IsPostBack)
         {
-            names = useram();
+            names = PublisherName();
             NewsTypeName = TypeName();
             int NewsID = Convert.ToInt32(Request["id"].ToString()); 
             string strCon = ConfigurationManager.AppSettings["Connection"];
@@ -45,7 +45,7 @@ public partial class UserWork_NewsView : System.Web.UI.Page
         }
     }
 
-    public string useram()
+    public string PublisherName()
     {
         string a = "";
         int NewsID = Convert.ToInt32(Request["id"].ToString());
