@@ -106,7 +106,7 @@ public partial class UserWork_NewsView : System.Web.UI.Page
     }
 
     //此函数用来获取姓名
-    public string Name(string y)        
+    public string Name(string username)        
     { 
         string a = "";
         int NewsID = Convert.ToInt32(Request["id"].ToString());
@@ -116,7 +116,7 @@ public partial class UserWork_NewsView : System.Web.UI.Page
 
         string sql = "select Name from Employee where username=@username";
         SqlCommand scom = new SqlCommand(sql, scon);
-        scom.Parameters.AddWithValue("@username", y ?? "");
+        scom.Parameters.AddWithValue("@username", username ?? "");
         SqlDataReader dr = scom.ExecuteReader();
         if (dr.Read())
         {
