@@ -20,8 +20,8 @@ public partial class UserWork_NewsView : System.Web.UI.Page
         }
         if (!IsPostBack)
         {
-            names = useram();
-            TypeId = TypeName();
+            names = PublisherName();
+            NewsTypeName = TypeName();
             int NewsID = Convert.ToInt32(Request["id"].ToString()); 
             string strCon = ConfigurationManager.AppSettings["Connection"];
             SqlConnection scon = new SqlConnection(strCon);
@@ -45,7 +45,7 @@ public partial class UserWork_NewsView : System.Web.UI.Page
         }
     }
 
-    public string useram()
+    public string PublisherName()
     {
         string a = "";
         int NewsID = Convert.ToInt32(Request["id"].ToString());
@@ -106,7 +106,7 @@ public partial class UserWork_NewsView : System.Web.UI.Page
     }
 
     //此函数用来获取姓名
-    public string Name(string y)        
+    public string Name(string username)        
     { 
         string a = "";
         int NewsID = Convert.ToInt32(Request["id"].ToString());
@@ -116,7 +116,7 @@ public partial class UserWork_NewsView : System.Web.UI.Page
 
         string sql = "select Name from Employee where username=@username";
         SqlCommand scom = new SqlCommand(sql, scon);
-        scom.Parameters.AddWithValue("@username", y ?? "");
+        scom.Parameters.AddWithValue("@username", username ?? "");
         SqlDataReader dr = scom.ExecuteReader();
         if (dr.Read())
         {
@@ -126,7 +126,7 @@ public partial class UserWork_NewsView : System.Web.UI.Page
         return a;
     }
     private string allowRemark = "0";
-    public string Titles,TypeId,Contents,names,Pubdate;
+    public string Titles,NewsTypeName,Contents,names,Pubdate;
     protected void LinkButton1_Click(object sender, EventArgs e)
     {
         int NewsID = Convert.ToInt32(Request["id"].ToString()); 
